@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Data.Common;
+using System.Data;
+using ValbeFen.Entita;
+
+namespace ValbeFen.Data
+{
+    /// <summary>
+    /// Data access for the Versione record. The optional constructor flag selects the external
+    /// database.
+    /// </summary>
+    public class DMVersioneLocal : DM<Versione>
+    {
+
+        
+        /// <summary>
+        /// Holds the last instance built by either constructor.
+        /// </summary>
+        public static DMVersioneLocal DM;
+
+        public DMVersioneLocal()
+            : base("Versione") 
+        {
+            DM = this;
+        }
+
+        public DMVersioneLocal(bool IsExternDB)
+            : base("Versione", IsExternDB)
+        {
+            DM = this;
+        }
+        public Versione Leggi1(int ID)
+        {
+            DbParameter par1 = newParameter("ID", DbType.Int32);
+            par1.Value = ID;
+            return this.ExecuteSelect1(par1);
+        }
+
+        public List<Versione> LeggiTutto()
+        {
+            return this.ExecuteSelect();
+        }
+
+        public override bool Update(Versione o)
+        {
+            DbParameter par1 = newParameter("ID", DbType.Int32);
+            par1.Value = o.ID;
+            DbParameter par2 = newParameter("DBVER", DbType.Int32);
+            par2.Value = o.DBVER;
+            DbParameter par3 = newParameter("BitArray", DbType.Int32);
+            par3.Value = (int)o.BitArr;
+            DbParameter par4 = newParameter("ExternDB", DbType.Int32);
+            par4.Value = o.ExternDB;
+            DbParameter par5 = newParameter("Password", DbType.String);
+            par5.Value = o.Password;
+            return this.ExecuteUpdate(1, par1, par2, par3, par4, par5);
+        }
+
+        public override bool Insert(Versione o)
+        {
+            DbParameter par1 = newParameter("ID", DbType.Int32);
+            par1.Value = o.ID;
+            DbParameter par2 = newParameter("DBVER", DbType.Int32);
+            par2.Value = o.DBVER;
+            DbParameter par3 = newParameter("BitArray", DbType.Int32);
+            par3.Value = (int)o.BitArr;
+            DbParameter par4 = newParameter("ExternDB", DbType.Int32);
+            par4.Value = o.ExternDB;
+            DbParameter par5 = newParameter("Password", DbType.String);
+            par5.Value = o.Password;
+            return this.ExecuteInsert(par1, par2, par3, par4, par5);
+        }
+
+        public override bool Delete(Versione o)
+        {
+            DbParameter par1 = newParameter("ID", DbType.Int32);
+            par1.Value = o.ID;
+            return this.ExecuteDelete(par1);
+        }
+
+        public override Versione Parse(DbDataReader dr)
+        {
+            Versione apoggio = new Versione();
+            apoggio.ID = this.GetInt32(dr, 0);
+            apoggio.DBVER = this.GetInt32(dr, 1);
+            apoggio.BitArr = (uint)this.GetInt32(dr, 2);
+            apoggio.ExternDB = this.GetInt32(dr, 3);
+
+            // Older tables can lack the Password column. In that case the property keeps its
+            // default value.
+            if (dr.FieldCount > 4)
+            {
+              apoggio.Password = this.GetString(dr, 4);
+            }
+
+            return apoggio;
+        }
+
+    }
+}

@@ -1,0 +1,20 @@
+namespace ValbeFen.Data
+{
+	public enum Lizard5Result
+	{
+		Eseguito = 0,
+		ErroreEsecuzione = 1,
+		FileNonEsistente = 2,
+		FileLunghezzaErrata = 3,
+		FileErrato = 4,
+		FileCrcError = 5,
+	}
+
+	public enum StatoPerAutodiagnosi
+	{
+		InAttesa=0,
+		Trovata=1,
+		NonTrovata = 2,
+		CallBack = 3,
+	}
+}

@@ -1,0 +1,7 @@
+namespace ValbeFen.Entita
+{
+	public interface IGenuine
+	{
+        void InserimentoChiaveReg(string chiave, string nome, string valore);
+    }
+}

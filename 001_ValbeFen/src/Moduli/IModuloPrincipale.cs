@@ -1,0 +1,7 @@
+namespace ValbeFen.Moduli
+{
+    public interface IModuloPrincipale : IModulo
+    {
+        int GetTipoHardware();
+    }
+}
