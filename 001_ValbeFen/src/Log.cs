@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Drawing.Drawing2D;
 
-using LizardLocal.Entita;
 using System.ServiceModel;
 using Newtonsoft.Json;
 

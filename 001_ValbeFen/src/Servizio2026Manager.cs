@@ -30,10 +30,13 @@ namespace ValbeFen
         {
             try
             {
-                System.ServiceModel.BasicHttpBinding basicHttpBinding = new System.ServiceModel.BasicHttpBinding(System.ServiceModel.BasicHttpSecurityMode.Transport);
+                // The ini key UrlServizio2026 replaces the default endpoint (e.g. a service on this machine).
+                string url = Log.LeggiValoresuIni("UrlServizio2026");
+                if (url.Length == 0) url = "https://www.service2026.example/Servizio2026.asmx";
+                System.ServiceModel.BasicHttpBinding basicHttpBinding = new System.ServiceModel.BasicHttpBinding(url.StartsWith("https:") ? System.ServiceModel.BasicHttpSecurityMode.Transport : System.ServiceModel.BasicHttpSecurityMode.None);
                 basicHttpBinding.Security.Transport.ClientCredentialType = System.ServiceModel.HttpClientCredentialType.None;
 
-                System.ServiceModel.EndpointAddress ipoint = new System.ServiceModel.EndpointAddress("https://www.service2026.example/Servizio2026.asmx");
+                System.ServiceModel.EndpointAddress ipoint = new System.ServiceModel.EndpointAddress(url);
 
                 ValbeFen.Service2026.Servizio2026SoapClient servizio2026 = new ValbeFen.Service2026.Servizio2026SoapClient(basicHttpBinding, ipoint);
 

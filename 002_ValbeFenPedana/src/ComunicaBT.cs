@@ -6,7 +6,6 @@ using System.Threading;
 using InTheHand.Net;
 using InTheHand.Net.Bluetooth;
 using InTheHand.Net.Sockets;
-using InTheHand.Net.Ports;
 using Microsoft.Win32;
 using System.Text;
 using ValbeFen.Data;
@@ -773,19 +772,19 @@ namespace ValbeFen.Pedana
                                     {
                                         // Next(900,1100)/1000.0 gives a random value from 0.900 to
                                         // 1.099.
-                                        Pesata.SetPesoBytes(randomPedana.Next(900, 1100) / 1000.0, ref x1, ref x2);
+                                        Pesata.SetPesoBytes(randomPedana.Next(900, 1100) / 1000.0, out x1, out x2);
                                         BufferIstantaneo[i] = x1;
                                         BufferIstantaneo[i + 1] = x2;
                                     }
                                     else if (EmulatoreCmd == 1)
                                     {
-                                        Pesata.SetPesoBytes(randomPedana.Next(14000, 15100) / 1000.0, ref x1, ref x2);
+                                        Pesata.SetPesoBytes(randomPedana.Next(14000, 15100) / 1000.0, out x1, out x2);
                                         BufferIstantaneo[i] = x1;
                                         BufferIstantaneo[i + 1] = x2;
                                     }
                                     else if (EmulatoreCmd == 2)
                                     {
-                                        Pesata.SetPesoBytes(randomPedana.Next(8000, 10000) / 1000.0, ref x1, ref x2);
+                                        Pesata.SetPesoBytes(randomPedana.Next(8000, 10000) / 1000.0, out x1, out x2);
                                         BufferIstantaneo[i] = x1;
                                         BufferIstantaneo[i + 1] = x2;
                                     }

@@ -23,6 +23,8 @@ namespace ValbeFen.Pedana
 
         // Dati Tara rilevati in inizializzazione pedana
         public static Pesata Tara = null;
+        // Ultima pesata decodificata
+        public static Pesata PesataDirect;
 
         // Contatori di dati letti/acquisiti
         public static int DatiTot = 0;

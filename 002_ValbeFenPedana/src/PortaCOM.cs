@@ -1,5 +1,4 @@
 using ValbeFen.Entita;
-using ValbeFen.Entita.Logger;
 using System.Collections.Generic;
 using System.IO.Ports;
 using System.Windows.Forms;

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Microsoft.DirectX;
 using Microsoft.DirectX.Direct3D;
 using ValbeFen.Display;
-using LizardData;
 using ValbeFen.Interfaces;
 using ValbeFen.Entita;
 

@@ -341,9 +341,9 @@ namespace ValbeFen.Display
 					if (PrimaPesataStampata)
 					{
 						
-						if (_monoPodalico == MonoPodalicoEnum.Sinistro) m_line_aa.Draw(_LineArraySx, DisplayPesate.BariPenLight.Color);
-						if (_monoPodalico == MonoPodalicoEnum.Destro) m_line_aa.Draw(_LineArrayDx, DisplayPesate.BariPenLight.Color);
-						if (_monoPodalico == MonoPodalicoEnum.AMBI) m_line_aa.Draw(_LineArrayGenerale, DisplayPesate.BariLinePenLight.Color);
+						if (_monoPodalico == MonoPodalicoEnum.Sinistro) m_line_aa.Draw(_LineArraySx, BariPenLight.Color);
+						if (_monoPodalico == MonoPodalicoEnum.Destro) m_line_aa.Draw(_LineArrayDx, BariPenLight.Color);
+						if (_monoPodalico == MonoPodalicoEnum.AMBI) m_line_aa.Draw(_LineArrayGenerale, BariLinePenLight.Color);
 						
 					}
 

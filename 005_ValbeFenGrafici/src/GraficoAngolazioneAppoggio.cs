@@ -66,10 +66,8 @@ namespace ValbeFen.Grafici
 
             CalcolaYScala();
 
-            // CenterY is scaled with x, not y; the axis lines are drawn through p(...), so the two
-            // only coincide when the scale factors are equal.
             int CenterX = x(400);
-            int CenterY = x(207);
+            int CenterY = y(207);
 
             g.DrawLine(neroDoppio, p(20, 207), p(780, 207));
             g.DrawLine(neroDoppio, p(400, 20), p(400, 404));

@@ -348,9 +348,9 @@ namespace ValbeFen.Grafici
                         break;
                     case Entita.MonoPodalicoEnum.Bipodalico:
                     case Entita.MonoPodalicoEnum.Sinistro:
-                        vS1.Paint(gl, BackPen.Brush, Brushes.Gray);
-                        vS2.Paint(gl, BackPen.Brush, Brushes.Gray);
-                        vS3.Paint(gl, BackPen.Brush, Brushes.Gray);
+                        vS1.Paint(gl, BackPen.Brush, Brushes.Gray, null);
+                        vS2.Paint(gl, BackPen.Brush, Brushes.Gray, null);
+                        vS3.Paint(gl, BackPen.Brush, Brushes.Gray, null);
                         break;
                 }
 
@@ -360,9 +360,9 @@ namespace ValbeFen.Grafici
                         break;
                     case Entita.MonoPodalicoEnum.Bipodalico:
                     case Entita.MonoPodalicoEnum.Destro:
-                        vD1.Paint(gl, BackPen.Brush, Brushes.Gray);
-                        vD2.Paint(gl, BackPen.Brush, Brushes.Gray);
-                        vD3.Paint(gl, BackPen.Brush, Brushes.Gray);
+                        vD1.Paint(gl, BackPen.Brush, Brushes.Gray, null);
+                        vD2.Paint(gl, BackPen.Brush, Brushes.Gray, null);
+                        vD3.Paint(gl, BackPen.Brush, Brushes.Gray, null);
                         break;
                 }
             }
@@ -423,15 +423,15 @@ namespace ValbeFen.Grafici
 
             // The labels are repainted on every call with the background brush. This covers the
             // previous sample's text on the cached image, including when the text is now empty.
-            gS1.Paint(gl, BackPen.Brush, Brushes.Black);
-            gS2.Paint(gl, BackPen.Brush, Brushes.Black);
-            gS3.Paint(gl, BackPen.Brush, Brushes.Black);
+            gS1.Paint(gl, BackPen.Brush, Brushes.Black, null);
+            gS2.Paint(gl, BackPen.Brush, Brushes.Black, null);
+            gS3.Paint(gl, BackPen.Brush, Brushes.Black, null);
 
-            gD1.Paint(gl, BackPen.Brush, Brushes.Black);
-            gD2.Paint(gl, BackPen.Brush, Brushes.Black);
-            gD3.Paint(gl, BackPen.Brush, Brushes.Black);
+            gD1.Paint(gl, BackPen.Brush, Brushes.Black, null);
+            gD2.Paint(gl, BackPen.Brush, Brushes.Black, null);
+            gD3.Paint(gl, BackPen.Brush, Brushes.Black, null);
 
-            gTempo.Paint(gl, BackPen.Brush, Brushes.Black);
+            gTempo.Paint(gl, BackPen.Brush, Brushes.Black, null);
 
             return _ImmagineLegenda;
         }

@@ -74,10 +74,8 @@ namespace ValbeFen.Grafici
             durata_sezione = ((double)e.DurataEsame_ms / (double)e.Num_RipetizioniEsameContinuativo / 1000);
             foreach (Esame le in lesami)
             {
-                ValbeFen.Pedana.DatiStatisticiEsame d = new ValbeFen.Pedana.DatiStatisticiEsame();
-                ValbeFen.Pedana.DatiStatisticiEsame dd = new ValbeFen.Pedana.DatiStatisticiEsame();
-                ValbeFen.Pedana.DatiStatisticiEsame ds = new ValbeFen.Pedana.DatiStatisticiEsame();
-                ValbeFen.Pedana.DatiStatisticiEsame.CalcolaDatiStatisticiEsame(le, ref d, ref dd, ref ds);
+                ValbeFen.Pedana.DatiStatisticiEsame d, dd, ds;
+                ValbeFen.Pedana.DatiStatisticiEsame.CalcolaDatiStatisticiEsame(le, out d, out dd, out ds);
                 datiEsamePerGrafico_generale.Add(d);
             }
 

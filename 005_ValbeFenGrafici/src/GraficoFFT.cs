@@ -168,8 +168,8 @@ namespace ValbeFen.Grafici
                 foreach (Pesata p in IstanzaEsame.ListaPesate)
                 {
                     FFT_1X[Counter] = p.BaricentroGenerale.X; FFT_1Y[Counter] = p.BaricentroGenerale.Y;
-                    FFT_2X[Counter] = Pesata.BDY(p.BaricentroSinistro.X); FFT_2Y[Counter] = Pesata.BSY(p.BaricentroSinistro.Y);
-                    FFT_3X[Counter] = Pesata.BDY(p.BaricentroDestro.X); FFT_3Y[Counter] = Pesata.BSY(p.BaricentroDestro.Y);
+                    FFT_2X[Counter] = Pesata.BSX(p.BaricentroSinistro.X); FFT_2Y[Counter] = Pesata.BSY(p.BaricentroSinistro.Y);
+                    FFT_3X[Counter] = Pesata.BDX(p.BaricentroDestro.X); FFT_3Y[Counter] = Pesata.BDY(p.BaricentroDestro.Y);
                     Counter++;
                 }
 

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using ValbeFen.Entita;
 using ValbeFen.Pedana;
-using ValbeFen.General;
 
 namespace ValbeFen.Grafici
 {

@@ -1,4 +1,4 @@
-using LantaNoBLE;
+using ValbeFen.Pedana;
 using ValbeFen.Data;
 using ValbeFen.Display;
 using ValbeFen.Entita;
@@ -639,6 +639,8 @@ namespace ValbeFen.Occhiali
 
                     // avvia occhiale
                     bleClient.SendCommandStart();
+                    resetmonitor = true;
+                    TimerTestDatiArrivo.Enabled = true;
                 }
                 else
                 {
@@ -664,7 +666,7 @@ namespace ValbeFen.Occhiali
             {
                 if (TimerStepEsame_wait == -1)
                 {
-                    SSEsame.Set(2, StatoStepEnum.InCorso, 0);
+                    SSEsame.Set(2, StatoStepEnum.InCorso, 0, string.Empty);
                     TimerStepEsame_wait = 5;
                     TimerStepEsame_Voce = -1;
                 }
@@ -683,7 +685,7 @@ namespace ValbeFen.Occhiali
                 if (TimerStepEsame_wait > 0)
                 {
                     TimerStepEsame_wait--;
-                    SSEsame.Set(2, StatoStepEnum.InCorso, 1);
+                    SSEsame.Set(2, StatoStepEnum.InCorso, 1, string.Empty);
                 }
                 else
                 {
@@ -699,7 +701,7 @@ namespace ValbeFen.Occhiali
             {
                 if (TimerStepEsame_Voce == -1)
                 {
-                    SSEsame.Set(3, StatoStepEnum.InCorso, -1);
+                    SSEsame.Set(3, StatoStepEnum.InCorso, -1, string.Empty);
                     // Waits 20 ticks, about 2 s, after step 3 begins. Only then are recording and
                     // the live display turned on.
                     TimerStepEsame_Voce = 20;
@@ -748,7 +750,7 @@ namespace ValbeFen.Occhiali
                     // Raccolta dati
                     else if (RecInCorso == true)
                     {
-                        SSEsame.Set(3, StatoStepEnum.InCorso, 1);
+                        SSEsame.Set(3, StatoStepEnum.InCorso, 1, string.Empty);
                         // Letture terminate correttamente
                         if (LetturaTerminata == true)
                         {

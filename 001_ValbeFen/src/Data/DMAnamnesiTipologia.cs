@@ -19,7 +19,7 @@ namespace ValbeFen.Data
         //Data layer Mode Locale
         private static DMAnamnesiTipologiaLocal DML;
 
-        public static DMAnamnesiSezione DM { get { return new DMAnamnesiSezione(); } }
+        public static DMAnamnesiTipologia DM { get { return new DMAnamnesiTipologia(); } }
         public DMAnamnesiTipologia()
         {
             //Data Mode Local

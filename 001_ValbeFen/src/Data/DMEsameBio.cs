@@ -446,6 +446,7 @@ namespace ValbeFen.Data
                 NumeroBersagliTotali = obj.NumeroBersagliTotali,
                 NumeroFuoriTraccia = obj.NumeroFuoriTraccia,
                 PunteggioEsame = obj.PunteggioEsame,
+                RipetiEsame = obj.RipetiEsame,
                 RipetiEsameCount = obj.RipetiEsameCount,
                 RipetiEsameIndex = obj.RipetiEsameIndex,
                 TipoBio = (WebServiceEsameBio.EsameBioEnum)Enum.ToObject(typeof(EsameBioEnum), obj.TipoBio),

@@ -197,7 +197,7 @@ namespace ValbeFen.Data
             DbParameter IDPAZIENTE_DbP = this.newParameter("IDPAZIENTE", System.Data.DbType.Int32);
             IDPAZIENTE_DbP.Value = IDPAZIENTE;
 
-            return base.ExecuteSelect("IDESAMEBIO DESC", limit, offset, IDPAZIENTE_DbP);
+            return base.ExecuteSelect("IDESAMEBIO DESC", offset, limit, IDPAZIENTE_DbP);
 
         }
 

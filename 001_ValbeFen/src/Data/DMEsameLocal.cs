@@ -164,7 +164,7 @@ namespace ValbeFen.Data
         public List<Esame> LeggiUltimiEsami(int IDPAZIENTE, int limit, int offset)
         {
             DbParameter pIDPAZIENTE = this.newParameter(AnaField.IDPAZIENTE, DbType.Int32); pIDPAZIENTE.Value = IDPAZIENTE;
-            return this.ExecuteSelect(AnaField.IDESAME + " DESC", limit, offset, pIDPAZIENTE);
+            return this.ExecuteSelect(AnaField.IDESAME + " DESC", offset, limit, pIDPAZIENTE);
         }
 
 

@@ -9,8 +9,6 @@ using ValbeFen.Entita;
 using System.Diagnostics;
 using System.Data.Common;
 using Mono.Data.SqliteClient;
-using ValbeFen.Entita.Inputs;
-using ValbeFen.Entita.ModuliOculari.PalpebreMVC1;
 
 
 #endregion
@@ -202,9 +200,8 @@ namespace ValbeFen.Data
             var p = newParameter("IDPAZIENTE", DbType.Int32);
             p.Value = IDPAZIENTE;
 
-            // Newest first. The order of limit and offset here differs from the literal 0, 1 used
-            // above, so check the base signature before reusing either pattern.
-            return ExecuteSelect("IDESAME DESC", limit, offset, p);
+            // Newest first; ExecuteSelect takes the skip count first.
+            return ExecuteSelect("IDESAME DESC", offset, limit, p);
         }
 
         //------------------------------

@@ -1,6 +1,4 @@
 using ValbeFen.Entita;
-using ValbeFen.WebServiceFattura;
-using ValbeFen.WebServiceJSON;
 using System;
 using System.Collections.Generic;
 

@@ -93,7 +93,7 @@ namespace ValbeFen.Data
         /// <summary>
         /// In remote mode a null result from the service stays null after conversion.
         /// </summary>
-        public Paziente LeggiUltimoPaziente()
+        public ValbeFen.Entita.Paziente LeggiUltimoPaziente()
         {
             if (Istanze.isLizardWorkgroup && !Istanze.IsExternDB)
                 return ConvertiDaWebService(WebService.LeggiUltimoPaziente());
@@ -342,6 +342,7 @@ namespace ValbeFen.Data
                 Mancino = pw.Mancino,
                 Mantieni = pw.Mantieni,
                 Nome = pw.Nome,
+                Note = pw.Note,
                 Peso_g = pw.Peso_g,
                 Professione = pw.Professione,
                 Provincia = pw.Provincia,
@@ -398,6 +399,7 @@ namespace ValbeFen.Data
                 Mancino = pw.Mancino,
                 Mantieni = pw.Mantieni,
                 Nome = pw.Nome,
+                Note = pw.Note,
                 Peso_g = pw.Peso_g,
                 Professione = pw.Professione,
                 Provincia = pw.Provincia,

@@ -430,7 +430,7 @@ namespace ValbeFen.Data
             }
             else if (Lingua == "CN")
             {
-                Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.CreateSpecificCulture("cn");
+                Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.CreateSpecificCulture("zh-CN");
                 Audio.lingua_set = "cn";
             }
             else
@@ -486,12 +486,6 @@ namespace ValbeFen.Data
                 Istanze.ExternPathCache = string.Empty;
 
             DMA.SetConnectionStringExtern(ExternPath);
-            DMPaziente.SetConnectionStringExtern(ExternPath);
-            DMEsame.SetConnectionStringExtern(ExternPath);
-            DMEsameBio.SetConnectionStringExtern(ExternPath);
-            DMEsameOcchiale.SetConnectionStringExtern(ExternPath);
-            DMAnamnesi.SetConnectionStringExtern(ExternPath);
-            DMVersione.SetConnectionStringExtern(ExternPath);
         }
         public static void StartDB()
         {

@@ -16,5 +16,12 @@ namespace ValbeFen.Data
 		Trovata=1,
 		NonTrovata = 2,
 		CallBack = 3,
+
+		// Names used by the self-check (002).
+		ND = InAttesa,
+		OK = Trovata,
+		KO = NonTrovata,
+		PESSIMO = CallBack,
+		eseguito_ok = Trovata,
 	}
 }

@@ -4,7 +4,6 @@ using System.Text;
 using System.Threading;
 using ValbeFen.Data;
 using ValbeFen.Entita;
-using ValbeFen.LizardLocal;
 
 namespace ValbeFen.Entita
 {

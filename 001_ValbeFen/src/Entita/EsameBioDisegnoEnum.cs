@@ -22,5 +22,23 @@ namespace ValbeFen.Entita
 
 		DisegnoArmaDefault,
 		DisegnoBersaglioDefault,
+
+		// Names used by the displays (004/006) for the same values.
+		BaricentroNonInMovimento = SferaBaricentro,
+		BaricentroInMovimento = SferaBaricentroMini,
+		BerzaglioNonColpito = Anello,
+		BerzaglioColpito = AnelloMini,
+		BalloonNonColpito = DisegnoArma1,
+		BalloonColpito = DisegnoArma2,
+		BalloonErrore = DisegnoArma3,
+		BalloonEsploso = DisegnoArma4,
+		BerzaglioNonColpito2 = DisegnoBersaglio1,
+		BerzaglioColpito2 = DisegnoBersaglio2,
+		BerzaglioNonColpito3 = DisegnoBersaglio3,
+		BerzaglioColpito3 = DisegnoBersaglio4,
+		PuntoNonColpito = TargetNormale,
+		PuntoColpito = TargetColpito,
+		BerzaglioDefault = DisegnoBersaglioDefault,
+		RandomBersaglio = DisegnoBersaglioDefault,
 	}
 }

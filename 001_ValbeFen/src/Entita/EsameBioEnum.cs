@@ -13,6 +13,10 @@ namespace ValbeFen.Entita
 		[EnumMember] LabirintoAntiOrario,
 		[EnumMember] PosizioneAutomatica,
 		[EnumMember] PosizioneManuale,
+
+		// No drawing (outside the 0..7 image indices; not part of the contract).
+		Nodisegno = -1,
+		display_empty = Nodisegno,
 	}
 	
 }

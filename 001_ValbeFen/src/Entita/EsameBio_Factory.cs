@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Runtime.Serialization;
-using ValbeFen.DAL.Core;
-using ValbeFen.DAL.Interfaces;
 
 namespace ValbeFen.Entita
 {

@@ -54,7 +54,7 @@ namespace ValbeFen.Entita
         private void SplitNote()
 		{
 			NoteArray = new string[] { string.Empty, string.Empty, string.Empty};
-			if(_Note.Contains(NOTE_SEPARATOR[0])){
+			if(_Note != null && _Note.Contains(NOTE_SEPARATOR[0])){
 				string[] tmp = _Note.Split(NOTE_SEPARATOR, StringSplitOptions.None);
 				if(tmp != null){
 					if(tmp.Length > 0){
@@ -498,7 +498,7 @@ namespace ValbeFen.Entita
 				PesataOcchiale p = PesataOcchiale.GetBuffer(I, datiPesate, Offset);
 				if(p != null)
 					list.Add(p);
-				Offset += 12;
+				Offset += PesataOcchiale.DimensioneRecord;
 				I++;
 			}
 			return list;
@@ -510,11 +510,11 @@ namespace ValbeFen.Entita
 				return new byte[0];
 			}
 
-			byte[] datiPesate = new byte[listaPesate.Count * 24];
+			byte[] datiPesate = new byte[listaPesate.Count * PesataOcchiale.DimensioneRecord];
 			int I = 0;
 			while(I < listaPesate.Count){
 				PesataOcchiale p = listaPesate[I];
-				PesataOcchiale.SetBuffer(p, datiPesate, I * 24);
+				PesataOcchiale.SetBuffer(p, datiPesate, I * PesataOcchiale.DimensioneRecord);
 				I++;
 			}
 			return datiPesate;

@@ -10,5 +10,9 @@ namespace ValbeFen.Entita
 		[EnumMember] Interrotto = 2,
 		[EnumMember] Completato = 10,
 		[EnumMember] CompletatoConErrori = 11,
+
+		// Other names used for the finished exam.
+		Eseguito = Completato,
+		Terminato = Completato,
     }
 }

@@ -2,6 +2,6 @@ namespace ValbeFen.Entita
 {
 	public interface IGenuine
 	{
-        void InserimentoChiaveReg(string chiave, string nome, string valore);
+        void InserimentoChiaveRegistro(string chiave, string nome, string valore);
     }
 }

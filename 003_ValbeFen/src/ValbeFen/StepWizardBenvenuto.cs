@@ -1,7 +1,6 @@
 namespace ValbeFen
 {
     using ValbeFen.Data;
-    using ValbeFen.DataManager;
     using ValbeFen.Entita;
     using ValbeFen.Pedana;
     using ValbeFen.Properties;

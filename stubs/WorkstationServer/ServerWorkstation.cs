@@ -1,0 +1,69 @@
+// Stand-in for the LAN workstation server: opens one WCF service per DM* facade at
+// <base>Service<X>/basic with BasicHttpBinding, as the facades' proxies expect.
+using System;
+using System.Collections.Generic;
+using System.ServiceModel;
+
+namespace WorkstationServer
+{
+    /// <summary>
+    /// SOAP namespaces of the service contracts: the proxies in 001/WebService*/ use three different ones.
+    /// </summary>
+    static class Spazi
+    {
+        public const string ClinicRecords = "http://www.clinic-records.example/service";
+        public const string PostureService = "http://www.posture-service.example/service";
+        public const string ValbeFen = "http://www.valbeFen.com/service";
+    }
+
+    public static class ServerWorkstation
+    {
+        /// <summary>
+        /// Service name (as in the facades' endpoint path), implementation, contract.
+        /// </summary>
+        static readonly Tuple<string, Type, Type>[] Servizi =
+        {
+            Tuple.Create("Paziente", typeof(ServizioPaziente), typeof(IServizioPaziente)),
+            Tuple.Create("Utente", typeof(ServizioUtente), typeof(IServizioUtente)),
+            Tuple.Create("Esame", typeof(ServizioEsame), typeof(IServizioEsame)),
+            Tuple.Create("EsameBio", typeof(ServizioEsameBio), typeof(IServizioEsameBio)),
+            Tuple.Create("Anamnesi", typeof(ServizioAnamnesi), typeof(IServizioAnamnesi)),
+            Tuple.Create("AnamnesiSezione", typeof(ServizioAnamnesiSezione), typeof(IServizioAnamnesiSezione)),
+            Tuple.Create("AnamnesiTipologia", typeof(ServizioAnamnesiTipologia), typeof(IServizioAnamnesiTipologia)),
+            Tuple.Create("TipoEsame", typeof(ServizioTipoEsame), typeof(IServizioTipoEsame)),
+            Tuple.Create("TipoEsameBio", typeof(ServizioTipoEsameBio), typeof(IServizioTipoEsameBio)),
+            Tuple.Create("TipoEsameProcedura", typeof(ServizioTipoEsameProcedura), typeof(IServizioTipoEsameProcedura)),
+            Tuple.Create("Procedura", typeof(ServizioProcedura), typeof(IServizioProcedura)),
+            Tuple.Create("Muscolo", typeof(ServizioMuscolo), typeof(IServizioMuscolo)),
+            Tuple.Create("Licenza", typeof(ServizioLicenza), typeof(IServizioLicenza)),
+            Tuple.Create("Versione", typeof(ServizioVersione), typeof(IServizioVersione)),
+        };
+
+        /// <summary>
+        /// Opens every service under urlBase (which ends with '/'); the caller closes the hosts.
+        /// </summary>
+        public static List<ServiceHost> Avvia(string urlBase)
+        {
+            var hosts = new List<ServiceHost>();
+            foreach (var s in Servizi)
+            {
+                var host = new ServiceHost(s.Item2, new Uri(urlBase + "Service" + s.Item1 + "/"));
+                var binding = new BasicHttpBinding();
+                // Same limits as the facades' proxies: photos and sample blobs exceed the defaults.
+                ValbeFen.Uty.ImpostaParametriWebService(binding, host.AddServiceEndpoint(s.Item3, binding, "basic"));
+                host.Open();
+                hosts.Add(host);
+            }
+            return hosts;
+        }
+
+        /// <summary>
+        /// Entity list to proxy list item by item; unlike the facades' list converters an empty list stays
+        /// an empty list, as the local layer returns it.
+        /// </summary>
+        internal static List<W> Lista<E, W>(List<E> lista, Converter<E, W> converti)
+        {
+            return lista == null ? null : lista.ConvertAll(converti);
+        }
+    }
+}
