@@ -1,7 +1,7 @@
 // Stand-in for the outside library Microsoft.WindowsMobile.SharedSource.Bluetooth, with only the
 // members that 002/ComunicaBT calls. The "paired device" is the force-platform stand-in
 // (stubs/PedanaSimulator) reached over TCP: setting VALBEFEN_PEDANA_TCP = "[name@]host:port"
-// (default "127.0.0.1:47015", name "Pedana"). The device is listed only while something accepts
+// (default "127.0.0.1:47015"; name default "Lizard", the program's default DispositivoBT). The device is listed only while something accepts
 // at that address; BluetoothDevice.Connect returns the NetworkStream of a TCP connection to it.
 using System;
 using System.Collections.Generic;
@@ -19,7 +19,7 @@ namespace Microsoft.WindowsMobile.SharedSource.Bluetooth
     public class BluetoothRadio
     {
         public const string Impostazione = "VALBEFEN_PEDANA_TCP";
-        public const string NomePredefinito = "Pedana";
+        public const string NomePredefinito = "Lizard";
         public const int PortaPredefinita = 47015;
         const int AttesaProva_ms = 1000;
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using ValbeFen.Data;
 using ValbeFen.Entita;
 using Xunit;
@@ -74,6 +75,10 @@ namespace ValbeFen.Tests
             secondo.CODESAME = "STAB_OC";
             Assert.Equal(2, Istanze._DMEsame.CreaNuovoEsame(secondo).IDESAME);
 
+            // Newest first: limit = page size, offset = exams skipped.
+            Assert.Equal(new[] { 2, 1 }, Istanze._DMEsame.LeggiUltimiEsami(idPaz, 10, 0).Select(e => e.IDESAME));
+            Assert.Equal(1, Assert.Single(Istanze._DMEsame.LeggiUltimiEsami(idPaz, 1, 1)).IDESAME);
+
             Esame letto = Istanze._DMEsame.Leggi1(idPaz, 1);
             Assert.Equal(EsameStatoEnum.Completato, letto.Stato);
             Assert.Equal(MonoPodalicoEnum.Sinistra, letto.MonoPodalico);
@@ -95,7 +100,7 @@ namespace ValbeFen.Tests
             Log.RiscriviValoresuIni("Codice Studio", "a=b");
             Assert.Equal("COM7", Log.LeggiValoresuIni("COM"));
             Assert.Equal("a=b", Log.LeggiValoresuIni("Codice Studio"));
-            Assert.Single(File.ReadAllLines(Path.Combine(dir, "ValbeFen.ini")).Where(l => l.StartsWith("COM=")));
+            Assert.Single(File.ReadAllLines(Path.Combine(dir, "ValbeFen.ini")), l => l.StartsWith("COM="));
 
             // Without an ini file the plain writer writes nothing; the "Super" one creates it.
             File.Delete(Path.Combine(dir, "ValbeFen.ini"));
@@ -103,6 +108,25 @@ namespace ValbeFen.Tests
             Assert.Equal(string.Empty, Log.LeggiValoresuIni("COM"));
             Log.RiscriviValoresuIniSuper("COM", "COM3");
             Assert.Equal("COM3", Log.LeggiValoresuIni("COM"));
+        }
+
+        [Fact]
+        public void Lingua_CN_DallIni_ImpostaIlCinese()
+        {
+            var prima = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Log.RiscriviValoresuIni("Lingua", "CN");
+                Istanze.SetupLingua();
+                Assert.Equal("zh-CN", Thread.CurrentThread.CurrentCulture.Name);
+                Assert.Equal("zh-CN", Lingue.Culture.Name);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = prima;
+                Log.RiscriviValoresuIni("Lingua", "IT");
+                Istanze.SetupLingua();
+            }
         }
     }
 }

@@ -20,6 +20,9 @@ namespace ValbeFen.Tests
     /// </summary>
     public static class TestDb
     {
+        static string cwdOriginale;
+        static string cartella;
+
         public static string Nuovo()
         {
             return Nuovo(0);
@@ -29,8 +32,11 @@ namespace ValbeFen.Tests
         public static string Nuovo(int tipoHardware)
         {
             Chiudi();
+            if (cwdOriginale == null)
+                cwdOriginale = Environment.CurrentDirectory;
             string dir = Path.Combine(Path.GetTempPath(), "vf-test-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
+            cartella = dir;
             Istanze.isMono = true;
             Istanze.PathDati = dir;
             Environment.CurrentDirectory = dir;
@@ -42,8 +48,8 @@ namespace ValbeFen.Tests
         }
 
         /// <summary>
-        /// Closes the shared connections, leaves extern mode and forgets the selections, so the
-        /// next test can open another file.
+        /// Closes the shared connections, leaves extern mode, forgets the selections, gives back the
+        /// working directory and deletes the data folder, so the next test can open another file.
         /// </summary>
         public static void Chiudi()
         {
@@ -53,6 +59,13 @@ namespace ValbeFen.Tests
             Istanze.IstanzaUtente = null;
             Istanze.IstanzaPaziente = null;
             Istanze.IstanzaEsame = null;
+            if (cwdOriginale != null)
+                Environment.CurrentDirectory = cwdOriginale;
+            if (cartella != null)
+            {
+                try { Directory.Delete(cartella, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
+                cartella = null;
+            }
         }
     }
 }

@@ -47,7 +47,8 @@ namespace ValbeFen.Tests.Display
         static void SuThreadUI(Action corpo)
         {
             Exception errore = null;
-            Thread t = new Thread(() => { try { corpo(); } catch (Exception e) { errore = e; } });
+            // Mono starts a Forms timer only on a thread that already has a message queue: DoEvents makes it.
+            Thread t = new Thread(() => { try { Application.DoEvents(); corpo(); } catch (Exception e) { errore = e; } });
             t.SetApartmentState(ApartmentState.STA);
             t.Start();
             t.Join();
@@ -60,9 +61,9 @@ namespace ValbeFen.Tests.Display
             double[] carichi = { 10, 12, 14, 15, 9, 10 };
             SimulatorePedana sim = new SimulatorePedana { Porta = 0, Carichi = carichi, SecondiVuoto = 2.5 };
             sim.Start();
-            string dati = NuovoPaziente();
-            Environment.SetEnvironmentVariable("VALBEFEN_PEDANA_TCP", "127.0.0.1:" + sim.Porta);
-            Istanze.NomePedanaBT = "Pedana" + '\0';
+            NuovoPaziente();
+            // The paired "Bluetooth" platform: the stand-in on loopback, under the ini's device name.
+            Environment.SetEnvironmentVariable("VALBEFEN_PEDANA_TCP", Istanze.NomePedanaBT.TrimEnd('\0') + "@127.0.0.1:" + sim.Porta);
             Istanze.UseNetworkStreamBT = true;
             ComunicaPedana.IsPedanaInizializzata = false;
             try
@@ -72,8 +73,9 @@ namespace ValbeFen.Tests.Display
                     GestionePedana gp = new GestionePedana();
                     try
                     {
-                        gp.InizializzaPedana(new StatoStep());
-                        Assert.True(Attendi(gp.IsHardwareInizializzato, 20));
+                        StatoStep ss = new StatoStep();
+                        gp.InizializzaPedana(ss);
+                        Assert.True(Attendi(gp.IsHardwareInizializzato, 20), "stato " + ss.Step + " " + ss.Stato);
                         using (FormEsame f = new FormEsame(gp))
                         {
                             f.Show();
@@ -137,6 +139,30 @@ namespace ValbeFen.Tests.Display
                 Assert.Equal(rossoScuro, d.ScreenShot().GetPixel(219, 5).ToArgb());
                 Assert.NotEqual(rossoScuro, d.ScreenShot().GetPixel(219, 200).ToArgb());
                 d.DisplayClose();
+            }
+        }
+
+        [Fact]
+        public void DirectXAbilitato_SenzaAdattatore_UsaIDisplayGDI()
+        {
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            Istanze.IstanzaPaziente = null;
+            Istanze.AbilitaDirectX = true;
+            GestionePedana gp = new GestionePedana();
+            try
+            {
+                using (FormEsame f = new FormEsame(gp))
+                {
+                    Assert.False(Istanze.isDirectX);
+                    Assert.IsType<GDIDisplay>(f.DisplayPedana);
+                    Assert.IsType<GDIDisplayBaricentri>(f.DisplayBaricentri);
+                    Assert.Equal(new IDisplay[] { f.DisplayPedana, f.DisplayBaricentri }, gp.DisplayMonitor);
+                }
+            }
+            finally
+            {
+                Istanze.AbilitaDirectX = false;
+                gp.Dispose();
             }
         }
 

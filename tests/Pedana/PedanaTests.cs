@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -18,23 +17,23 @@ namespace ValbeFen.Tests.Pedana
     [Collection("Istanze")]
     public class PedanaTests
     {
-        /// <summary>What the program's start sets for the platform stand-in; returns the temp data folder.</summary>
-        static string Imposta(int porta)
+        /// <summary>A fresh data folder (ini DispositivoBT gives Istanze.NomePedanaBT) and what the program's
+        /// start sets for the platform stand-in.</summary>
+        static void Imposta(int porta)
         {
-            string dati = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "vf-pedana-" + Guid.NewGuid().ToString("N"))).FullName;
-            Istanze.PathDati = dati;
+            TestDb.Nuovo();
             Environment.SetEnvironmentVariable("VALBEFEN_PEDANA_TCP", "127.0.0.1:" + porta);
-            Istanze.NomePedanaBT = "Pedana" + '\0';
             Istanze.UseNetworkStreamBT = true;
             ComunicaPedana.IsPedanaInizializzata = false;
             ComunicaPedana.Tara = null;
-            return dati;
         }
 
-        static void Pulisci(string dati)
+        static void Pulisci()
         {
             Environment.SetEnvironmentVariable("VALBEFEN_PEDANA_TCP", null);
-            try { Directory.Delete(dati, true); } catch { }
+            ComunicaPedana.IsPedanaInizializzata = false;
+            ComunicaPedana.Tara = null;
+            TestDb.Chiudi();
         }
 
         /// <summary>Pumps the WinForms message loop (the Forms timers of GestionePedana) until cond or the deadline.</summary>
@@ -53,7 +52,7 @@ namespace ValbeFen.Tests.Pedana
         static void SuThreadUI(Action corpo)
         {
             Exception errore = null;
-            Thread t = new Thread(() => { try { corpo(); } catch (Exception e) { errore = e; } });
+            Thread t = new Thread(() => { try { Application.DoEvents(); corpo(); } catch (Exception e) { errore = e; } });
             t.SetApartmentState(ApartmentState.STA);
             t.Start();
             t.Join();
@@ -69,7 +68,7 @@ namespace ValbeFen.Tests.Pedana
             double[] carichi = { 10, 12, 14, 15, 9, 10 };
             SimulatorePedana sim = new SimulatorePedana { Porta = 0, Vuoto = vuoto, Carichi = carichi, SecondiVuoto = 2.5 };
             sim.Start();
-            string dati = Imposta(sim.Porta);
+            Imposta(sim.Porta);
             try
             {
                 SuThreadUI(() =>
@@ -101,7 +100,7 @@ namespace ValbeFen.Tests.Pedana
             finally
             {
                 sim.Stop();
-                Pulisci(dati);
+                Pulisci();
             }
         }
 
@@ -123,7 +122,7 @@ namespace ValbeFen.Tests.Pedana
                 try { while (true) { TcpClient c = server.AcceptTcpClient(); aperte.Add(c); c.GetStream().Write(flusso, 0, flusso.Length); } }
                 catch { }
             }) { IsBackground = true }.Start();
-            string dati = Imposta(((IPEndPoint)server.LocalEndpoint).Port);
+            Imposta(((IPEndPoint)server.LocalEndpoint).Port);
             ComunicaBT bt = ComunicaPedana.CreaConnessioneBT();
             try
             {
@@ -148,7 +147,7 @@ namespace ValbeFen.Tests.Pedana
                 bt.Dispose();
                 server.Stop();
                 foreach (TcpClient c in aperte) c.Close();
-                Pulisci(dati);
+                Pulisci();
             }
         }
     }

@@ -23,9 +23,11 @@ namespace ValbeFen
             this.ClientSize = new Size(420, 200);
             this.StartPosition = FormStartPosition.CenterParent;
             Button bAvvia = new Button { Text = "Avvia", Dock = DockStyle.Bottom };
+            Button bChiudi = new Button { Text = "Chiudi", Dock = DockStyle.Bottom, DialogResult = DialogResult.OK };
             bAvvia.Click += delegate { this.Esegui(); };
             this.Controls.Add(this.lStato);
             this.Controls.Add(bAvvia);
+            this.Controls.Add(bChiudi);
             this.Shown += delegate { if (this.AvvioAutomatico) this.Esegui(); };
         }
 

@@ -311,11 +311,8 @@ namespace ValbeFen
 
         void Grafici()
         {
-            if (EsameSelezionato == null)
-                return;
-#if GRAFICI
-            new FormGrafici(Istanze.IstanzaPaziente, EsameSelezionato).Show(this);
-#endif
+            if (EsameSelezionato != null)
+                new FormGrafici(Istanze.IstanzaPaziente, EsameSelezionato).Show(this);
         }
         #endregion
 

@@ -44,6 +44,8 @@ namespace ValbeFen
             pedana.DropDownItems.Add(Lingue.ConnessioneBluetooth + "...", null, delegate { new StepWizardBT(this, false, (GestionePedana)GP); Program.ApplicaPortaCOM(); });
             pedana.DropDownItems.Add(Lingue.ConnessioneSeriale + "...", null, delegate { new StepWizardSerial(this, (GestionePedana)GP); Program.ApplicaPortaCOM(); });
             ToolStripMenuItem esami = new ToolStripMenuItem("Esami");
+            esami.DropDownItems.Add("Esami pedana...", null, delegate { if (Istanze.IstanzaPaziente != null) using (FormEsame f = new FormEsame((GestionePedana)GP)) f.ShowDialog(this); });
+            esami.DropDownItems.Add("Esame occhiali...", null, delegate { if (Istanze.IstanzaPaziente != null) using (FormOcchiali f = new FormOcchiali()) f.ShowDialog(this); });
             ToolStripMenuItem licenza = new ToolStripMenuItem("Licenza", null, delegate { new StepCopiaPirata(this); Program.VerificaLicenza(); });
             this.Menu.Items.AddRange(new ToolStripItem[] { pedana, esami, licenza });
             this.MainMenuStrip = this.Menu;

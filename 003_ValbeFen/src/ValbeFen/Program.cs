@@ -46,6 +46,7 @@ namespace ValbeFen
         internal static void Avvia(string pathDati)
         {
             Istanze.isMono = Type.GetType("Mono.Runtime") != null;
+            Istanze.UseNetworkStreamBT = Istanze.isMono;
             Istanze.PathDati = pathDati.TrimEnd(Path.DirectorySeparatorChar);
             Environment.CurrentDirectory = Istanze.PathDati;
             string ini = Path.Combine(Istanze.PathDati, "ValbeFen.ini");

@@ -171,7 +171,7 @@ namespace ValbeFen
             }
             else if (this.Passo == 20)
             {
-                this.FGS.SetTitolo(Lingue.WBT_1);
+                this.FGS.SetTitolo(Lingue.WSerial_1);
                 this.FGS.SetSottoTitolo(Lingue.WBT_9);
                 this.FGS.SetDescrizione(Lingue.WBT_10);
                 this.FGS.SetImmagine(Risorse.ok);
