@@ -43,7 +43,7 @@ namespace ValbeFen
             Text = "Esame" + (paz != null ? " - " + paz.Cognome + " " + paz.Nome : string.Empty);
             ClientSize = new Size(956, 505);
             FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
+            StartPosition = FormStartPosition.CenterScreen;
 
             cbTipoEsame.SetBounds(10, 12, 300, 24);
             cbTipoEsame.DropDownStyle = ComboBoxStyle.DropDownList;

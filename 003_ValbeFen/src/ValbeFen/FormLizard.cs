@@ -22,7 +22,7 @@ namespace ValbeFen
 
         internal readonly MenuStrip Menu = new MenuStrip();
         internal readonly TextBox tbCerca = new TextBox();
-        internal readonly ListBox lbPazienti = new ListBox();
+        internal readonly ListBox lbPazienti = new ListBox { FormattingEnabled = true };
         internal readonly TextBox tbNome = new TextBox();
         internal readonly TextBox tbCognome = new TextBox();
         internal readonly ComboBox cbSesso = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
@@ -35,7 +35,7 @@ namespace ValbeFen
 
         public FormLizard()
         {
-            this.Text = "ValbeFen - " + Istanze.IstanzaUtente.Username + (Istanze.isGenuine ? string.Empty : " - DEMO (" + Program.GiorniDemoRimasti() + ")");
+            this.Text = "ValbeFen - " + Istanze.IstanzaUtente.Username;
             this.ClientSize = new Size(760, 480);
 
             ToolStripMenuItem pedana = new ToolStripMenuItem("Pedana");
@@ -77,7 +77,7 @@ namespace ValbeFen
             gbNuovo.Controls.Add(bNuovo);
 
             StatusStrip stato = new StatusStrip();
-            stato.Items.AddRange(new ToolStripItem[] { this.lPaziente, this.lPedana });
+            stato.Items.AddRange(new ToolStripItem[] { this.lPaziente, this.lPedana, new ToolStripStatusLabel(Istanze.isGenuine ? string.Empty : "DEMO (" + Program.GiorniDemoRimasti() + ")") });
             this.lPaziente.Text = "Nessun paziente selezionato";
             this.lPedana.Text = "Pedana: non connessa";
             this.Controls.AddRange(new Control[] { gbPazienti, gbNuovo, stato, this.Menu });
