@@ -12,6 +12,7 @@ using ValbeFen.Entita;
 using ValbeFen.Interfaces;
 using ValbeFen.Pedana;
 using Xunit;
+using static ValbeFen.Tests.UI;
 
 namespace ValbeFen.Tests.Display
 {
@@ -31,29 +32,7 @@ namespace ValbeFen.Tests.Display
             return dati;
         }
 
-        /// <summary>Pumps the message loop (Forms timers, Invoke from the player thread) until cond or the deadline.</summary>
-        static bool Attendi(Func<bool> cond, double secondi)
-        {
-            DateTime fine = DateTime.Now.AddSeconds(secondi);
-            while (!cond())
-            {
-                if (DateTime.Now > fine) return false;
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            return true;
-        }
 
-        static void SuThreadUI(Action corpo)
-        {
-            Exception errore = null;
-            // Mono starts a Forms timer only on a thread that already has a message queue: DoEvents makes it.
-            Thread t = new Thread(() => { try { Application.DoEvents(); corpo(); } catch (Exception e) { errore = e; } });
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
-            t.Join();
-            if (errore != null) throw new Exception("UI thread", errore);
-        }
 
         [Fact]
         public void Esegui_RegistraSulSimulatore_SalvaDurataPerHzPesateConICarichi()

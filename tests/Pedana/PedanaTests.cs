@@ -10,6 +10,7 @@ using ValbeFen.Data;
 using ValbeFen.Entita;
 using ValbeFen.Pedana;
 using Xunit;
+using static ValbeFen.Tests.UI;
 
 namespace ValbeFen.Tests.Pedana
 {
@@ -36,28 +37,7 @@ namespace ValbeFen.Tests.Pedana
             TestDb.Chiudi();
         }
 
-        /// <summary>Pumps the WinForms message loop (the Forms timers of GestionePedana) until cond or the deadline.</summary>
-        static bool Attendi(Func<bool> cond, double secondi)
-        {
-            DateTime fine = DateTime.Now.AddSeconds(secondi);
-            while (!cond())
-            {
-                if (DateTime.Now > fine) return false;
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            return true;
-        }
 
-        static void SuThreadUI(Action corpo)
-        {
-            Exception errore = null;
-            Thread t = new Thread(() => { try { Application.DoEvents(); corpo(); } catch (Exception e) { errore = e; } });
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
-            t.Join();
-            if (errore != null) throw new Exception("UI thread", errore);
-        }
 
         static double[] Valori(Pesata p) { return new[] { p.S1, p.S2, p.S3, p.D1, p.D2, p.D3 }; }
 
