@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.ServiceModel;
+using System.Threading;
 using ValbeFen.Service2026;
 
 namespace Servizio2026Server
@@ -74,7 +75,14 @@ namespace Servizio2026Server
         {
             var host = new ServiceHost(new Servizio2026(fileDati), new Uri(url));
             host.AddServiceEndpoint(typeof(IServizio2026), new BasicHttpBinding(), "");
-            host.Open();
+            // Mono's ServiceHost.Open leaves an ambient TransactionScope on the opening thread (completed at
+            // Close, never disposed), which breaks later SQLite connections on that thread: open it elsewhere.
+            Exception errore = null;
+            var t = new Thread(() => { try { host.Open(); } catch (Exception e) { errore = e; } });
+            t.Start();
+            t.Join();
+            if (errore != null)
+                throw errore;
             return host;
         }
     }

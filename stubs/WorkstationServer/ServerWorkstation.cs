@@ -16,7 +16,7 @@ namespace WorkstationServer
         public const string ValbeFen = "http://www.valbeFen.com/service";
     }
 
-    public static class ServerWorkstation
+    static class ServerWorkstation
     {
         /// <summary>
         /// Service name (as in the facades' endpoint path), implementation, contract.
@@ -40,11 +40,10 @@ namespace WorkstationServer
         };
 
         /// <summary>
-        /// Opens every service under urlBase (which ends with '/'); the caller closes the hosts.
+        /// Opens every service under urlBase (which ends with '/'); they stay open until the process ends.
         /// </summary>
-        public static List<ServiceHost> Avvia(string urlBase)
+        public static void Avvia(string urlBase)
         {
-            var hosts = new List<ServiceHost>();
             foreach (var s in Servizi)
             {
                 var host = new ServiceHost(s.Item2, new Uri(urlBase + "Service" + s.Item1 + "/"));
@@ -52,9 +51,7 @@ namespace WorkstationServer
                 // Same limits as the facades' proxies: photos and sample blobs exceed the defaults.
                 ValbeFen.Uty.ImpostaParametriWebService(binding, host.AddServiceEndpoint(s.Item3, binding, "basic"));
                 host.Open();
-                hosts.Add(host);
             }
-            return hosts;
         }
 
         /// <summary>

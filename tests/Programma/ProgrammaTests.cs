@@ -72,6 +72,7 @@ namespace ValbeFen.Tests
             Program.Avvia(dir);
             Assert.True(File.Exists(Path.Combine(dir, "Data", "LizardDB.sdb")));
             Assert.Equal("Lizard", Log.LeggiValoresuIni("DispositivoBT"));
+            Assert.Equal("http://127.0.0.1:8089/", Istanze.Url_Workstation);
             Assert.Equal("Lizard\0", Istanze.NomePedanaBT);
             Assert.NotEmpty(Istanze.IstanzaTipoEsami);
             Assert.Equal(0, Istanze._DMUtente.LeggiTuttoCount());

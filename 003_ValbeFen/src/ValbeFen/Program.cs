@@ -3,9 +3,11 @@ namespace ValbeFen
     using System;
     using System.Globalization;
     using System.IO;
+    using System.ServiceModel;
     using System.Threading;
     using System.Windows.Forms;
     using ValbeFen.Data;
+    using ValbeFen.Entita;
     using ValbeFen.Pedana;
 
     /// <summary>
@@ -17,10 +19,22 @@ namespace ValbeFen
         private static void Main()
         {
             Application.EnableVisualStyles();
-            Avvia(AppDomain.CurrentDomain.BaseDirectory);
+            try
+            {
+                Avvia(AppDomain.CurrentDomain.BaseDirectory);
+            }
+            catch (CommunicationException ex)
+            {
+                MessageBox.Show(Istanze.Url_Workstation + "\r\n" + ex.Message, "ValbeFen");
+                return;
+            }
             FormLizard.GP = new GestionePedana();
             if (Istanze._DMUtente.LeggiTuttoCount() == 0)
                 new StepWizardBenvenuto(null);
+            // In workgroup mode the welcome wizard keeps the first user in the ini: it goes to the workstation here.
+            string[] utente = Log.LeggiValoresuIni("USRTMP").Split(new[] { "@@@@@" }, StringSplitOptions.None);
+            if (Istanze.isLizardWorkgroup && utente.Length == 2 && Istanze._DMUtente.LeggiCercaUsername(utente[0]) == null)
+                Istanze._DMUtente.Insert(new Utente { Username = utente[0], Password = utente[1] });
             ApplicaPortaCOM();
             if (Istanze.isCopiaPirata != 0 || Istanze.IsLicenzaPirata())
             {
@@ -51,7 +65,12 @@ namespace ValbeFen
             Environment.CurrentDirectory = Istanze.PathDati;
             string ini = Path.Combine(Istanze.PathDati, "ValbeFen.ini");
             if (!File.Exists(ini) || new FileInfo(ini).Length == 0)
+            {
                 Log.RiscriviValoresuIniSuper("DispositivoBT", Istanze.NomePedanaBT.TrimEnd('\0'));
+                // The services are looked for on this machine; without these keys the code's own addresses apply.
+                Log.RiscriviValoresuIni("Url_Workstation", "http://127.0.0.1:8089/");
+                Log.RiscriviValoresuIni("UrlServizio2026", "http://127.0.0.1:8090/Servizio2026.asmx");
+            }
             Directory.CreateDirectory(Path.Combine(Istanze.PathDati, "Data"));
             DBSchema.CreaSeMancante(Istanze.PathDati);
             Istanze.isLizardWorkgroup = Log.LeggiValoresuIni("Workgroup") == "True";
