@@ -61,6 +61,8 @@ namespace ValbeFen
             Pulsante(bChiudi, "Chiudi", 745, 470, (s, e) => ChiudiPlayer());
             Pulsante(bGrafici, "Grafici", 856, 470, (s, e) => Grafici());
             Controls.AddRange(new Control[] { cbTipoEsame, lStato, pbPedana, pbBaricentri, lbEsami });
+            // In the manual-position game the operator places each target with a click on the platform view.
+            pbPedana.MouseClick += (s, e) => (Istanze.IstanzaEsame as EsameBioPosizioneManuale)?.AggiungiBersaglioPosizioneAssoluta(e.X, e.Y);
 
             CreaDisplay(false);
             CaricaTipiEsame();
