@@ -74,7 +74,9 @@ namespace Servizio2026Server
         public static ServiceHost Avvia(string url, string fileDati)
         {
             var host = new ServiceHost(new Servizio2026(fileDati), new Uri(url));
-            host.AddServiceEndpoint(typeof(IServizio2026), new BasicHttpBinding(), "");
+            // Exact host: Mono listens on the url's address (loopback) only; the help page would take every interface.
+            host.Description.Behaviors.Find<System.ServiceModel.Description.ServiceDebugBehavior>().HttpHelpPageEnabled = false;
+            host.AddServiceEndpoint(typeof(IServizio2026), new BasicHttpBinding { HostNameComparisonMode = HostNameComparisonMode.Exact }, "");
             // Mono's ServiceHost.Open leaves an ambient TransactionScope on the opening thread (completed at
             // Close, never disposed), which breaks later SQLite connections on that thread: open it elsewhere.
             Exception errore = null;

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;
+using System.ServiceModel.Description;
 
 namespace WorkstationServer
 {
@@ -47,7 +48,10 @@ namespace WorkstationServer
             foreach (var s in Servizi)
             {
                 var host = new ServiceHost(s.Item2, new Uri(urlBase + "Service" + s.Item1 + "/"));
-                var binding = new BasicHttpBinding();
+                // Exact host: Mono then listens on the address of urlBase (loopback), not on every interface;
+                // the help page, on a wildcard binding of its own, would claim the same port on all of them.
+                host.Description.Behaviors.Find<ServiceDebugBehavior>().HttpHelpPageEnabled = false;
+                var binding = new BasicHttpBinding { HostNameComparisonMode = HostNameComparisonMode.Exact };
                 // Same limits as the facades' proxies: photos and sample blobs exceed the defaults.
                 ValbeFen.Uty.ImpostaParametriWebService(binding, host.AddServiceEndpoint(s.Item3, binding, "basic"));
                 host.Open();

@@ -93,6 +93,12 @@ namespace ValbeFen.Tests
             Assert.Equal(pesate[123].S2, letto.ListaPesate[123].S2);
             Assert.Equal(1, new DMEsame().LeggiTuttoCount(p.IDPAZIENTE));
 
+            // A bio exam saved as the exam window does, listed back with its game's type (exam window list).
+            EsameBio bio = Istanze._DMEsameBio.CreaNuovoEsameIstanza(Istanze.IDSTUDIO, p.IDPAZIENTE, 30000, "BIOPOS");
+            bio.CODESAME = "BIOPOS";
+            Assert.NotNull(Istanze._DMEsameBio.CreaNuovoEsame(bio));
+            Assert.Equal("BIOPOS", Assert.IsType<EsameBioPostura>(Assert.Single(new DMEsameBio().LeggiTutto(p.IDPAZIENTE))).CODESAME);
+
             // The records live in the server's file, not in this machine's.
             Istanze.isLizardWorkgroup = false;
             Assert.Empty(new DMPaziente().LeggiCercaCognome(1, "verdi"));

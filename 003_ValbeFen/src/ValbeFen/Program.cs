@@ -18,6 +18,9 @@ namespace ValbeFen
         [STAThread]
         private static void Main()
         {
+            // The workgroup web services are called synchronously from this thread; under Mono a call made with the
+            // forms' synchronization context installed can wait for a continuation posted back here until it times out.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
             Application.EnableVisualStyles();
             try
             {
