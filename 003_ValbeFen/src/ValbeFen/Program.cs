@@ -77,8 +77,9 @@ namespace ValbeFen
             Directory.CreateDirectory(Path.Combine(Istanze.PathDati, "Data"));
             DBSchema.CreaSeMancante(Istanze.PathDati);
             Istanze.isLizardWorkgroup = Log.LeggiValoresuIni("Workgroup") == "True";
-            if (Log.LeggiValoresuIni("Url_Workstation").Length > 0)
-                Istanze.Url_Workstation = Log.LeggiValoresuIni("Url_Workstation");
+            string urlWorkstation = Log.LeggiValoresuIni("Url_Workstation");
+            if (urlWorkstation.Length > 0)
+                Istanze.Url_Workstation = urlWorkstation;
             Istanze.SetupLingua();
             VerificaLicenza();
             Istanze.Startup(0);
