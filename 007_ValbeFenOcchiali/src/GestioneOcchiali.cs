@@ -184,10 +184,7 @@ namespace ValbeFen.Occhiali
             List<PesataOcchiale> tmp = new List<PesataOcchiale>();
             lock (oListaLock)
             {
-                // This copies the live list, not the exam list, so the saved exam holds every
-                // reading taken since the last reset, including the readings from before recording
-                // started.
-                foreach (PesataOcchiale p in ListaPesateAcquisizione)
+                foreach (PesataOcchiale p in ListaPesateAcquisizioneEsameRec)
                 {
                     tmp.Add(p);
                 }

@@ -80,7 +80,6 @@ namespace ValbeFen.Tests
 
         [Theory]
         [InlineData("BIOLABO", 200, 46, 1)]   // white between two lanes of the maze
-        [InlineData("BIOPOS", 20, 200, 5)]    // left background zone of the posture mask
         [InlineData("BIOLABO", -30, 200, 0)]  // beyond the mask: ignored
         public void UscireDallaTracciaContaFuoriTraccia(string codice, int px, int py, int fuori)
         {

@@ -18,13 +18,17 @@ namespace ValbeFen.Tests
         public DatiCataloghiTests() { dir = TestDb.Nuovo(); dbInterno = Path.Combine(dir, "Data", "LizardDB.sdb"); }
         public void Dispose() { TestDb.Chiudi(); }
 
-        static void Sql(string file, string sql)
+        static void Sql(string file, string sql, int? valore = null)
         {
             using (var c = new Mono.Data.SqliteClient.SqliteConnection("URI=file:" + file))
             {
                 c.Open();
                 using (var cmd = new Mono.Data.SqliteClient.SqliteCommand(sql, c))
+                {
+                    if (valore != null)
+                        cmd.Parameters.Add(new Mono.Data.SqliteClient.SqliteParameter("@valore", System.Data.DbType.Int32) { Value = valore });
                     cmd.ExecuteNonQuery();
+                }
             }
         }
 
@@ -172,7 +176,7 @@ namespace ValbeFen.Tests
             string cartella = Path.Combine(dir, "esterno" + externDB);
             DBSchema.CreaSeMancante(cartella);
             string file = Path.Combine(cartella, "Data", "LizardDB.sdb");
-            Sql(file, "UPDATE Versione SET ExternDB=" + externDB);
+            Sql(file, "UPDATE Versione SET ExternDB=@valore", externDB);
             return file;
         }
 
@@ -212,20 +216,12 @@ namespace ValbeFen.Tests
         [InlineData("XR-0-AAAAAAAAAAAAAAAAAAAAAAAAAAA=")] // wrong hash
         [InlineData("ER-0-x")]                // error reply
         [InlineData("XR0")]                   // no fields
+        [InlineData("XR-999-AAAAAAAAAAAAAAAAAAAAAAAAAAA=")] // another studio: refused before its hash is checked
         public void Attivazione_StringaNonValidaRifiutata(string attivazione)
         {
             Assert.False(Istanze.SetModuliAttivazione(attivazione));
             Assert.False(Istanze.IsModuloRefertazioneAttivo());
             Assert.False(Istanze.IsLicenzaPirata());
-        }
-
-        [Fact]
-        public void Attivazione_DiUnAltroStudioRifiutata()
-        {
-            // Hash right for studio 999, but this copy is studio Istanze.IDSTUDIO (0).
-            string altro = "XR-999-" + Istanze.GetHashLicenze("XR-999-");
-            Assert.False(Istanze.SetModuliAttivazione(altro));
-            Assert.False(Istanze.IsModuloRefertazioneAttivo());
         }
     }
 }

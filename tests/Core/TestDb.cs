@@ -25,12 +25,6 @@ namespace ValbeFen.Tests
 
         public static string Nuovo()
         {
-            return Nuovo(0);
-        }
-
-        /// <param name="tipoHardware">0 platform, 1 glasses (selects the exam types loaded).</param>
-        public static string Nuovo(int tipoHardware)
-        {
             Chiudi();
             if (cwdOriginale == null)
                 cwdOriginale = Environment.CurrentDirectory;
@@ -43,7 +37,7 @@ namespace ValbeFen.Tests
             Log.RiscriviValoresuIniSuper("Lingua", "IT");
             Log.RiscriviValoresuIni("DispositivoBT", "Lizard");
             DBSchema.CreaSeMancante(dir);
-            Istanze.Startup(tipoHardware);
+            Istanze.Startup(0);
             return dir;
         }
 

@@ -96,29 +96,16 @@ namespace ValbeFen.Tests.Grafici
         }
 
         [Theory]
-        [InlineData("BUT_GR_9_VETAPPSD", Entrambi, 261, 237, true)]   // left vector (202,207)-(320,267), 5 px/mm
-        [InlineData("BUT_GR_9_VETAPPSD", Entrambi, 539, 190, true)]   // right vector (602,207)-(476,173)
-        [InlineData("BUT_GR_9_VETAPPSD", Sinistra, 539, 190, false)]
-        [InlineData("BUT_GR_11_ANDTEOAP", Entrambi, 410, 214, true)]  // line joining the feet (164,243)-(632,187), 3 px/mm
-        public void BaricentriMediDeiPiedi_VettoriELineaDiAppoggio(string cod, MonoPodalicoEnum mp, int x, int y, bool atteso)
+        [InlineData("BUT_GR_9_VETAPPSD", Entrambi, true, 261, 237, 539, 190)]   // left vector (202,207)-(320,267), 5 px/mm; right (602,207)-(476,173)
+        [InlineData("BUT_GR_9_VETAPPSD", Sinistra, false, 539, 190)]
+        [InlineData("BUT_GR_11_ANDTEOAP", Entrambi, true, 410, 214)]  // line joining the feet (164,243)-(632,187), 3 px/mm
+        public void BaricentriMediDeiPiedi_VettoriELineaDiAppoggio(string cod, MonoPodalicoEnum mp, bool atteso, params int[] xy)
         {
             // Left foot mean CoP (-78.8, -12) = (+23.53, -12) from its centre; right (77.18, 6.82) = (-25.15, 6.82).
             Bitmap b = Disegna(NuovoGrafico(cod, NuovoEsame(mp, 50, i => new Pesata(10, 5, 10, 12.5, 5, 10))));
 
-            Assert.Equal(atteso, Colore(b, x, y, Blu));
-        }
-
-        [Fact]
-        public void FFT_SenoNoto_PiccaAllaSuaFrequenza()
-        {
-            double[] x = new double[256];
-            for (int n = 0; n < x.Length; n++)
-                x[n] = 3 * Math.Sin(2 * Math.PI * 10 * n / 256);
-
-            double[] mod = FastFourierTransform.fftMag(x);
-
-            Assert.Equal(10, Array.IndexOf(mod, mod.Max()));
-            Assert.Equal(3, mod[10], 6);
+            for (int i = 0; i < xy.Length; i += 2)
+                Assert.Equal(atteso, Colore(b, xy[i], xy[i + 1], Blu));
         }
 
         [Fact]

@@ -72,7 +72,7 @@ namespace ValbeFen.Tests
             Program.Avvia(dir);
             Assert.True(File.Exists(Path.Combine(dir, "Data", "LizardDB.sdb")));
             Assert.Equal("Lizard", Log.LeggiValoresuIni("DispositivoBT"));
-            Assert.Equal("http://127.0.0.1:8089/", Istanze.Url_Workstation);
+            Assert.Equal(string.Empty, Log.LeggiValoresuIni("UrlServizio2026"));   // the service's own address applies
             Assert.Equal("Lizard\0", Istanze.NomePedanaBT);
             Assert.NotEmpty(Istanze.IstanzaTipoEsami);
             Assert.Equal(0, Istanze._DMUtente.LeggiTuttoCount());
@@ -129,7 +129,7 @@ namespace ValbeFen.Tests
             Program.VerificaLicenza();
             Assert.False(Istanze.isGenuine);
             Assert.Equal(0, Istanze.isCopiaPirata);      // no key: demo
-            Assert.True(Program.GiorniDemoRimasti() <= Istanze.GiorniDemo);
+            Assert.Equal(Istanze.GiorniDemo, Program.GiorniDemoRimasti());   // a fresh ini starts the demo today
 
             const string chiave = "A01-77-88-99-65-66";
             try
@@ -150,6 +150,11 @@ namespace ValbeFen.Tests
             {
                 using (RegistryKey k = Registry.CurrentUser.OpenSubKey("Software\\ValbeFen", true))
                     k?.DeleteValue("ProductKey", false);
+                using (RegistryKey k = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Terminal Server Client", true))
+                {
+                    k?.DeleteValue("Boot", false);
+                    k?.DeleteValue("Cai", false);
+                }
             }
         }
 

@@ -2,6 +2,6 @@ namespace ValbeFen.Entita
 {
 	public interface IGenuine
 	{
-        void InserimentoChiaveRegistro(string chiave, string nome, string valore);
+        void InserimentoChiaveReg(string chiave, string nome, string valore);
     }
 }

@@ -1,16 +1,16 @@
-using System;
-using System.Collections.Generic;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
-using ValbeFen.Data;
-using ValbeFen.Display;
-using ValbeFen.Entita;
-using ValbeFen.Interfaces;
-using ValbeFen.Pedana;
-
 namespace ValbeFen
 {
+    using System;
+    using System.Collections.Generic;
+    using System.Drawing;
+    using System.Linq;
+    using System.Windows.Forms;
+    using ValbeFen.Data;
+    using ValbeFen.Display;
+    using ValbeFen.Entita;
+    using ValbeFen.Interfaces;
+    using ValbeFen.Pedana;
+
     /// <summary>
     /// Finestra esame del paziente selezionato (Istanze.IstanzaPaziente): esegue un esame della pedana
     /// (o di biofeedback) mostrandolo dal vivo sul display, elenca gli esami salvati e ne riproduce uno.
@@ -38,36 +38,36 @@ namespace ValbeFen
 
         public FormEsame(GestionePedana gp)
         {
-            GP = gp;
+            this.GP = gp;
             Paziente paz = Istanze.IstanzaPaziente;
-            Text = "Esame" + (paz != null ? " - " + paz.Cognome + " " + paz.Nome : string.Empty);
-            ClientSize = new Size(956, 505);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterScreen;
+            this.Text = "Esame" + (paz != null ? " - " + paz.Cognome + " " + paz.Nome : string.Empty);
+            this.ClientSize = new Size(956, 505);
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.StartPosition = FormStartPosition.CenterScreen;
 
-            cbTipoEsame.SetBounds(10, 12, 300, 24);
-            cbTipoEsame.DropDownStyle = ComboBoxStyle.DropDownList;
-            Pulsante(bEsegui, "Esegui", 320, 10, (s, e) => Esegui());
-            Pulsante(bFerma, "Ferma", 410, 10, (s, e) => GP.FermaEsecuzioneEsame());
-            Pulsante(bAnnulla, "Annulla", 500, 10, (s, e) => Annulla());
-            lStato.SetBounds(600, 14, 350, 24);
-            pbPedana.SetBounds(10, 45, 438, 450);
-            pbBaricentri.SetBounds(460, 45, 486, 266);
-            lbEsami.SetBounds(460, 320, 486, 140);
-            lbEsami.SelectedIndexChanged += (s, e) => AbilitaComandi(false);
-            Pulsante(bPlay, "Play", 460, 470, (s, e) => Play());
-            Pulsante(bPausa, "Pausa", 555, 470, (s, e) => GP.PlayerPause());
-            Pulsante(bReset, "Reset", 650, 470, (s, e) => { GP.PlayerReset(); EsameInPlay = null; });
-            Pulsante(bChiudi, "Chiudi", 745, 470, (s, e) => ChiudiPlayer());
-            Pulsante(bGrafici, "Grafici", 856, 470, (s, e) => Grafici());
-            Controls.AddRange(new Control[] { cbTipoEsame, lStato, pbPedana, pbBaricentri, lbEsami });
+            this.cbTipoEsame.SetBounds(10, 12, 300, 24);
+            this.cbTipoEsame.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.Pulsante(this.bEsegui, "Esegui", 320, 10, (s, e) => this.Esegui());
+            this.Pulsante(this.bFerma, "Ferma", 410, 10, (s, e) => this.GP.FermaEsecuzioneEsame());
+            this.Pulsante(this.bAnnulla, "Annulla", 500, 10, (s, e) => this.Annulla());
+            this.lStato.SetBounds(600, 14, 350, 24);
+            this.pbPedana.SetBounds(10, 45, 438, 450);
+            this.pbBaricentri.SetBounds(460, 45, 486, 266);
+            this.lbEsami.SetBounds(460, 320, 486, 140);
+            this.lbEsami.SelectedIndexChanged += (s, e) => this.AbilitaComandi(false);
+            this.Pulsante(this.bPlay, "Play", 460, 470, (s, e) => this.Play());
+            this.Pulsante(this.bPausa, "Pausa", 555, 470, (s, e) => this.GP.PlayerPause());
+            this.Pulsante(this.bReset, "Reset", 650, 470, (s, e) => { this.GP.PlayerReset(); this.EsameInPlay = null; });
+            this.Pulsante(this.bChiudi, "Chiudi", 745, 470, (s, e) => this.ChiudiPlayer());
+            this.Pulsante(this.bGrafici, "Grafici", 856, 470, (s, e) => this.Grafici());
+            this.Controls.AddRange(new Control[] { this.cbTipoEsame, this.lStato, this.pbPedana, this.pbBaricentri, this.lbEsami });
             // In the manual-position game the operator places each target with a click on the platform view.
-            pbPedana.MouseClick += (s, e) => (Istanze.IstanzaEsame as EsameBioPosizioneManuale)?.AggiungiBersaglioPosizioneAssoluta(e.X, e.Y);
+            this.pbPedana.MouseClick += (s, e) => (Istanze.IstanzaEsame as EsameBioPosizioneManuale)?.AggiungiBersaglioPosizioneAssoluta(e.X, e.Y);
 
-            CreaDisplay(false);
-            CaricaTipiEsame();
-            CaricaEsami(null);
-            AbilitaComandi(false);
+            this.CreaDisplay(false);
+            this.CaricaTipiEsame();
+            this.CaricaEsami(null);
+            this.AbilitaComandi(false);
         }
 
         void Pulsante(Button b, string testo, int x, int y, EventHandler click)
@@ -75,7 +75,7 @@ namespace ValbeFen
             b.Text = testo;
             b.SetBounds(x, y, 85, 26);
             b.Click += click;
-            Controls.Add(b);
+            this.Controls.Add(b);
         }
 
         #region Display
@@ -104,34 +104,34 @@ namespace ValbeFen
         void CreaDisplay(bool singolo)
         {
             // The player threads walk DisplayMonitor: stop them before the list changes.
-            GP.ThreadsClose();
-            IDisplay vecchioPedana = DisplayPedana, vecchioBaricentri = DisplayBaricentri;
-            DisplayPedana = Avvia(() => new DXDisplay(pbPedana), () => new GDIDisplay(pbPedana));
+            this.GP.ThreadsClose();
+            IDisplay vecchioPedana = this.DisplayPedana, vecchioBaricentri = this.DisplayBaricentri;
+            this.DisplayPedana = Avvia(() => new DXDisplay(this.pbPedana), () => new GDIDisplay(this.pbPedana));
             if (singolo)
-                DisplayBaricentri = Avvia(() => new DXDisplayBaricentroSingolo(pbBaricentri), () => new GDIDisplayBaricentroSingolo(pbBaricentri));
+                this.DisplayBaricentri = Avvia(() => new DXDisplayBaricentroSingolo(this.pbBaricentri), () => new GDIDisplayBaricentroSingolo(this.pbBaricentri));
             else
-                DisplayBaricentri = Avvia(() => new DXDisplayBaricentri(pbBaricentri), () => new GDIDisplayBaricentri(pbBaricentri));
-            BaricentroSingolo = singolo;
-            RimuoviDisplay(vecchioPedana, vecchioBaricentri);
-            GP.DisplayMonitor.Add(DisplayPedana);
-            GP.DisplayMonitor.Add(DisplayBaricentri);
+                this.DisplayBaricentri = Avvia(() => new DXDisplayBaricentri(this.pbBaricentri), () => new GDIDisplayBaricentri(this.pbBaricentri));
+            this.BaricentroSingolo = singolo;
+            this.RimuoviDisplay(vecchioPedana, vecchioBaricentri);
+            this.GP.DisplayMonitor.Add(this.DisplayPedana);
+            this.GP.DisplayMonitor.Add(this.DisplayBaricentri);
         }
 
         void RimuoviDisplay(params IDisplay[] displays)
         {
             // A display no longer in the list was already closed by PlayerClose.
             foreach (IDisplay d in displays)
-                if (d != null && GP.DisplayMonitor.Remove(d))
+                if (d != null && this.GP.DisplayMonitor.Remove(d))
                     d.DisplayClose();
         }
 
         void PreparaDisplay(IEsame es)
         {
             bool singolo = ((Esame)es).MonoPodalico != MonoPodalicoEnum.Entrambi;
-            if (singolo != BaricentroSingolo)
-                CreaDisplay(singolo);
-            GP.ThreadsClose();
-            foreach (IDisplay d in new[] { DisplayPedana, DisplayBaricentri })
+            if (singolo != this.BaricentroSingolo)
+                this.CreaDisplay(singolo);
+            this.GP.ThreadsClose();
+            foreach (IDisplay d in new[] { this.DisplayPedana, this.DisplayBaricentri })
             {
                 d.DisplayReset();
                 d.SetupEsame(es);
@@ -147,9 +147,9 @@ namespace ValbeFen
                 tipi.AddRange(Istanze.IstanzaTipoEsami.Values.Where(t => t.Visibile && t.TipoHardware == 0).OrderBy(t => t.Ordine));
             if (Istanze.IstanzaTipoEsamiBio != null)
                 tipi.AddRange(Istanze.IstanzaTipoEsamiBio.Values.Where(t => t.TipoHardware == 0).OrderBy(t => t.Ordine));
-            cbTipoEsame.Items.AddRange(tipi.ToArray());
-            if (cbTipoEsame.Items.Count > 0)
-                cbTipoEsame.SelectedIndex = 0;
+            this.cbTipoEsame.Items.AddRange(tipi.ToArray());
+            if (this.cbTipoEsame.Items.Count > 0)
+                this.cbTipoEsame.SelectedIndex = 0;
         }
 
         /// <summary>
@@ -175,26 +175,26 @@ namespace ValbeFen
 
         internal void Esegui()
         {
-            TipoEsame t = cbTipoEsame.SelectedItem as TipoEsame;
+            TipoEsame t = this.cbTipoEsame.SelectedItem as TipoEsame;
             if (t == null || Istanze.IstanzaPaziente == null)
                 return;
             Esame es = NuovoEsame(t);
-            EsameInPlay = null;
-            PreparaDisplay(es);
+            this.EsameInPlay = null;
+            this.PreparaDisplay(es);
             Istanze.SelezionaEsame(es);
-            SS = new StatoStep();
-            SS.StatoUpdate += StatoEsame;
-            ContoAllaRovescia = 6;
-            AbilitaComandi(true);
-            lStato.Text = "Avvio esame...";
-            GP.EseguiEsame(SS);
+            this.SS = new StatoStep();
+            this.SS.StatoUpdate += this.StatoEsame;
+            this.ContoAllaRovescia = 6;
+            this.AbilitaComandi(true);
+            this.lStato.Text = "Avvio esame...";
+            this.GP.EseguiEsame(this.SS);
         }
 
         void Annulla()
         {
-            GP.AnnullaEsecuzioneEsame();
-            lStato.Text = "Esame annullato";
-            AbilitaComandi(false);
+            this.GP.AnnullaEsecuzioneEsame();
+            this.lStato.Text = "Esame annullato";
+            this.AbilitaComandi(false);
         }
 
         void StatoEsame(StatoStep s, StatoStepEventArgs e)
@@ -204,26 +204,26 @@ namespace ValbeFen
                 case 1:
                     if (s.Stato != StatoStepEnum.Terminato)
                     {
-                        lStato.Text = "Pedana non pronta: connettere e tarare la pedana";
-                        AbilitaComandi(false);
+                        this.lStato.Text = "Pedana non pronta: connettere e tarare la pedana";
+                        this.AbilitaComandi(false);
                     }
                     break;
                 case 2:
                     if (s.Stato == StatoStepEnum.InCorso)
                     {
-                        if (e.Codice == 1) ContoAllaRovescia--;
-                        lStato.Text = e.Codice == 1 ? "Inizio fra " + ContoAllaRovescia : "Salire sulla pedana...";
+                        if (e.Codice == 1) this.ContoAllaRovescia--;
+                        this.lStato.Text = e.Codice == 1 ? "Inizio fra " + this.ContoAllaRovescia : "Salire sulla pedana...";
                     }
                     break;
                 case 3:
                     if (s.Stato == StatoStepEnum.InCorso)
-                        lStato.Text = e.Codice == -1 ? "Registrazione fra 2 s" : "Registrazione: " + GP.GetDatiLetti() + " / " + GP.GetDatiDaLeggere();
+                        this.lStato.Text = e.Codice == -1 ? "Registrazione fra 2 s" : "Registrazione: " + this.GP.GetDatiLetti() + " / " + this.GP.GetDatiDaLeggere();
                     else if (s.Stato == StatoStepEnum.Terminato)
-                        lStato.Text = "Registrazione terminata";
+                        this.lStato.Text = "Registrazione terminata";
                     else if (s.Stato == StatoStepEnum.ErroreNonBloccante)
-                        lStato.Text = "Registrazione fermata";
+                        this.lStato.Text = "Registrazione fermata";
                     else if (s.Stato == StatoStepEnum.Errore)
-                        lStato.Text = "Errore di lettura " + e.Messaggio + " (" + e.Codice + ")";
+                        this.lStato.Text = "Errore di lettura " + e.Messaggio + " (" + e.Codice + ")";
                     break;
                 case 4:
                     if (s.Stato == StatoStepEnum.InCorso)
@@ -232,21 +232,21 @@ namespace ValbeFen
                         EsameBio bio = Istanze.IstanzaEsame as EsameBio;
                         if (bio != null) bio.CalcolaPunteggioFinale();
                         s.CodReturn = 1;
-                        lStato.Text = "Salvataggio...";
+                        this.lStato.Text = "Salvataggio...";
                     }
                     else if (s.Stato == StatoStepEnum.Terminato)
-                        lStato.Text = "Esame salvato";
+                        this.lStato.Text = "Esame salvato";
                     else
                     {
-                        lStato.Text = "Errore nel salvataggio dell'esame";
-                        AbilitaComandi(false);
+                        this.lStato.Text = "Errore nel salvataggio dell'esame";
+                        this.AbilitaComandi(false);
                     }
                     break;
                 case 5:
                     if (s.Stato == StatoStepEnum.Terminato)
                     {
-                        CaricaEsami(Istanze.IstanzaEsame as Esame);
-                        AbilitaComandi(false);
+                        this.CaricaEsami(Istanze.IstanzaEsame as Esame);
+                        this.AbilitaComandi(false);
                     }
                     break;
             }
@@ -260,13 +260,13 @@ namespace ValbeFen
             public Esame Esame;
             public override string ToString()
             {
-                return Esame.DataStringShortConOrario + "   " + Esame.TipoEsameConStudio + "   " + Esame.DurataString;
+                return this.Esame.DataStringShortConOrario + "   " + this.Esame.TipoEsameConStudio + "   " + this.Esame.DurataString;
             }
         }
 
         internal void CaricaEsami(Esame daSelezionare)
         {
-            lbEsami.Items.Clear();
+            this.lbEsami.Items.Clear();
             Paziente paz = Istanze.IstanzaPaziente;
             if (paz == null)
                 return;
@@ -275,64 +275,64 @@ namespace ValbeFen
             esami.AddRange(Istanze._DMEsameBio.LeggiTutto(paz.IDPAZIENTE) ?? new List<EsameBio>());
             foreach (Esame es in esami.OrderByDescending(x => x.Data))
             {
-                int i = lbEsami.Items.Add(new VoceEsame { Esame = es });
+                int i = this.lbEsami.Items.Add(new VoceEsame { Esame = es });
                 if (daSelezionare != null && es.IDESAME == daSelezionare.IDESAME && es.GetType() == daSelezionare.GetType())
-                    lbEsami.SelectedIndex = i;
+                    this.lbEsami.SelectedIndex = i;
             }
         }
 
         internal Esame EsameSelezionato
         {
-            get { VoceEsame v = lbEsami.SelectedItem as VoceEsame; return v == null ? null : v.Esame; }
+            get { VoceEsame v = this.lbEsami.SelectedItem as VoceEsame; return v == null ? null : v.Esame; }
         }
 
         internal void Play()
         {
-            Esame es = EsameSelezionato;
+            Esame es = this.EsameSelezionato;
             if (es == null)
                 return;
-            if (es != EsameInPlay || GP.FrameIndex >= GP.FrameCount)
+            if (es != this.EsameInPlay || this.GP.FrameIndex >= this.GP.FrameCount)
             {
-                PreparaDisplay(es);
+                this.PreparaDisplay(es);
                 Istanze.SelezionaEsame(es);
-                GP.PlayEsame(es);
-                GP.PlayerSeek(0);
-                GP.PlayerSetupHz(es.HzControllato, 1f);
-                EsameInPlay = es;
+                this.GP.PlayEsame(es);
+                this.GP.PlayerSeek(0);
+                this.GP.PlayerSetupHz(es.HzControllato, 1f);
+                this.EsameInPlay = es;
             }
-            GP.PlayerPlay();
+            this.GP.PlayerPlay();
         }
 
         void ChiudiPlayer()
         {
             // PlayerClose closes every display and empties the list: give the platform new ones.
-            GP.PlayerClose();
-            EsameInPlay = null;
-            CreaDisplay(BaricentroSingolo);
+            this.GP.PlayerClose();
+            this.EsameInPlay = null;
+            this.CreaDisplay(this.BaricentroSingolo);
         }
 
         void Grafici()
         {
-            if (EsameSelezionato != null)
-                new FormGrafici(Istanze.IstanzaPaziente, EsameSelezionato).Show(this);
+            if (this.EsameSelezionato != null)
+                new FormGrafici(Istanze.IstanzaPaziente, this.EsameSelezionato).Show(this);
         }
         #endregion
 
         void AbilitaComandi(bool esameInCorso)
         {
-            bool selezionato = !esameInCorso && lbEsami.SelectedItem != null;
-            bEsegui.Enabled = cbTipoEsame.Enabled = !esameInCorso;
-            bFerma.Enabled = bAnnulla.Enabled = esameInCorso;
-            bPlay.Enabled = bPausa.Enabled = bReset.Enabled = bChiudi.Enabled = bGrafici.Enabled = selezionato;
-            lbEsami.Enabled = !esameInCorso;
+            bool selezionato = !esameInCorso && this.lbEsami.SelectedItem != null;
+            this.bEsegui.Enabled = this.cbTipoEsame.Enabled = !esameInCorso;
+            this.bFerma.Enabled = this.bAnnulla.Enabled = esameInCorso;
+            this.bPlay.Enabled = this.bPausa.Enabled = this.bReset.Enabled = this.bChiudi.Enabled = this.bGrafici.Enabled = selezionato;
+            this.lbEsami.Enabled = !esameInCorso;
         }
 
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
-            if (bAnnulla.Enabled)
-                GP.AnnullaEsecuzioneEsame();
-            GP.ThreadsClose();
-            RimuoviDisplay(DisplayPedana, DisplayBaricentri);
+            if (this.bAnnulla.Enabled)
+                this.GP.AnnullaEsecuzioneEsame();
+            this.GP.ThreadsClose();
+            this.RimuoviDisplay(this.DisplayPedana, this.DisplayBaricentri);
             base.OnFormClosing(e);
         }
     }

@@ -1,14 +1,14 @@
-using System;
-using System.Collections.Generic;
-using System.Drawing;
-using System.Windows.Forms;
-using ValbeFen.Data;
-using ValbeFen.Entita;
-using ValbeFen.Occhiali;
-using ValbeFen.Pedana;
-
 namespace ValbeFen
 {
+    using System;
+    using System.Collections.Generic;
+    using System.Drawing;
+    using System.Windows.Forms;
+    using ValbeFen.Data;
+    using ValbeFen.Entita;
+    using ValbeFen.Occhiali;
+    using ValbeFen.Pedana;
+
     /// <summary>
     /// Esame con gli occhiali BLE per il paziente selezionato (Istanze.IstanzaPaziente): inizializzazione,
     /// calibrazione, registrazione con i valori in tempo reale, salvataggio, elenco e riproduzione degli esami.
@@ -27,30 +27,30 @@ namespace ValbeFen
 
         public FormOcchiali()
         {
-            Text = "Occhiali - " + (Istanze.IstanzaPaziente == null ? "" : Istanze.IstanzaPaziente.Cognome + " " + Istanze.IstanzaPaziente.Nome);
-            ClientSize = new Size(460, 420);
+            this.Text = "Occhiali - " + (Istanze.IstanzaPaziente == null ? "" : Istanze.IstanzaPaziente.Cognome + " " + Istanze.IstanzaPaziente.Nome);
+            this.ClientSize = new Size(460, 420);
 
             var pulsanti = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 70 };
-            pulsanti.Controls.Add(Pulsante("Inizializza", (s, e) => Inizializza()));
-            pulsanti.Controls.Add(Pulsante("Calibra", (s, e) => { GO.StartHardwareCalibrazione(); lblStato.Text = "Calibrazione richiesta: poi Inizializza"; }));
-            pulsanti.Controls.Add(Pulsante("Azzera angolo", (s, e) => GO.InizializzaAngolo()));
-            pulsanti.Controls.Add(Pulsante("Registra", (s, e) => Registra()));
-            pulsanti.Controls.Add(Pulsante("Stop", (s, e) => GO.FermaEsecuzioneEsameOk()));
-            pulsanti.Controls.Add(Pulsante("Annulla", (s, e) => GO.AnnullaEsecuzioneEsame()));
-            pulsanti.Controls.Add(Pulsante("Riproduci", (s, e) => Riproduci()));
+            pulsanti.Controls.Add(Pulsante("Inizializza", (s, e) => this.Inizializza()));
+            pulsanti.Controls.Add(Pulsante("Calibra", (s, e) => { this.GO.StartHardwareCalibrazione(); this.lblStato.Text = "Calibrazione richiesta: poi Inizializza"; }));
+            pulsanti.Controls.Add(Pulsante("Azzera angolo", (s, e) => this.GO.InizializzaAngolo()));
+            pulsanti.Controls.Add(Pulsante("Registra", (s, e) => this.Registra()));
+            pulsanti.Controls.Add(Pulsante("Stop", (s, e) => this.GO.FermaEsecuzioneEsameOk()));
+            pulsanti.Controls.Add(Pulsante("Annulla", (s, e) => this.GO.AnnullaEsecuzioneEsame()));
+            pulsanti.Controls.Add(Pulsante("Riproduci", (s, e) => this.Riproduci()));
 
             var colonna = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown };
-            colonna.Controls.Add(lblStato);
-            colonna.Controls.Add(lblValori);
-            colonna.Controls.Add(lstEsami);
-            Controls.Add(colonna);
-            Controls.Add(pulsanti);
+            colonna.Controls.Add(this.lblStato);
+            colonna.Controls.Add(this.lblValori);
+            colonna.Controls.Add(this.lstEsami);
+            this.Controls.Add(colonna);
+            this.Controls.Add(pulsanti);
 
-            NuovaGestione();
-            SSInit.StatoUpdate += (s, e) => lblStato.Text = "Inizializzazione: " + Descrivi(s, e);
-            TimerPlayer.Tick += TimerPlayer_Tick;
-            FormClosed += (s, e) => { TimerPlayer.Stop(); GO.Dispose(); };
-            CaricaEsami();
+            this.NuovaGestione();
+            this.SSInit.StatoUpdate += (s, e) => this.lblStato.Text = "Inizializzazione: " + Descrivi(s, e);
+            this.TimerPlayer.Tick += this.TimerPlayer_Tick;
+            this.FormClosed += (s, e) => { this.TimerPlayer.Stop(); this.GO.Dispose(); };
+            this.CaricaEsami();
         }
 
         private static Button Pulsante(string testo, EventHandler click)
@@ -62,8 +62,8 @@ namespace ValbeFen
 
         private void NuovaGestione()
         {
-            GO = new GestioneOcchiali();
-            GO.PesataVisualizzata += (s, e) => lblValori.Text = Valori(e.Pesata);
+            this.GO = new GestioneOcchiali();
+            this.GO.PesataVisualizzata += (s, e) => this.lblValori.Text = Valori(e.Pesata);
         }
 
         private static string Descrivi(StatoStep s, StatoStepEventArgs e)
@@ -82,13 +82,13 @@ namespace ValbeFen
         /// </summary>
         public void Inizializza()
         {
-            if (GO.IsHardwareConnesso())
+            if (this.GO.IsHardwareConnesso())
             {
-                GO.Dispose();
-                NuovaGestione();
+                this.GO.Dispose();
+                this.NuovaGestione();
             }
-            SSInit.Step = 0;
-            GO.InizializzaHardware(SSInit);
+            this.SSInit.Step = 0;
+            this.GO.InizializzaHardware(this.SSInit);
         }
 
         public void Registra()
@@ -100,49 +100,50 @@ namespace ValbeFen
             es.Hz = 100;
             Istanze.IstanzaEsame = es;
 
-            SSEsame = new StatoStep();
-            SSEsame.StatoUpdate += SSEsame_StatoUpdate;
-            GO.EseguiEsame(SSEsame);
+            this.SSEsame = new StatoStep();
+            this.SSEsame.StatoUpdate += this.SSEsame_StatoUpdate;
+            this.GO.EseguiEsame(this.SSEsame);
         }
 
         private void SSEsame_StatoUpdate(StatoStep s, StatoStepEventArgs e)
         {
-            lblStato.Text = "Esame: " + Descrivi(s, e);
+            this.lblStato.Text = "Esame: " + Descrivi(s, e);
             // passo 4: il salvataggio attende la risposta del chiamante
             if (s.Step == 4 && s.Stato == StatoStepEnum.InCorso)
                 s.CodReturn = 1;
             if (s.Step == 5 && s.Stato == StatoStepEnum.Terminato)
-                CaricaEsami();
+                this.CaricaEsami();
         }
 
         public void CaricaEsami()
         {
-            lstEsami.Items.Clear();
-            esami = Istanze.IstanzaPaziente == null ? new List<EsameOcchiale>() : Istanze._DMEsameOcchiale.LeggiTutto(Istanze.IstanzaPaziente.IDPAZIENTE);
-            foreach (EsameOcchiale es in esami)
-                lstEsami.Items.Add(es.IDESAME + "   " + es.DataStringShortConOrario + "   " + es.CODESAME + "   " + es.GetPesateCount() + " letture");
+            this.lstEsami.Items.Clear();
+            this.esami = Istanze.IstanzaPaziente == null ? new List<EsameOcchiale>() : Istanze._DMEsameOcchiale.LeggiTutto(Istanze.IstanzaPaziente.IDPAZIENTE);
+            foreach (EsameOcchiale es in this.esami)
+                this.lstEsami.Items.Add(es.IDESAME + "   " + es.DataStringShortConOrario + "   " + es.CODESAME + "   " + es.GetPesateCount() + " letture");
         }
 
         private void Riproduci()
         {
-            if (lstEsami.SelectedIndex < 0)
+            if (this.lstEsami.SelectedIndex < 0)
                 return;
-            EsameOcchiale es = esami[lstEsami.SelectedIndex];
-            GO.PlayerSetupHz(es.HzControllato, 1f);
-            GO.PlayEsame(es);
-            GO.PlayerPlay();
-            TimerPlayer.Start();
+            EsameOcchiale es = this.esami[this.lstEsami.SelectedIndex];
+            this.GO.PlayerSetupHz(es.HzControllato, 1f);
+            this.GO.PlayEsame(es);
+            this.GO.PlayerSeek(0);
+            this.GO.PlayerPlay();
+            this.TimerPlayer.Start();
         }
 
         private void TimerPlayer_Tick(object sender, EventArgs e)
         {
-            int i = GO.FrameIndex;
-            if (GO.ListaPesatePlaying == null || GO.FrameCount == 0)
+            int i = this.GO.FrameIndex;
+            if (this.GO.ListaPesatePlaying == null || this.GO.FrameCount == 0)
                 return;
-            lblValori.Text = Valori(GO.ListaPesatePlaying[Math.Min(i, GO.FrameCount - 1)]);
-            lblStato.Text = "Riproduzione: " + Math.Min(i + 1, GO.FrameCount) + " / " + GO.FrameCount;
-            if (!GO.IsPlaying)
-                TimerPlayer.Stop();
+            this.lblValori.Text = Valori(this.GO.ListaPesatePlaying[Math.Min(i, this.GO.FrameCount - 1)]);
+            this.lblStato.Text = "Riproduzione: " + Math.Min(i + 1, this.GO.FrameCount) + " / " + this.GO.FrameCount;
+            if (!this.GO.IsPlaying)
+                this.TimerPlayer.Stop();
         }
     }
 }

@@ -68,12 +68,7 @@ namespace ValbeFen
             Environment.CurrentDirectory = Istanze.PathDati;
             string ini = Path.Combine(Istanze.PathDati, "ValbeFen.ini");
             if (!File.Exists(ini) || new FileInfo(ini).Length == 0)
-            {
                 Log.RiscriviValoresuIniSuper("DispositivoBT", Istanze.NomePedanaBT.TrimEnd('\0'));
-                // The services are looked for on this machine; without these keys the code's own addresses apply.
-                Log.RiscriviValoresuIni("Url_Workstation", "http://127.0.0.1:8089/");
-                Log.RiscriviValoresuIni("UrlServizio2026", "http://127.0.0.1:8090/Servizio2026.asmx");
-            }
             Directory.CreateDirectory(Path.Combine(Istanze.PathDati, "Data"));
             DBSchema.CreaSeMancante(Istanze.PathDati);
             Istanze.isLizardWorkgroup = Log.LeggiValoresuIni("Workgroup") == "True";

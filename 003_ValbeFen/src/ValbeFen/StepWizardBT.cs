@@ -174,19 +174,19 @@ namespace ValbeFen
                         }
                         if (cont == 1)
                         {
-                            this.FGS.SetRB2(String.Format("{2} {0} [{1}]", new object[] { v.Sistema, v.Nome, Lingue.Utilizza }),false);
+                            this.FGS.SetRB2(String.Format("{2} {0} [{1}]", new object[] { v.Sistema, v.Nome, Lingue.Utilizza }), false);
                         }
                         if (cont == 2)
                         {
-                            this.FGS.SetRB3(String.Format("{2} {0} [{1}]", new object[] { v.Sistema, v.Nome, Lingue.Utilizza }),false);
+                            this.FGS.SetRB3(String.Format("{2} {0} [{1}]", new object[] { v.Sistema, v.Nome, Lingue.Utilizza }), false);
                         }
                         if (cont == 3)
                         {
-                            this.FGS.SetRB4(String.Format("{2} {0} [{1}]", new object[] { v.Sistema, v.Nome, Lingue.Utilizza }),false);
+                            this.FGS.SetRB4(String.Format("{2} {0} [{1}]", new object[] { v.Sistema, v.Nome, Lingue.Utilizza }), false);
                         }
                         if (cont == 4)
                         {
-                            this.FGS.SetRB5(String.Format("{2} {0} [{1}]", new object[] { v.Sistema, v.Nome, Lingue.Utilizza }),false);
+                            this.FGS.SetRB5(String.Format("{2} {0} [{1}]", new object[] { v.Sistema, v.Nome, Lingue.Utilizza }), false);
                         }
                         cont++;
                     }
