@@ -660,8 +660,8 @@ namespace ValbeFen.Pedana
         }
         
         /// <summary>
-        /// For a single-foot exam, changes the given reading in place: a Destro exam clears D1–D3
-        /// and a Sinistro exam clears S1–S3. Does nothing with no current exam or a null reading.
+        /// For a single-foot exam, changes the given reading in place, keeping the examined foot: a
+        /// Destro exam clears S1–S3 and a Sinistro exam clears D1–D3. Does nothing with no current exam or a null reading.
         /// </summary>
         internal static void OnPesataAggiunta(Pesata p)
         {
@@ -671,13 +671,13 @@ namespace ValbeFen.Pedana
             if (p == null)
                 return;
 
-            if (istanza.MonoPodalico == MonoPodalicoEnum.Destro)
+            if (istanza.MonoPodalico == MonoPodalicoEnum.Sinistro)
             {
                 p.D1 = 0;
                 p.D2 = 0;
                 p.D3 = 0;
             }
-            else if (istanza.MonoPodalico == MonoPodalicoEnum.Sinistro)
+            else if (istanza.MonoPodalico == MonoPodalicoEnum.Destro)
             {
                 p.S1 = 0;
                 p.S2 = 0;

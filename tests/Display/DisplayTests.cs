@@ -34,8 +34,10 @@ namespace ValbeFen.Tests.Display
 
 
 
-        [Fact]
-        public void Esegui_RegistraSulSimulatore_SalvaDurataPerHzPesateConICarichi()
+        [Theory]
+        [InlineData("STAB_OA", new double[] { 10, 12, 14, 15, 9, 10 })]
+        [InlineData("MONO_SX", new double[] { 10, 12, 14, 0, 0, 0 })]    // single foot: the examined (left) foot kept
+        public void Esegui_RegistraSulSimulatore_SalvaDurataPerHzPesateConICarichi(string codice, double[] attesi)
         {
             double[] carichi = { 10, 12, 14, 15, 9, 10 };
             SimulatorePedana sim = new SimulatorePedana { Porta = 0, Carichi = carichi, SecondiVuoto = 2.5 };
@@ -58,18 +60,18 @@ namespace ValbeFen.Tests.Display
                         using (FormEsame f = new FormEsame(gp))
                         {
                             f.Show();
-                            TipoEsame tipo = f.cbTipoEsame.Items.Cast<TipoEsame>().First(t => t.CODESAME == "STAB_OA");
+                            TipoEsame tipo = f.cbTipoEsame.Items.Cast<TipoEsame>().First(t => t.CODESAME == codice);
                             tipo.DurataPredefinita_ms = 2000;
                             f.cbTipoEsame.SelectedItem = tipo;
                             f.Esegui();
                             Assert.True(Attendi(() => f.EsameSelezionato != null, 30), f.lStato.Text);
 
                             Esame salvato = Istanze._DMEsame.Leggi1(Istanze.IstanzaPaziente.IDPAZIENTE, f.EsameSelezionato.IDESAME);
-                            Assert.Equal("STAB_OA", salvato.CODESAME);
+                            Assert.Equal(codice, salvato.CODESAME);
                             Assert.Equal(60, salvato.Hz);
                             Assert.InRange(salvato.ListaPesate.Count, 2000 * 60 / 1000 - 1, 2000 * 60 / 1000 + 1);
                             foreach (Pesata p in salvato.ListaPesate)
-                                Assert.Equal(carichi, new[] { p.S1, p.S2, p.S3, p.D1, p.D2, p.D3 }, new Vicino(0.05));
+                                Assert.Equal(attesi, new[] { p.S1, p.S2, p.S3, p.D1, p.D2, p.D3 }, new Vicino(0.05));
                             f.Close();
                         }
                     }

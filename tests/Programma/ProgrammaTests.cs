@@ -5,10 +5,12 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
+using PedanaSimulator;
 using ValbeFen.Data;
 using ValbeFen.Entita;
 using ValbeFen.Pedana;
 using Xunit;
+using static ValbeFen.Tests.UI;
 
 namespace ValbeFen.Tests
 {
@@ -198,6 +200,62 @@ namespace ValbeFen.Tests
             Assert.Equal(180, sel.Altezza_cm);
             Assert.Equal(72500, sel.Peso_g);
             Assert.Equal(sel.IDPAZIENTE, Istanze._DMPaziente.LeggiCercaCognome(sel.IDUTENTE, "ross").Single().IDPAZIENTE);
+        }
+
+        [Fact]
+        public void ConnettiETara_OgniVoltaTaraDiNuovo_PoiCollegamentoPersoNelloStato()
+        {
+            Istanze._DMUtente.Insert(new Utente { Username = "dora", Password = "x" });
+            Assert.True(Istanze.Login("dora", "x"));
+            double[] dieci = { 10, 10, 10, 10, 10, 10 };
+            SimulatorePedana sim = new SimulatorePedana { Porta = 0, Vuoto = new[] { 2.5, 2.5, 2.5, 2.5, 2.5, 2.5 }, SecondiVuoto = 60 };
+            sim.Start();
+            Environment.SetEnvironmentVariable("VALBEFEN_PEDANA_TCP", "127.0.0.1:" + sim.Porta);
+            Istanze.UseNetworkStreamBT = true;
+            int timeout = ComunicaBT.ReadTimeout_ms;
+            ComunicaBT.ReadTimeout_ms = 2000;    // a silent link fails after 2 s instead of 30
+            try
+            {
+                SuThreadUI(() =>
+                {
+                    FormLizard.GP = new GestionePedana();
+                    using (FormLizard f = new FormLizard())
+                    {
+                        f.Show();
+                        f.ConnettiPedana();
+                        Assert.True(Attendi(() => f.lPedana.Text.Contains("tarata: S 2.50 2.50 2.50 D 2.50"), 20), f.lPedana.Text);
+
+                        // The platform again, empty at 4 kg, then 10 kg on each sensor: a new tare reads the loads.
+                        FormLizard.GP.DisconnettiHardware();
+                        sim.Stop();
+                        sim = new SimulatorePedana { Porta = sim.Porta, Vuoto = new[] { 4.0, 4, 4, 4, 4, 4 }, Carichi = dieci, SecondiVuoto = 2.5 };
+                        sim.Start();
+                        Assert.True(Attendi(() => !FormLizard.GP.IsHardwareConnesso(), 10));
+                        f.ConnettiPedana();
+                        Assert.True(Attendi(() => f.lPedana.Text.Contains("tarata: S 4.00 4.00 4.00 D 4.00"), 20), f.lPedana.Text);
+                        Pesata ultima = null;
+                        ((GestionePedana)FormLizard.GP).PesataLetta += (s, e) => ultima = e.PesataLetta;
+                        Assert.True(Attendi(() => ultima != null && ultima.S1 > 5, 10));
+                        Assert.Equal(dieci, new[] { ultima.S1, ultima.S2, ultima.S3, ultima.D1, ultima.D2, ultima.D3 }.Select(v => Math.Round(v, 1)));
+
+                        // The platform falls silent: the main window's poll drops the link and says so.
+                        sim.Guasto("stallo");
+                        Assert.True(Attendi(() => f.lPedana.Text.Contains("collegamento perso"), 15), f.lPedana.Text);
+                        Assert.True(Attendi(() => !FormLizard.GP.IsHardwareConnesso(), 10));
+                        f.Close();
+                    }
+                    FormLizard.GP.Dispose();
+                });
+            }
+            finally
+            {
+                ComunicaBT.ReadTimeout_ms = timeout;
+                Environment.SetEnvironmentVariable("VALBEFEN_PEDANA_TCP", null);
+                ComunicaPedana.IsPedanaInizializzata = false;
+                ComunicaPedana.Tara = null;
+                FormLizard.GP = null;
+                sim.Stop();
+            }
         }
     }
 }

@@ -25,7 +25,7 @@ namespace ValbeFen
         internal ComboBox cbTipoEsame = new ComboBox();
         internal ListBox lbEsami = new ListBox();
         internal Label lStato = new Label();
-        internal Button bEsegui = new Button(), bFerma = new Button(), bAnnulla = new Button();
+        internal Button bEsegui = new Button(), bFerma = new Button(), bAnnulla = new Button(), bLettura = new Button();
         internal Button bPlay = new Button(), bPausa = new Button(), bReset = new Button(), bChiudi = new Button(), bGrafici = new Button();
 
         /// <summary>Display della pedana (vista piedi o biofeedback) e display dei baricentri.</summary>
@@ -35,6 +35,7 @@ namespace ValbeFen
         StatoStep SS;
         int ContoAllaRovescia;
         Esame EsameInPlay;
+        bool LetturaGrezzaInCorso;
 
         public FormEsame(GestionePedana gp)
         {
@@ -45,11 +46,12 @@ namespace ValbeFen
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.StartPosition = FormStartPosition.CenterScreen;
 
-            this.cbTipoEsame.SetBounds(10, 12, 300, 24);
+            this.cbTipoEsame.SetBounds(10, 12, 210, 24);
             this.cbTipoEsame.DropDownStyle = ComboBoxStyle.DropDownList;
-            this.Pulsante(this.bEsegui, "Esegui", 320, 10, (s, e) => this.Esegui());
-            this.Pulsante(this.bFerma, "Ferma", 410, 10, (s, e) => this.GP.FermaEsecuzioneEsame());
-            this.Pulsante(this.bAnnulla, "Annulla", 500, 10, (s, e) => this.Annulla());
+            this.Pulsante(this.bEsegui, "Esegui", 230, 10, (s, e) => this.Esegui());
+            this.Pulsante(this.bFerma, "Ferma", 320, 10, (s, e) => this.GP.FermaEsecuzioneEsame());
+            this.Pulsante(this.bAnnulla, "Annulla", 410, 10, (s, e) => this.Annulla());
+            this.Pulsante(this.bLettura, "Lettura grezza", 500, 10, (s, e) => this.LetturaGrezza(!this.LetturaGrezzaInCorso));
             this.lStato.SetBounds(600, 14, 350, 24);
             this.pbPedana.SetBounds(10, 45, 438, 450);
             this.pbBaricentri.SetBounds(460, 45, 486, 266);
@@ -61,8 +63,13 @@ namespace ValbeFen
             this.Pulsante(this.bChiudi, "Chiudi", 745, 470, (s, e) => this.ChiudiPlayer());
             this.Pulsante(this.bGrafici, "Grafici", 856, 470, (s, e) => this.Grafici());
             this.Controls.AddRange(new Control[] { this.cbTipoEsame, this.lStato, this.pbPedana, this.pbBaricentri, this.lbEsami });
-            // In the manual-position game the operator places each target with a click on the platform view.
-            this.pbPedana.MouseClick += (s, e) => (Istanze.IstanzaEsame as EsameBioPosizioneManuale)?.AggiungiBersaglioPosizioneAssoluta(e.X, e.Y);
+            // In the manual-position game the operator places each target with a click on the platform view, while
+            // the exam records (the game's mask exists only then); the click is the centre of the 30x30 target.
+            this.pbPedana.MouseClick += (s, e) =>
+            {
+                if (this.GP.RecInCorso)
+                    (Istanze.IstanzaEsame as EsameBioPosizioneManuale)?.AggiungiBersaglioPosizioneAssoluta(e.X - 15, e.Y - 15);
+            };
 
             this.CreaDisplay(false);
             this.CaricaTipiEsame();
@@ -127,7 +134,7 @@ namespace ValbeFen
 
         void PreparaDisplay(IEsame es)
         {
-            bool singolo = ((Esame)es).MonoPodalico != MonoPodalicoEnum.Entrambi;
+            bool singolo = es != null && ((Esame)es).MonoPodalico != MonoPodalicoEnum.Entrambi;
             if (singolo != this.BaricentroSingolo)
                 this.CreaDisplay(singolo);
             this.GP.ThreadsClose();
@@ -140,6 +147,41 @@ namespace ValbeFen
         #endregion
 
         #region Esame
+        /// <summary>
+        /// Lettura grezza della pedana (GestionePedana "verifica pedana"): le letture dal vivo, non tarate, sui
+        /// display senza registrare. Rifiutata durante un esame.
+        /// </summary>
+        internal void LetturaGrezza(bool avvia)
+        {
+            if (avvia == this.LetturaGrezzaInCorso)
+                return;
+            if (avvia)
+            {
+                Istanze.IstanzaEsame = null;
+                this.PreparaDisplay(null);
+                if (!this.GP.StartLetturaGrezza())
+                {
+                    this.lStato.Text = "Lettura grezza non disponibile";
+                    return;
+                }
+                this.GP.PesataLetta += this.MostraPesata;
+            }
+            else
+            {
+                this.GP.PesataLetta -= this.MostraPesata;
+                this.GP.StopLetturaGrezza();
+            }
+            this.LetturaGrezzaInCorso = avvia;
+            this.bLettura.Text = avvia ? "Ferma lettura" : "Lettura grezza";
+            this.lStato.Text = avvia ? "Lettura grezza (non registrata)" : string.Empty;
+        }
+
+        void MostraPesata(object sender, PesataLettaEventArgs e)
+        {
+            this.DisplayPedana.StampaPesata(e.PesataLetta);
+            this.DisplayBaricentri.StampaPesata(e.PesataLetta);
+        }
+
         void CaricaTipiEsame()
         {
             List<TipoEsame> tipi = new List<TipoEsame>();
@@ -178,6 +220,7 @@ namespace ValbeFen
             TipoEsame t = this.cbTipoEsame.SelectedItem as TipoEsame;
             if (t == null || Istanze.IstanzaPaziente == null)
                 return;
+            this.LetturaGrezza(false);
             Esame es = NuovoEsame(t);
             this.EsameInPlay = null;
             this.PreparaDisplay(es);
@@ -221,7 +264,13 @@ namespace ValbeFen
                     else if (s.Stato == StatoStepEnum.Terminato)
                         this.lStato.Text = "Registrazione terminata";
                     else if (s.Stato == StatoStepEnum.ErroreNonBloccante)
+                    {
+                        // Stopped with Ferma: a platform exam lasts as long as its samples (the bio scores use the planned time).
+                        Esame es = Istanze.IstanzaEsame as Esame;
+                        if (es != null && !(es is EsameBio))
+                            es.DurataEsame_ms = (int)(es.ListaPesate.Count * 1000 / es.Hz);
                         this.lStato.Text = "Registrazione fermata";
+                    }
                     else if (s.Stato == StatoStepEnum.Errore)
                         this.lStato.Text = "Errore di lettura " + e.Messaggio + " (" + e.Codice + ")";
                     break;
@@ -291,6 +340,7 @@ namespace ValbeFen
             Esame es = this.EsameSelezionato;
             if (es == null)
                 return;
+            this.LetturaGrezza(false);
             if (es != this.EsameInPlay || this.GP.FrameIndex >= this.GP.FrameCount)
             {
                 this.PreparaDisplay(es);
@@ -321,7 +371,7 @@ namespace ValbeFen
         void AbilitaComandi(bool esameInCorso)
         {
             bool selezionato = !esameInCorso && this.lbEsami.SelectedItem != null;
-            this.bEsegui.Enabled = this.cbTipoEsame.Enabled = !esameInCorso;
+            this.bEsegui.Enabled = this.cbTipoEsame.Enabled = this.bLettura.Enabled = !esameInCorso;
             this.bFerma.Enabled = this.bAnnulla.Enabled = esameInCorso;
             this.bPlay.Enabled = this.bPausa.Enabled = this.bReset.Enabled = this.bChiudi.Enabled = this.bGrafici.Enabled = selezionato;
             this.lbEsami.Enabled = !esameInCorso;
@@ -331,6 +381,7 @@ namespace ValbeFen
         {
             if (this.bAnnulla.Enabled)
                 this.GP.AnnullaEsecuzioneEsame();
+            this.LetturaGrezza(false);
             this.GP.ThreadsClose();
             this.RimuoviDisplay(this.DisplayPedana, this.DisplayBaricentri);
             base.OnFormClosing(e);

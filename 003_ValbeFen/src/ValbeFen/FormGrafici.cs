@@ -47,7 +47,8 @@ namespace ValbeFen
             foreach (TipoGrafico tg in TipoGrafico.GetListaGrafici(false))
             {
                 Grafico g = Grafico.FromTipoGrafico(tg, paziente, esame, new Size(800, 600));
-                if (g == null)
+                // Only a continuous exam has the data of the "Continuo" chart.
+                if (g == null || (g is GraficoContinuativo && !esame.IsEsameContinuativo))
                     continue;
                 this.Grafici.Add(tg, g);
                 this.lbGrafici.Items.Add(tg);

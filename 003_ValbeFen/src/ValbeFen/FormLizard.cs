@@ -32,6 +32,8 @@ namespace ValbeFen
         internal readonly ToolStripStatusLabel lPaziente = new ToolStripStatusLabel();
         internal readonly ToolStripStatusLabel lPedana = new ToolStripStatusLabel();
         private StatoStep SSPedana;
+        private readonly Timer TimerErrori = new Timer { Interval = 1000 };
+        private bool PedanaConnessa;
 
         public FormLizard()
         {
@@ -40,14 +42,15 @@ namespace ValbeFen
 
             ToolStripMenuItem pedana = new ToolStripMenuItem("Pedana");
             pedana.DropDownItems.Add("Connetti e tara", null, delegate { this.ConnettiPedana(); });
-            pedana.DropDownItems.Add("Disconnetti", null, delegate { GP.DisconnettiHardware(); this.lPedana.Text = "Pedana: disconnessa"; });
+            pedana.DropDownItems.Add("Disconnetti", null, delegate { GP.DisconnettiHardware(); this.SSPedana = null; this.lPedana.Text = "Pedana: disconnessa"; });
             pedana.DropDownItems.Add(Lingue.ConnessioneBluetooth + "...", null, delegate { new StepWizardBT(this, false, (GestionePedana)GP); Program.ApplicaPortaCOM(); });
             pedana.DropDownItems.Add(Lingue.ConnessioneSeriale + "...", null, delegate { new StepWizardSerial(this, (GestionePedana)GP); Program.ApplicaPortaCOM(); });
             ToolStripMenuItem esami = new ToolStripMenuItem("Esami");
             esami.DropDownItems.Add("Esami pedana...", null, delegate { if (Istanze.IstanzaPaziente != null) using (FormEsame f = new FormEsame((GestionePedana)GP)) f.ShowDialog(this); });
             esami.DropDownItems.Add("Esame occhiali...", null, delegate { if (Istanze.IstanzaPaziente != null) using (FormOcchiali f = new FormOcchiali()) f.ShowDialog(this); });
             ToolStripMenuItem licenza = new ToolStripMenuItem("Licenza", null, delegate { new StepCopiaPirata(this); Program.VerificaLicenza(); });
-            this.Menu.Items.AddRange(new ToolStripItem[] { pedana, esami, licenza });
+            ToolStripMenuItem assistenza = new ToolStripMenuItem("Assistenza", null, delegate { MessageBox.Show(this, DatiServizio(), "Assistenza"); });
+            this.Menu.Items.AddRange(new ToolStripItem[] { pedana, esami, licenza, assistenza });
             this.MainMenuStrip = this.Menu;
 
             GroupBox gbPazienti = new GroupBox { Text = "Pazienti", Bounds = new Rectangle(8, 32, 360, 410) };
@@ -82,6 +85,43 @@ namespace ValbeFen
             this.lPedana.Text = "Pedana: non connessa";
             this.Controls.AddRange(new Control[] { gbPazienti, gbNuovo, stato, this.Menu });
             this.CaricaPazienti();
+
+            // A read error drops the link (CheckErroriComunicazione): the status tells the user to connect again.
+            this.TimerErrori.Tick += delegate
+            {
+                if (GP == null)
+                    return;
+                GP.CheckErroriComunicazione();
+                bool connessa = GP.IsHardwareConnesso();
+                if (this.SSPedana != null && this.PedanaConnessa && !connessa)
+                {
+                    this.SSPedana = null;
+                    this.lPedana.Text = "Pedana: collegamento perso, connettere e tarare di nuovo";
+                }
+                this.PedanaConnessa = connessa;
+            };
+            this.TimerErrori.Start();
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            this.TimerErrori.Stop();
+            base.OnFormClosed(e);
+        }
+
+        /// <summary>
+        /// Dati dell'azienda e dell'assistenza dalla copia locale del Servizio2026 (italiano o inglese).
+        /// </summary>
+        internal static string DatiServizio()
+        {
+            Servizio2026Manager servizio = new Servizio2026Manager();
+            string lingua = Istanze.Lingua == "IT" ? "it" : "en";
+            string azienda = servizio.LeggiValorePerChiave("GetDatiAzienda_" + lingua);
+            string supporto = servizio.LeggiValorePerChiave("GetDatiSupporto_" + lingua);
+            string url = servizio.LeggiValorePerChiave("GetUrlAiTecnica");
+            if (azienda == null && supporto == null && url == null)
+                return "Dati del servizio non disponibili: non ancora scaricati.";
+            return azienda + "\r\n\r\n" + supporto + "\r\n\r\n" + url;
         }
 
         internal static string Descrivi(Paziente p)
@@ -135,9 +175,13 @@ namespace ValbeFen
             this.SSPedana = new StatoStep();
             this.SSPedana.StatoUpdate += delegate (StatoStep s, StatoStepEventArgs e)
             {
+                Pesata t = GP.IsHardwareInizializzato() ? ((GestionePedana)GP).GetValoriTara() : null;
                 this.lPedana.Text = "Pedana: passo " + s.Step + " " + s.Stato + " " + e.Messaggio
-                    + (GP.IsHardwareInizializzato() ? " - tarata" : string.Empty);
+                    + (t != null ? string.Format(" - tarata: S {0:0.00} {1:0.00} {2:0.00} D {3:0.00} {4:0.00} {5:0.00} kg", t.S1, t.S2, t.S3, t.D1, t.D2, t.D3) : string.Empty);
             };
+            // Each connection tares anew: the tare of an earlier connection is dropped first.
+            ((GestionePedana)GP).StaraPedana();
+            this.PedanaConnessa = false;
             ((GestionePedana)GP).InizializzaPedana(this.SSPedana);
         }
     }
