@@ -223,7 +223,7 @@ namespace ValbeFen.Tests
                     {
                         f.Show();
                         f.ConnettiPedana();
-                        Assert.True(Attendi(() => f.lPedana.Text.Contains("tarata: S 2.50 2.50 2.50 D 2.50"), 20), f.lPedana.Text);
+                        Assert.True(Attendi(() => f.lPedana.Text.Contains("tarata, kg S 2.50 2.50 2.50 D 2.50"), 20), f.lPedana.Text);
 
                         // The platform again, empty at 4 kg, then 10 kg on each sensor: a new tare reads the loads.
                         FormLizard.GP.DisconnettiHardware();
@@ -232,7 +232,7 @@ namespace ValbeFen.Tests
                         sim.Start();
                         Assert.True(Attendi(() => !FormLizard.GP.IsHardwareConnesso(), 10));
                         f.ConnettiPedana();
-                        Assert.True(Attendi(() => f.lPedana.Text.Contains("tarata: S 4.00 4.00 4.00 D 4.00"), 20), f.lPedana.Text);
+                        Assert.True(Attendi(() => f.lPedana.Text.Contains("tarata, kg S 4.00 4.00 4.00 D 4.00"), 20), f.lPedana.Text);
                         Pesata ultima = null;
                         ((GestionePedana)FormLizard.GP).PesataLetta += (s, e) => ultima = e.PesataLetta;
                         Assert.True(Attendi(() => ultima != null && ultima.S1 > 5, 10));

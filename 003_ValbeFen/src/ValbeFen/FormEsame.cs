@@ -46,12 +46,13 @@ namespace ValbeFen
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.StartPosition = FormStartPosition.CenterScreen;
 
-            this.cbTipoEsame.SetBounds(10, 12, 210, 24);
+            this.cbTipoEsame.SetBounds(10, 12, 200, 24);
             this.cbTipoEsame.DropDownStyle = ComboBoxStyle.DropDownList;
-            this.Pulsante(this.bEsegui, "Esegui", 230, 10, (s, e) => this.Esegui());
-            this.Pulsante(this.bFerma, "Ferma", 320, 10, (s, e) => this.GP.FermaEsecuzioneEsame());
-            this.Pulsante(this.bAnnulla, "Annulla", 410, 10, (s, e) => this.Annulla());
-            this.Pulsante(this.bLettura, "Lettura grezza", 500, 10, (s, e) => this.LetturaGrezza(!this.LetturaGrezzaInCorso));
+            this.Pulsante(this.bEsegui, "Esegui", 215, 10, (s, e) => this.Esegui());
+            this.Pulsante(this.bFerma, "Ferma", 305, 10, (s, e) => this.GP.FermaEsecuzioneEsame());
+            this.Pulsante(this.bAnnulla, "Annulla", 395, 10, (s, e) => this.Annulla());
+            this.Pulsante(this.bLettura, "Lettura grezza", 485, 10, (s, e) => this.LetturaGrezza(!this.LetturaGrezzaInCorso));
+            this.bLettura.Width = 110;
             this.lStato.SetBounds(600, 14, 350, 24);
             this.pbPedana.SetBounds(10, 45, 438, 450);
             this.pbBaricentri.SetBounds(460, 45, 486, 266);

@@ -96,7 +96,7 @@ namespace ValbeFen
                 if (this.SSPedana != null && this.PedanaConnessa && !connessa)
                 {
                     this.SSPedana = null;
-                    this.lPedana.Text = "Pedana: collegamento perso, connettere e tarare di nuovo";
+                    this.lPedana.Text = "Pedana: collegamento perso, riconnettere";
                 }
                 this.PedanaConnessa = connessa;
             };
@@ -176,8 +176,9 @@ namespace ValbeFen
             this.SSPedana.StatoUpdate += delegate (StatoStep s, StatoStepEventArgs e)
             {
                 Pesata t = GP.IsHardwareInizializzato() ? ((GestionePedana)GP).GetValoriTara() : null;
-                this.lPedana.Text = "Pedana: passo " + s.Step + " " + s.Stato + " " + e.Messaggio
-                    + (t != null ? string.Format(" - tarata: S {0:0.00} {1:0.00} {2:0.00} D {3:0.00} {4:0.00} {5:0.00} kg", t.S1, t.S2, t.S3, t.D1, t.D2, t.D3) : string.Empty);
+                this.lPedana.Text = t != null
+                    ? string.Format("Pedana: tarata, kg S {0:0.00} {1:0.00} {2:0.00} D {3:0.00} {4:0.00} {5:0.00}", t.S1, t.S2, t.S3, t.D1, t.D2, t.D3)
+                    : "Pedana: passo " + s.Step + " " + s.Stato + " " + e.Messaggio;
             };
             // Each connection tares anew: the tare of an earlier connection is dropped first.
             ((GestionePedana)GP).StaraPedana();
