@@ -72,8 +72,8 @@ namespace ValbeFen.Data
             }
             catch (Exception ex)
             {
-                // On any failure the error is logged and the rows read so far are returned, so a
-                // partial result looks like a normal one.
+                // On any failure the error is logged, the resources are released and the
+                // exception is passed on to the caller.
                 Log.writeLog("Errore ACCESS DB: " + ex.Message);
 
                 if (sqlReader != null)
@@ -102,7 +102,7 @@ namespace ValbeFen.Data
                     conn.Dispose();
                     conn = null;
                 }
-                return Risultato;
+                throw;
             }
 
             return Risultato;
