@@ -67,18 +67,21 @@ namespace ValbeFen.Data
                     else
                         cmd = new System.Data.SQLite.SQLiteCommand(sql, (System.Data.SQLite.SQLiteConnection)this.DbConn);
 
-                    DbDataReader dr = cmd.ExecuteReader();
-                    // When there are no rows the loop is skipped and an empty list is returned,
-                    // never null.
-                    if (dr != null && dr.HasRows)
+                    using (cmd)
+                    using (DbDataReader dr = cmd.ExecuteReader())
                     {
-                        while (dr.Read())
+                        // When there are no rows the loop is skipped and an empty list is returned,
+                        // never null.
+                        if (dr != null && dr.HasRows)
                         {
-                            var o = Parse(dr);
-                            // Rows that Parse turns into null are dropped, so the list can hold
-                            // fewer items than the query returned.
-                            if (o != null)
-                                lista.Add(o);
+                            while (dr.Read())
+                            {
+                                var o = Parse(dr);
+                                // Rows that Parse turns into null are dropped, so the list can hold
+                                // fewer items than the query returned.
+                                if (o != null)
+                                    lista.Add(o);
+                            }
                         }
                     }
                 }
@@ -116,14 +119,17 @@ namespace ValbeFen.Data
                     foreach (var pre in sql_params)
                         cmd.Parameters.Add(pre);
 
-                    DbDataReader dr = cmd.ExecuteReader();
-                    if (dr != null && dr.HasRows)
+                    using (cmd)
+                    using (DbDataReader dr = cmd.ExecuteReader())
                     {
-                        while (dr.Read())
+                        if (dr != null && dr.HasRows)
                         {
-                            var o = Parse(dr);
-                            if (o != null)
-                                lista.Add(o);
+                            while (dr.Read())
+                            {
+                                var o = Parse(dr);
+                                if (o != null)
+                                    lista.Add(o);
+                            }
                         }
                     }
                 }
