@@ -60,6 +60,11 @@ namespace ValbeFen.Data
                     {
                         OnErrorDB(ex);
                         Log.writeLog("Errore Apertura DB: " + ex.Message);
+                        if (DbConnInn != null)
+                        {
+                            DbConnInn.Dispose();
+                            DbConnInn = null;
+                        }
                     }
                 }
                 if (IsExternDB)
@@ -78,6 +83,11 @@ namespace ValbeFen.Data
                         {
                             OnErrorDB(ex);
                             Log.writeLog("Errore Apertura DB EXT: " + ex.Message);
+                            if (DbConnExt != null)
+                            {
+                                DbConnExt.Dispose();
+                                DbConnExt = null;
+                            }
                         }
                     }
                 }
