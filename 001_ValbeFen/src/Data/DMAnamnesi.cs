@@ -21,9 +21,9 @@ namespace ValbeFen.Data
 
         #region Data Model Local
         /// <summary>
-        /// Static, so each new DMAnamnesi replaces the local model used by every instance.
+        /// Per instance, so each DMAnamnesi keeps the local model it was created with.
         /// </summary>
-        static DMAnamnesiLocal DML;
+        DMAnamnesiLocal DML;
         #endregion
 
         #region Pattern SINGLETON
