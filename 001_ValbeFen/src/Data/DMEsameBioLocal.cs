@@ -112,21 +112,23 @@ namespace ValbeFen.Data
             foreach (DbParameter Param in parametri)
                 Dbc.Parameters.Add(Param);
 
-            DbDataReader Dbdr = Dbc.ExecuteReader();
-
             List<int> retVal = new List<int>();
 
-            if (Dbdr != null)
-                if (Dbdr.HasRows)
-                    while (Dbdr.Read())
-                    {
-                        int ident = GetInt32(Dbdr, 0);
+            using (Dbc)
+            using (DbDataReader Dbdr = Dbc.ExecuteReader())
+            {
+                if (Dbdr != null)
+                    if (Dbdr.HasRows)
+                        while (Dbdr.Read())
+                        {
+                            int ident = GetInt32(Dbdr, 0);
 
-                        // Rows with a zero or negative patient id are skipped, so the list holds
-                        // only positive ids; DISTINCT already removes duplicates.
-                        if (ident > 0)
-                            retVal.Add(ident);
-                    }
+                            // Rows with a zero or negative patient id are skipped, so the list holds
+                            // only positive ids; DISTINCT already removes duplicates.
+                            if (ident > 0)
+                                retVal.Add(ident);
+                        }
+            }
 
             return retVal;
         }
