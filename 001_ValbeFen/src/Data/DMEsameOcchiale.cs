@@ -9,10 +9,9 @@ namespace ValbeFen.Data
     public class DMEsameOcchiale
     {
         /// <summary>
-        /// Static: building any DMEsameOcchiale replaces the instance that all existing objects
-        /// use.
+        /// Per object: each DMEsameOcchiale keeps the local instance built by its own constructor.
         /// </summary>
-        static DMEsameOcchialeLocal DML;
+        readonly DMEsameOcchialeLocal DML;
 
         /// <summary>
         /// Each read of this property builds a new object, and with it a new local instance chosen
