@@ -675,7 +675,7 @@ namespace ValbeFen.Entita
 
         public void GeneraDatiDaLista()
         {
-            this._DatiPesate = GeneraDati(_ListaPesate);
+            this._DatiPesate = GeneraDati(ListaPesate);
         }
 
         public IPesata GetPrimaPesata()
@@ -787,6 +787,7 @@ namespace ValbeFen.Entita
             es1.ListaPesate = es2.ListaPesate;
             es1.MonoPodalico = es2.MonoPodalico;
             es1.Note = es2.Note;
+            es1.NoteArray = null;
             es1.Stato = es2.Stato;
             es1.VersioneSoftware = es2.VersioneSoftware;
         }
