@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Globalization;
 
 namespace ValbeFen.Entita
 {
@@ -29,11 +30,15 @@ namespace ValbeFen.Entita
                 if (ss != null && ss.Length > 3)
                 {
                     string d = ss[1];
-                    // Expects yyyyMMdd at the start of field 1. Digits that don't parse become 0,
-                    // and a 0 month or day makes the DateTime constructor throw.
+                    // Expects yyyyMMdd at the start of field 1. If it is not a valid date,
+                    // DataOra stays DateTime.MinValue.
                     if (d.Length >= 8)
                     {
-                        this.DataOra = new DateTime(intParse(d.Substring(0, 4)), intParse(d.Substring(4, 2)), intParse(d.Substring(6, 2)));
+                        DateTime data;
+                        if (DateTime.TryParseExact(d.Substring(0, 8), "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out data))
+                        {
+                            this.DataOra = data;
+                        }
                     }
 
                     this.NumeroEsami = intParse(ss[2]);
