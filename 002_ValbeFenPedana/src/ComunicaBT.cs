@@ -1575,6 +1575,11 @@ namespace ValbeFen.Pedana
         /// </summary>
         public void EffettuaPairing()
         {   
+            if (DeviceSelected == null)
+            {
+                Istanze.isAutodiagnosiPairingComplete = StatoPerAutodiagnosi.KO;
+                return;
+            }
             // A pedana that is already authenticated is unpaired and marked PESSIMO instead of
             // being paired again.
             if (!DeviceSelected.Authenticated)
@@ -1645,6 +1650,10 @@ namespace ValbeFen.Pedana
                     }
                 }
             }
+            if (DeviceSelected == null)
+            {
+                return;
+            }
             // Pedana with authentication
             if (DeviceSelected.Authenticated)
             {
@@ -1666,6 +1675,10 @@ namespace ValbeFen.Pedana
             // the connection uses its address.
             CercaDevice();
             EffettuaPairing();
+            if (DeviceSelected == null)
+            {
+                return;
+            }
             BluetoothClient client = new BluetoothClient();
             var endPoint = new BluetoothEndPoint(DeviceSelected.DeviceAddress, InTheHand.Net.Bluetooth.BluetoothService.SerialPort);
             client.Connect(endPoint);
