@@ -154,6 +154,7 @@ namespace ValbeFen.Pedana
             lock (oListaLock)
             {
                 ListaPesate = new List<Pesata>();
+                PES_Indice = 0;
             }
         }
 
