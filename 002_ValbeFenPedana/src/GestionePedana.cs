@@ -586,6 +586,8 @@ namespace ValbeFen.Pedana
             InterrompiRegistrazioneEsameOk = false;
             InterrompiRegistrazioneEsame = false;
             TimerStepEsame_step = 1;
+            TimerStepEsame_wait = -1;
+            TimerStepEsame_Voce = -1;
             TimerStepEsame.Enabled = true;
             TimerStepEsame.Start();
         }
@@ -1359,10 +1361,12 @@ namespace ValbeFen.Pedana
         }
         public void RicercaAutomaticaPairing()
         {
+            if (BT == null) BT = ComunicaPedana.CreaConnessioneBT();
             BT.EffettuaPairing();
         }
         public void RimuoviPedana()
         {
+            if (BT == null) BT = ComunicaPedana.CreaConnessioneBT();
             BT.RimuoviDispositivo();
         }
 
