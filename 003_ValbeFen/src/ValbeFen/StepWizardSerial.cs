@@ -57,6 +57,7 @@ namespace ValbeFen
                     else
                     {
                         Log.RiscriviValoresuIni("COM", porte[0]);
+                        PortaCOM.PortaCom = porte[0];
                         this.FGS.SetTitolo(Lingue.WSerial_1);
                         this.FGS.SetSottoTitolo(Lingue.WSerial_4);
                         this.FGS.SetDescrizione(string.Format(Lingue.WSerial_5, ((string)porte[0])));
