@@ -63,9 +63,9 @@ namespace ValbeFen.Display
                 PresentParameters pres = new PresentParameters();
 
                 pres.Windowed = true;
-                // With Discard the back buffer has no defined content after Present. GetScreenShot
+                // With Copy the back buffer keeps its content after Present. GetScreenShot
                 // reads whatever the back buffer holds when it is called.
-                pres.SwapEffect = SwapEffect.Discard;
+                pres.SwapEffect = SwapEffect.Copy;
                 // Immediate presentation does not wait for vertical sync, so each reading shows as
                 // soon as it has been drawn.
                 pres.PresentationInterval = PresentInterval.Immediate;
@@ -422,8 +422,8 @@ namespace ValbeFen.Display
 
         public override System.Drawing.Bitmap GetScreenShot()
         {
-            // The JPEG is encoded from the current back buffer. Its contents are undefined after
-            // Present because of SwapEffect.Discard.
+            // The JPEG is encoded from the current back buffer. Its contents are kept after
+            // Present because of SwapEffect.Copy.
             Surface target = this.DX_Device.GetBackBuffer(0, 0, BackBufferType.Mono);
             Bitmap img = (Bitmap)Image.FromStream(SurfaceLoader.SaveToStream(ImageFileFormat.Jpg, target));
             return img;
