@@ -152,6 +152,7 @@ namespace ValbeFen.Display
 				}
 			}
 			DX_Device = null;
+			Initialized = false;
 		}
 
 		#endregion
