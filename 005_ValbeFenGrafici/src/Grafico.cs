@@ -665,6 +665,18 @@ namespace ValbeFen.Grafici
             {
                 pos = (posb < posc) ? posb : posc;
             }
+            else if (posa >= 0)
+            {
+                pos = posa;
+            }
+            else if (posb >= 0)
+            {
+                pos = posb;
+            }
+            else if (posc >= 0)
+            {
+                pos = posc;
+            }
             else
             {
                 pos = 0;
