@@ -221,26 +221,26 @@ namespace ValbeFen.Grafici
             // Bipodalico_SX, the right three for Bipodalico_DX.
             if (_IstanzaEsame.MonoPodalico == Entita.MonoPodalicoEnum.Normale)
             {
-                // The Length check keeps DrawLines from being called with an empty array when
-                // there are no samples.
-                if (PuntiGS1.Length != 0) g.DrawLines(rosso, PuntiGS1);
-                if (PuntiGS2.Length != 0) g.DrawLines(viola, PuntiGS2);
-                if (PuntiGS3.Length != 0) g.DrawLines(giallo, PuntiGS3);
-                if (PuntiGD1.Length != 0) g.DrawLines(celeste, PuntiGD1);
-                if (PuntiGD2.Length != 0) g.DrawLines(verde, PuntiGD2);
-                if (PuntiGD3.Length != 0) g.DrawLines(blu, PuntiGD3);
+                // The Length check keeps DrawLines from being called with fewer than two points
+                // when there are fewer than two samples.
+                if (PuntiGS1.Length > 1) g.DrawLines(rosso, PuntiGS1);
+                if (PuntiGS2.Length > 1) g.DrawLines(viola, PuntiGS2);
+                if (PuntiGS3.Length > 1) g.DrawLines(giallo, PuntiGS3);
+                if (PuntiGD1.Length > 1) g.DrawLines(celeste, PuntiGD1);
+                if (PuntiGD2.Length > 1) g.DrawLines(verde, PuntiGD2);
+                if (PuntiGD3.Length > 1) g.DrawLines(blu, PuntiGD3);
             }
             if (_IstanzaEsame.MonoPodalico == Entita.MonoPodalicoEnum.Bipodalico_SX)
             {
-                if (PuntiGS1.Length != 0) g.DrawLines(rosso, PuntiGS1);
-                if (PuntiGS2.Length != 0) g.DrawLines(viola, PuntiGS2);
-                if (PuntiGS3.Length != 0) g.DrawLines(giallo, PuntiGS3);
+                if (PuntiGS1.Length > 1) g.DrawLines(rosso, PuntiGS1);
+                if (PuntiGS2.Length > 1) g.DrawLines(viola, PuntiGS2);
+                if (PuntiGS3.Length > 1) g.DrawLines(giallo, PuntiGS3);
             }
             if (_IstanzaEsame.MonoPodalico == Entita.MonoPodalicoEnum.Bipodalico_DX)
             {
-                if (PuntiGD1.Length != 0) g.DrawLines(celeste, PuntiGD1);
-                if (PuntiGD2.Length != 0) g.DrawLines(verde, PuntiGD2);
-                if (PuntiGD3.Length != 0) g.DrawLines(blu, PuntiGD3);
+                if (PuntiGD1.Length > 1) g.DrawLines(celeste, PuntiGD1);
+                if (PuntiGD2.Length > 1) g.DrawLines(verde, PuntiGD2);
+                if (PuntiGD3.Length > 1) g.DrawLines(blu, PuntiGD3);
             }
 
             StampaCursore(g);
