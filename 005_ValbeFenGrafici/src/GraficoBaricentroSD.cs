@@ -159,15 +159,16 @@ namespace ValbeFen.Grafici
                     ptsDx[k] = new Point(CentroXDX + x(di(BDX(pesata.BaricentroDestro.X) * YScala)), CentroYDX - y(di(BDY(pesata.BaricentroDestro.Y) * YScala)));
                     k++;
                 }
-                // Each DrawCurve call is guarded so an exam with no readings draws no path.
+                // Each DrawCurve call is guarded so an exam with fewer than two readings draws no
+                // path.
                 if (esame.MonoPodalico == MonoPodalicoEnum.Bipodalico)
                 {
-                    if (ptsSx.Length != 0) g.DrawCurve(Colore, ptsSx);
-                    if (ptsDx.Length != 0) g.DrawCurve(Colore, ptsDx);
+                    if (ptsSx.Length > 1) g.DrawCurve(Colore, ptsSx);
+                    if (ptsDx.Length > 1) g.DrawCurve(Colore, ptsDx);
                 }
 
-                if (esame.MonoPodalico == MonoPodalicoEnum.Sinistro && ptsSx.Length != 0) g.DrawCurve(Colore, ptsSx);
-                if (esame.MonoPodalico == MonoPodalicoEnum.Destro && ptsDx.Length != 0) g.DrawCurve(Colore, ptsDx);
+                if (esame.MonoPodalico == MonoPodalicoEnum.Sinistro && ptsSx.Length > 1) g.DrawCurve(Colore, ptsSx);
+                if (esame.MonoPodalico == MonoPodalicoEnum.Destro && ptsDx.Length > 1) g.DrawCurve(Colore, ptsDx);
 
                 int riga = y(17);
                 int rigapicc = y(15);
