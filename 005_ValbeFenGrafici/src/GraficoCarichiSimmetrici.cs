@@ -267,30 +267,30 @@ namespace ValbeFen.Grafici
             
             // Left foot uses the red, violet and yellow curves and the right foot light blue,
             // green and blue, matching the legend swatches; only the examined foot or feet are
-            // drawn. DrawLines throws on fewer than two points, so one sample alone still fails
-            // the Length check.
+            // drawn. DrawLines throws on fewer than two points, so the Length check skips a
+            // lone sample.
             if(_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.DoublePed)
             {
-                if (ay1.Length > 0) g.DrawLines(rosso, ay1);
-                if (ay2.Length > 0) g.DrawLines(viola, ay2);
-                if (ay3.Length > 0) g.DrawLines(giallo, ay3);
-                if (by1.Length > 0) g.DrawLines(celeste, by1);
-                if (by2.Length > 0) g.DrawLines(verde, by2);
-                if (by3.Length > 0) g.DrawLines(blu, by3);
+                if (ay1.Length > 1) g.DrawLines(rosso, ay1);
+                if (ay2.Length > 1) g.DrawLines(viola, ay2);
+                if (ay3.Length > 1) g.DrawLines(giallo, ay3);
+                if (by1.Length > 1) g.DrawLines(celeste, by1);
+                if (by2.Length > 1) g.DrawLines(verde, by2);
+                if (by3.Length > 1) g.DrawLines(blu, by3);
             }
 
             if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Left)
             {
-                if (ay1.Length > 0) g.DrawLines(rosso, ay1);
-                if (ay2.Length > 0) g.DrawLines(viola, ay2);
-                if (ay3.Length > 0) g.DrawLines(giallo, ay3);
+                if (ay1.Length > 1) g.DrawLines(rosso, ay1);
+                if (ay2.Length > 1) g.DrawLines(viola, ay2);
+                if (ay3.Length > 1) g.DrawLines(giallo, ay3);
             }
 
             if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Right)
             {
-                if (by1.Length > 0) g.DrawLines(celeste, by1);
-                if (by2.Length > 0) g.DrawLines(verde, by2);
-                if (by3.Length > 0) g.DrawLines(blu, by3);
+                if (by1.Length > 1) g.DrawLines(celeste, by1);
+                if (by2.Length > 1) g.DrawLines(verde, by2);
+                if (by3.Length > 1) g.DrawLines(blu, by3);
             }
             StampaCursore(g);
             return _ImmagineGrafico;
