@@ -192,9 +192,9 @@ namespace ValbeFen.Grafici
 
             if (this._IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Statico)
             {
-                if (p1.Length > 0) g.DrawLines(blu, p1);
-                if (p2.Length > 0) g.DrawLines(verde, p2);
-                if (p3.Length > 0) g.DrawLines(rosso, p3);
+                if (p1.Length > 1) g.DrawLines(blu, p1);
+                if (p2.Length > 1) g.DrawLines(verde, p2);
+                if (p3.Length > 1) g.DrawLines(rosso, p3);
             }
 
             // Stampa cursore
@@ -219,9 +219,12 @@ namespace ValbeFen.Grafici
 
                 // The value labels beside the swatches are set once, from the first series, when
                 // the legend background is created.
-                vS1.Text = this.datiEsamePerGrafico_generale[0].Area.ToString("0.00") + " mmq";
-                vS2.Text = this.datiEsamePerGrafico_generale[0].VarianzaVelocita.ToString("0.00") + " VV";
-                vS3.Text = this.datiEsamePerGrafico_generale[0].PotenzaLavoroBaricentro.ToString("0.00") + " W";
+                if (nump > 0)
+                {
+                    vS1.Text = this.datiEsamePerGrafico_generale[0].Area.ToString("0.00") + " mmq";
+                    vS2.Text = this.datiEsamePerGrafico_generale[0].VarianzaVelocita.ToString("0.00") + " VV";
+                    vS3.Text = this.datiEsamePerGrafico_generale[0].PotenzaLavoroBaricentro.ToString("0.00") + " W";
+                }
             }
 
             // Testi
@@ -304,6 +307,13 @@ namespace ValbeFen.Grafici
                 }
                 curvalori.Add(p);
                 i++;
+            }
+
+            if (e.IsEsameContinuativo && curvalori.Count > 0 && cursec <= e.Num_RipetizioniEsameContinuativo)
+            {
+                cur.ListaPesate = curvalori;
+                cur.DurataEsame_ms = cur.DurataEsame_ms / e.Num_RipetizioniEsameContinuativo;
+                espulsione.Add(cur);
             }
 
             return espulsione;

@@ -132,11 +132,14 @@ namespace ValbeFen.Tests.Grafici
             Assert.InRange(hMax, 145, 152);
         }
 
-        [Fact]
-        public void Continuativo_UnPuntoPerSerie()
+        [Theory]
+        [InlineData(150)]
+        [InlineData(148)]   // the last series short of its 50 samples is still a series
+        public void Continuativo_UnPuntoPerSerie(int campioni)
         {
             // 3 series of 1 s at 50 Hz; only the 2nd sways (S1 11.25 kg every other sample): area 237.8 mm² at 2 px each.
-            Esame e = NuovoEsame(Entrambi, 150, i => i >= 49 && i < 99 && i % 2 == 1 ? new Pesata(11.25, 10, 10, 10, 10, 10) : Pari);
+            Esame e = NuovoEsame(Entrambi, campioni, i => i >= 49 && i < 99 && i % 2 == 1 ? new Pesata(11.25, 10, 10, 10, 10, 10) : Pari);
+            e.DurataEsame_ms = 3000;
             e.IsEsameContinuativo = true;
             e.Num_RipetizioniEsameContinuativo = 3;
             Bitmap b = Disegna(NuovoGrafico("BUT_GR_14_CONTIN", e));
