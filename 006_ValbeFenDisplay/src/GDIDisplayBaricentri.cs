@@ -98,6 +98,10 @@ namespace ValbeFen.Display
 		{
 			GDI_Device.Dispose();
 			GDI_Device = null;
+			if (RenderWindow is PictureBox && ((PictureBox)RenderWindow).Image == GDI_Bitmap)
+			{
+				((PictureBox)RenderWindow).Image = null;
+			}
 			GDI_Bitmap.Dispose();
 			GDI_Bitmap = null;
 		}
@@ -168,18 +172,18 @@ namespace ValbeFen.Display
 								}
 								if (monoPodalicoEnum == MonoPodalicoEnum.Double || monoPodalicoEnum == MonoPodalicoEnum.Left)
 								{
-									// The Y average is scaled with XBarShift while the trace Y
-									// uses YBarShift.
-									gDI_Device.DrawLine(LightBlue, new Point(xassexS - xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameSx.By * XBarShift)), new Point(xassexS + xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameSx.By * XBarShift)));
+									// The Y average is scaled with YBarShift, as the trace Y
+									// is.
+									gDI_Device.DrawLine(LightBlue, new Point(xassexS - xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameSx.By * YBarShift)), new Point(xassexS + xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameSx.By * YBarShift)));
 								}
 								if (monoPodalicoEnum == MonoPodalicoEnum.Double || monoPodalicoEnum == MonoPodalicoEnum.Right)
 								{
-									gDI_Device.DrawLine(LightBlue, new Point(xassexD - xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameDx.By * XBarShift)), new Point(xassexD + xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameDx.By * XBarShift)));
+									gDI_Device.DrawLine(LightBlue, new Point(xassexD - xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameDx.By * YBarShift)), new Point(xassexD + xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameDx.By * YBarShift)));
 								}
 								if (monoPodalicoEnum == MonoPodalicoEnum.Double)
 								{
 									gDI_Device.DrawLine(LightPink, new Point(Convert.ToInt32((float)xassexG + (float)esame.DatiEsame.Bx * XBarShift), 10), new Point(Convert.ToInt32((float)xassexG + (float)esame.DatiEsame.Bx * XBarShift), 256));
-									gDI_Device.DrawLine(LightPink, new Point(xassexG - xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsame.By * XBarShift)), new Point(xassexG + xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsame.By * XBarShift)));
+									gDI_Device.DrawLine(LightPink, new Point(xassexG - xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsame.By * YBarShift)), new Point(xassexG + xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsame.By * YBarShift)));
 								}
 								if (monoPodalicoEnum == MonoPodalicoEnum.Double || monoPodalicoEnum == MonoPodalicoEnum.Left)
 								{
