@@ -103,6 +103,10 @@ namespace ValbeFen.Display
 		{
 			GDI_Device.Dispose();
 			GDI_Device = null;
+			if (RenderWindow is PictureBox && ((PictureBox)RenderWindow).Image == GDI_Bitmap)
+			{
+				((PictureBox)RenderWindow).Image = null;
+			}
 			GDI_Bitmap.Dispose();
 			GDI_Bitmap = null;
 		}
