@@ -342,7 +342,7 @@ namespace ValbeFen.Occhiali
             // 0x01 then 0x2C.
             byte[] cmd = { 0x16, readValueBytes_X[1], readValueBytes_X[0], readValueBytes_Y[1], readValueBytes_Y[0], readValueBytes_Z[1], readValueBytes_Z[0], 0x0A };
 
-            string str2 = Encoding.ASCII.GetString(cmd);
+            string str2 = Encoding.GetEncoding("iso-8859-1").GetString(cmd);
             SendCommand(str2);
         }
 
