@@ -14,7 +14,7 @@ namespace ValbeFen.Data
     {
         public ValbeFen.WebServiceEsame.ServiceEsameClient WebService;
         //Data layer Mode Locale
-        private static DMEsameLocal DML;
+        private DMEsameLocal DML;
 
         /// <summary>
         /// Each access creates a new instance and passes the current external-database flag to the
@@ -51,7 +51,6 @@ namespace ValbeFen.Data
         /// </summary>
         public DMEsame(Boolean IsExternDB)
         {
-            // DML is static, so this replaces the local layer for every existing instance as well.
             DML = new DMEsameLocal(IsExternDB);
             if (Istanze.isLizardWorkgroup && !Istanze.IsExternDB)
             {

@@ -14,10 +14,9 @@ namespace ValbeFen.Data
         public WebServiceEsameBio.ServiceEsameBioClient WebService;
 
         /// <summary>
-        /// Static and reassigned by every constructor, so all instances share the DML of the last
-        /// one built.
+        /// Per instance, so each DMEsameBio keeps the DML its own constructor built.
         /// </summary>
-        private static DMEsameBioLocal DML;
+        private DMEsameBioLocal DML;
         /// <summary>
         /// Each access builds a new instance, including a new web service client in workgroup mode.
         /// </summary>

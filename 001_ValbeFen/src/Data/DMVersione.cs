@@ -14,14 +14,12 @@ namespace ValbeFen.Data
         public WebServiceVersione.ServiceVersioneClient WebService;
 
         /// <summary>
-        /// Static, so every new instance replaces it. The last constructed DMVersione decides which
-        /// database DML points to.
+        /// Per instance, so each DMVersione keeps the database its own constructor chose.
         /// </summary>
-        private static DMVersioneLocal DML;
+        private DMVersioneLocal DML;
         
         /// <summary>
-        /// Each access builds a new instance, and with it a new web client, and resets the shared
-        /// DML.
+        /// Each access builds a new instance, and with it a new web client and a new DML.
         /// </summary>
         public static DMVersione DM { get => new DMVersione(Istanze.IsExternDB); }
 
