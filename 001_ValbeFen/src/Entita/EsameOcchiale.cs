@@ -525,7 +525,7 @@ namespace ValbeFen.Entita
 		/// </summary>
 		public void GeneraDatiDaLista()
 		{
-			_DatiPesate = GeneraDati(_ListaPesate);
+			_DatiPesate = GeneraDati(ListaPesate);
 		}
 
 		public int GetPesateCount()
