@@ -542,6 +542,7 @@ namespace ValbeFen.Display
                 catch { }
             }
             DX_Device = null;
+            Initialized = false;
         }
 
         /// <summary>

@@ -144,6 +144,7 @@ namespace ValbeFen.Display
                 }
                 catch { }
             DX_Device = null;
+            Initialized = false;
         }
 
         /// <summary>

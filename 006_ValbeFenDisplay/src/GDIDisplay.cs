@@ -309,8 +309,8 @@ namespace ValbeFen.Display
         }
 
         /// <summary>
-        /// After this call the Graphics and bitmap are null, and so is the screenshot. Drawing
-        /// again without re-initialising ends in the catch, because Initialized stays true.
+        /// After this call the Graphics and bitmap are null, and so is the screenshot. The next
+        /// drawing initialises the display again.
         /// </summary>
         public override void DisplayClose()
         {
@@ -320,6 +320,7 @@ namespace ValbeFen.Display
                 ((PictureBox)RenderWindow).Image = null;
             GDI_Bitmap.Dispose();
             GDI_Bitmap = null;
+            Initialized = false;
         }
 
         public override void ScreenRefresh()

@@ -104,6 +104,7 @@ namespace ValbeFen.Display
 			}
 			GDI_Bitmap.Dispose();
 			GDI_Bitmap = null;
+			Initialized = false;
 		}
 
 		/// <summary>
