@@ -62,7 +62,7 @@ namespace ValbeFen.Display
 				//  Fill in the presentation parameters:
 				PresentParameters presentparams = new PresentParameters();
 				presentparams.Windowed = true;
-				presentparams.SwapEffect = SwapEffect.Discard;
+				presentparams.SwapEffect = SwapEffect.Copy;
 				presentparams.PresentationInterval = PresentInterval.Immediate;
 
 				DX_Device = new Microsoft.DirectX.Direct3D.Device(
@@ -183,8 +183,7 @@ namespace ValbeFen.Display
 
 				// The background (clear, axes, mean lines, figures) is painted only once per exam.
 				// Later calls draw over the previous frame without clearing, so the path builds up
-				// over time; SwapEffect.Discard still lets the back buffer be undefined after
-				// Present.
+				// over time; SwapEffect.Copy keeps the back buffer after Present.
 				if (!PrimaPesataStampata)
 				{
 					if (!SfondoStampato)
