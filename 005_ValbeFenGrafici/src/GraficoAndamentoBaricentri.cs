@@ -279,30 +279,30 @@ namespace ValbeFen.Grafici
             StampaFrecciaAsseY(p(70, 213));
             StampaFrecciaAsseY(p(70, 407));
 
-            // DrawLines is skipped on an empty array. Only the whole-body traces are drawn for
+            // DrawLines is skipped on fewer than two points. Only the whole-body traces are drawn for
             // every MonoPodalico mode.
-            if (p1.Length > 0) g.DrawLines(bluX, p1);
-            if (p4.Length > 0) g.DrawLines(verdeY, p4);
+            if (p1.Length > 1) g.DrawLines(bluX, p1);
+            if (p4.Length > 1) g.DrawLines(verdeY, p4);
 
             // Foot traces are drawn only for the foot or feet the examination loads: both when
             // Statico, one foot otherwise.
             if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Statico)
             {
-                if (p2.Length > 0) g.DrawLines(bluX, p2);
-                if (p5.Length > 0) g.DrawLines(verdeY, p5);
-                if (p3.Length > 0) g.DrawLines(bluX, p3);
-                if (p6.Length > 0) g.DrawLines(verdeY, p6);
+                if (p2.Length > 1) g.DrawLines(bluX, p2);
+                if (p5.Length > 1) g.DrawLines(verdeY, p5);
+                if (p3.Length > 1) g.DrawLines(bluX, p3);
+                if (p6.Length > 1) g.DrawLines(verdeY, p6);
             }
             if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Sinistro)
             {
-                if (p2.Length > 0) g.DrawLines(bluX, p2);
-                if (p5.Length > 0) g.DrawLines(verdeY, p5);
+                if (p2.Length > 1) g.DrawLines(bluX, p2);
+                if (p5.Length > 1) g.DrawLines(verdeY, p5);
             }
 
             if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Destro)
             {
-                if (p3.Length > 0) g.DrawLines(bluX, p3);
-                if (p6.Length > 0) g.DrawLines(verdeY, p6);
+                if (p3.Length > 1) g.DrawLines(bluX, p3);
+                if (p6.Length > 1) g.DrawLines(verdeY, p6);
             }
 
             // Stampa cursore

@@ -133,8 +133,9 @@ namespace ValbeFen.Grafici
                     k++;
                 }
 
-                // An exam with no readings gets its guide lines and table column but no path.
-                if (pts.Length != 0) g.DrawCurve(Colore, pts);
+                // An exam with fewer than two readings gets its guide lines and table column but no
+                // path.
+                if (pts.Length > 1) g.DrawCurve(Colore, pts);
 
                 int riga = y(19);                
                 int n1l = x(45);

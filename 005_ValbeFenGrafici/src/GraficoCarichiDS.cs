@@ -267,33 +267,33 @@ namespace ValbeFen.Grafici
             switch (_IstanzaEsame.MonoPodalico)
             {
                 case Entita.MonoPodalicoEnum.Bipodalico:
-                    if (S1.Length != 0)
+                    if (S1.Length > 1)
                         g.DrawLines(rosso, S1);
-                    if (S2.Length != 0)
+                    if (S2.Length > 1)
                         g.DrawLines(viola, S2);
-                    if (S3.Length != 0)
+                    if (S3.Length > 1)
                         g.DrawLines(giallo, S3);
-                    if (D1.Length != 0)
+                    if (D1.Length > 1)
                         g.DrawLines(celeste, D1);
-                    if (D2.Length != 0)
+                    if (D2.Length > 1)
                         g.DrawLines(verde, D2);
-                    if (D3.Length != 0)
+                    if (D3.Length > 1)
                         g.DrawLines(blu, D3);
                     break;
                 case Entita.MonoPodalicoEnum.Sinistro:
-                    if (S1.Length != 0)
+                    if (S1.Length > 1)
                         g.DrawLines(rosso, S1);
-                    if (S2.Length != 0)
+                    if (S2.Length > 1)
                         g.DrawLines(viola, S2);
-                    if (S3.Length != 0)
+                    if (S3.Length > 1)
                         g.DrawLines(giallo, S3);
                     break;
                 case Entita.MonoPodalicoEnum.Destro:
-                    if (D1.Length != 0)
+                    if (D1.Length > 1)
                         g.DrawLines(celeste, D1);
-                    if (D2.Length != 0)
+                    if (D2.Length > 1)
                         g.DrawLines(verde, D2);
-                    if (D3.Length != 0)
+                    if (D3.Length > 1)
                         g.DrawLines(blu, D3);
                     break;
                 default:

@@ -248,11 +248,10 @@ namespace ValbeFen.Grafici
             g.DrawLine(neroDoppio, p(70, cdp_oy - 80), p(70, cdp_oy + 88));
             StampaFrecciaAsseY(p(70, cdp_oy - 80));
 
-            // DrawLines is guarded for empty data. Note that it still throws for a single point,
-            // since at least two are required.
-            if (points_cx.Length > 0)
+            // DrawLines is guarded for fewer than two points, since it throws on them.
+            if (points_cx.Length > 1)
                 g.DrawLines(bluX, points_cx);
-            if (points_cy.Length > 0)
+            if (points_cy.Length > 1)
                 g.DrawLines(verdeY, points_cy);
 
             //======================================================================================
