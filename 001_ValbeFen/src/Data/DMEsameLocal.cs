@@ -97,25 +97,27 @@ namespace ValbeFen.Data
             if (DMA.isMono) cmd = new SqliteCommand(sb.ToString(), (SqliteConnection)this.DbConn);
             else cmd = new SQLiteCommand(sb.ToString(), (SQLiteConnection)this.DbConn);
             foreach (DbParameter pa in pp) cmd.Parameters.Add(pa);
-            var dr = cmd.ExecuteReader();
-
-            //-----------------------
-
-            var lista = new List<int>();
-            if (dr != null && dr.HasRows)
+            using (cmd)
+            using (var dr = cmd.ExecuteReader())
             {
-                while (dr.Read())
+                //-----------------------
+
+                var lista = new List<int>();
+                if (dr != null && dr.HasRows)
                 {
-                    int IDPAZIENTE = this.GetInt32(dr, 0);
-                    // Rows whose patient id reads as zero or less are left out, so the list holds
-                    // only positive ids, each at most once because of DISTINCT.
-                    if (IDPAZIENTE > 0) lista.Add(IDPAZIENTE);
+                    while (dr.Read())
+                    {
+                        int IDPAZIENTE = this.GetInt32(dr, 0);
+                        // Rows whose patient id reads as zero or less are left out, so the list holds
+                        // only positive ids, each at most once because of DISTINCT.
+                        if (IDPAZIENTE > 0) lista.Add(IDPAZIENTE);
+                    }
                 }
+
+                // ---------------
+
+                return lista;
             }
-
-            // ---------------
-
-            return lista;
         }
 
         //--------------------------

@@ -124,28 +124,30 @@ namespace ValbeFen.Data
             {
                 cm.Parameters.Add(s);
             }
-            var dr = cm.ExecuteReader();
-
-            List<int> l;
-            if (dr != null && dr.HasRows)
+            using (cm)
+            using (var dr = cm.ExecuteReader())
             {
-                l = new List<int>();
-
-                while (dr.Read())
+                List<int> l;
+                if (dr != null && dr.HasRows)
                 {
-                    var id = GetInt32(dr, 0);
+                    l = new List<int>();
 
-                    // Ids of zero or below are dropped from the result.
-                    if (id > 0)
-                        l.Add(id);
+                    while (dr.Read())
+                    {
+                        var id = GetInt32(dr, 0);
+
+                        // Ids of zero or below are dropped from the result.
+                        if (id > 0)
+                            l.Add(id);
+                    }
                 }
+                else
+                {
+                    // An empty result gives an empty list, never null.
+                    l = new List<int>();
+                }
+                return l;
             }
-            else
-            {
-                // An empty result gives an empty list, never null.
-                l = new List<int>();
-            }
-            return l;
         }
 
         //--------
