@@ -217,8 +217,8 @@ namespace ValbeFen.Display
                             if (tipo_esame == MonoPodalicoEnum.Bipodalico || tipo_esame == MonoPodalicoEnum.MonoSinistro)
                             {
                                 // Example: with Bx 2 and XBarShift 10 the line sits at x 81 + 20 =
-                                // 101. These stored lines are scaled by XBarShift on both axes,
-                                // while the live points below use YBarShift for Y.
+                                // 101. As for the live points below, X is scaled by XBarShift and
+                                // Y by YBarShift.
                                 v2[0] = new Vector2(xassexS + (float)e.DatiEsameSx.Bx * XBarShift, 10);
                                 v2[1] = new Vector2(xassexS + (float)e.DatiEsameSx.Bx * XBarShift, 256);
                                 m_line_aa.Draw(v2, Color.LightBlue);
@@ -237,16 +237,16 @@ namespace ValbeFen.Display
                             {
                                 // Screen Y grows downward, so By is subtracted from 133 to make a
                                 // positive value move up.
-                                v2[0] = new Vector2(xassexS - xpiano_width / 2, 133 - (float)e.DatiEsameSx.By * XBarShift);
-                                v2[1] = new Vector2(xassexS + xpiano_width / 2, 133 - (float)e.DatiEsameSx.By * XBarShift);
+                                v2[0] = new Vector2(xassexS - xpiano_width / 2, 133 - (float)e.DatiEsameSx.By * YBarShift);
+                                v2[1] = new Vector2(xassexS + xpiano_width / 2, 133 - (float)e.DatiEsameSx.By * YBarShift);
                                 m_line_aa.Draw(v2, Color.LightBlue);
                             }
 
                             // Stampa Piano Destro
                             if (tipo_esame == MonoPodalicoEnum.Bipodalico || tipo_esame == MonoPodalicoEnum.MonoDestro)
                             {
-                                v2[0] = new Vector2(xassexD - xpiano_width / 2, 133 - (float)e.DatiEsameDx.By * XBarShift);
-                                v2[1] = new Vector2(xassexD + xpiano_width / 2, 133 - (float)e.DatiEsameDx.By * XBarShift);
+                                v2[0] = new Vector2(xassexD - xpiano_width / 2, 133 - (float)e.DatiEsameDx.By * YBarShift);
+                                v2[1] = new Vector2(xassexD + xpiano_width / 2, 133 - (float)e.DatiEsameDx.By * YBarShift);
                                 m_line_aa.Draw(v2, Color.LightBlue);
                             }
 
@@ -259,8 +259,8 @@ namespace ValbeFen.Display
                                 m_line_aa.Draw(v2, Color.LightPink);
 
                                 // [Piano]
-                                v2[0] = new Vector2(xassexG - xpiano_width / 2, 133 - (float)e.DatiEsame.By * XBarShift);
-                                v2[1] = new Vector2(xassexG + xpiano_width / 2, 133 - (float)e.DatiEsame.By * XBarShift);
+                                v2[0] = new Vector2(xassexG - xpiano_width / 2, 133 - (float)e.DatiEsame.By * YBarShift);
+                                v2[1] = new Vector2(xassexG + xpiano_width / 2, 133 - (float)e.DatiEsame.By * YBarShift);
                                 m_line_aa.Draw(v2, Color.LightPink);
                             }
 

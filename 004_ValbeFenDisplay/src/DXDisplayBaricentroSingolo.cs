@@ -242,15 +242,15 @@ namespace ValbeFen.Display
 								// The mean line spans the plate width around the axis;
 								// xpiano_width / 2 is integer division, so 261 gives 130 and the
 								// line runs from x 0 to 260 for an axis at 130.
-								lines[0] = new Microsoft.DirectX.Vector2(xassexS - xpiano_width / 2, 133f - (float)current_e.DatiEsameSx.By * DisplayPesate.XBarShift);
-								lines[1] = new Microsoft.DirectX.Vector2(xassexS + xpiano_width / 2, 133f - (float)current_e.DatiEsameSx.By * DisplayPesate.XBarShift);
+								lines[0] = new Microsoft.DirectX.Vector2(xassexS - xpiano_width / 2, 133f - (float)current_e.DatiEsameSx.By * DisplayPesate.YBarShift);
+								lines[1] = new Microsoft.DirectX.Vector2(xassexS + xpiano_width / 2, 133f - (float)current_e.DatiEsameSx.By * DisplayPesate.YBarShift);
 								m_line_aa.Draw(lines, Color.LightBlue);
 							}
 
 							if (_monoPodalico == MonoPodalicoEnum.Destro)
 							{
-								lines[0] = new Microsoft.DirectX.Vector2(xassexD - xpiano_width / 2, 133f - (float)current_e.DatiEsameDx.By * DisplayPesate.XBarShift);
-								lines[1] = new Microsoft.DirectX.Vector2(xassexD + xpiano_width / 2, 133f - (float)current_e.DatiEsameDx.By * DisplayPesate.XBarShift);
+								lines[0] = new Microsoft.DirectX.Vector2(xassexD - xpiano_width / 2, 133f - (float)current_e.DatiEsameDx.By * DisplayPesate.YBarShift);
+								lines[1] = new Microsoft.DirectX.Vector2(xassexD + xpiano_width / 2, 133f - (float)current_e.DatiEsameDx.By * DisplayPesate.YBarShift);
 								m_line_aa.Draw(lines, Color.LightBlue);
 							}
 
@@ -260,8 +260,8 @@ namespace ValbeFen.Display
 								lines[1] = new Microsoft.DirectX.Vector2(xassexG + (float)current_e.DatiEsame.Bx * DisplayPesate.XBarShift, 256);
 								m_line_aa.Draw(lines, Color.LightPink);
 
-								lines[0] = new Microsoft.DirectX.Vector2(xassexG - xpiano_width / 2, 133f - (float)current_e.DatiEsame.By * DisplayPesate.XBarShift);
-								lines[1] = new Microsoft.DirectX.Vector2(xassexG + xpiano_width / 2, 133f - (float)current_e.DatiEsame.By * DisplayPesate.XBarShift);
+								lines[0] = new Microsoft.DirectX.Vector2(xassexG - xpiano_width / 2, 133f - (float)current_e.DatiEsame.By * DisplayPesate.YBarShift);
+								lines[1] = new Microsoft.DirectX.Vector2(xassexG + xpiano_width / 2, 133f - (float)current_e.DatiEsame.By * DisplayPesate.YBarShift);
 								m_line_aa.Draw(lines, Color.LightPink);
 							}
 
@@ -317,8 +317,7 @@ namespace ValbeFen.Display
 					double bdx = Pesata.BDX(currPesata.BaricentroDestro.X);
 
 					// Screen Y grows downward, so plate Y is subtracted from the horizontal axis
-					// at 133; X uses XBarShift and Y uses YBarShift, while the mean lines above
-					// use XBarShift for both.
+					// at 133; X uses XBarShift and Y uses YBarShift, as the mean lines above.
 					Microsoft.DirectX.Vector2 bgj = new Microsoft.DirectX.Vector2(xassexG + currPesata.BaricentroGenerale.X * DisplayPesate.XBarShift, 133f - currPesata.BaricentroGenerale.Y * DisplayPesate.YBarShift);
 					Microsoft.DirectX.Vector2 bsj = new Microsoft.DirectX.Vector2(xassexS + (float)bsx * DisplayPesate.XBarShift, 133f - currPesata.BaricentroSinistro.Y * DisplayPesate.YBarShift);
 					Microsoft.DirectX.Vector2 bdj = new Microsoft.DirectX.Vector2(xassexD + (float)bdx * DisplayPesate.XBarShift, 133f - currPesata.BaricentroDestro.Y * DisplayPesate.YBarShift);
