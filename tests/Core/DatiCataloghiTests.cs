@@ -9,7 +9,7 @@ using Xunit;
 
 namespace ValbeFen.Tests
 {
-    /// <summary>Issue 11: anamnesis, procedures, muscles, licence, versions, extern DB, activation.</summary>
+    /// <summary>Anamnesis, procedures, muscles, licence, versions, extern DB, activation.</summary>
     [Collection("Istanze")]
     public class DatiCataloghiTests : IDisposable
     {

@@ -15,7 +15,7 @@ using static ValbeFen.Tests.Grafici.Campioni;
 
 namespace ValbeFen.Tests.Grafici
 {
-    /// <summary>Issue 6: the chart window of a saved exam, on a fresh data folder holding the program's chart art.</summary>
+    /// <summary>The chart window of a saved exam, on a fresh data folder holding the program's chart art.</summary>
     [Collection("Istanze")]
     public class FormGraficiTests : IDisposable
     {

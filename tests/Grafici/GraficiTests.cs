@@ -11,7 +11,7 @@ using static ValbeFen.Tests.Grafici.Campioni;
 namespace ValbeFen.Tests.Grafici
 {
     /// <summary>
-    /// Issue 6: each chart of an exam recorded from known loads draws its lines where the data puts them
+    /// Each chart of an exam recorded from known loads draws its lines where the data puts them
     /// (800x600 layout drawn at 800x600, so layout units are pixels). In the "Istanze" collection: the
     /// statistics cache and the chart art settings are process-wide.
     /// </summary>

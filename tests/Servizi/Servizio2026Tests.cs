@@ -8,7 +8,7 @@ using Xunit;
 
 namespace ValbeFen.Tests
 {
-    /// <summary>Issue 10: the Servizio2026 cache refreshed from the stand-in service on loopback.</summary>
+    /// <summary>The Servizio2026 cache refreshed from the stand-in service on loopback.</summary>
     [Collection("Istanze")]
     public class Servizio2026Tests : IDisposable
     {

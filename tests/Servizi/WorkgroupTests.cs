@@ -13,7 +13,7 @@ using Xunit;
 namespace ValbeFen.Tests
 {
     /// <summary>
-    /// Issue 9: the facades in workgroup mode against the workstation stand-in, run as its own process on
+    /// The facades in workgroup mode against the workstation stand-in, run as its own process on
     /// loopback with its own data folder (in-process, Mono's WCF server starves the test host's thread pool).
     /// </summary>
     [Collection("Istanze")]
