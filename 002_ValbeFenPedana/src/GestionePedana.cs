@@ -673,13 +673,13 @@ namespace ValbeFen.Pedana
             if (p == null)
                 return;
 
-            if (istanza.MonoPodalico == MonoPodalicoEnum.Sinistro)
+            if (istanza.MonoPodalico == MonoPodalicoEnum.Sinistra)
             {
                 p.D1 = 0;
                 p.D2 = 0;
                 p.D3 = 0;
             }
-            else if (istanza.MonoPodalico == MonoPodalicoEnum.Destro)
+            else if (istanza.MonoPodalico == MonoPodalicoEnum.Destra)
             {
                 p.S1 = 0;
                 p.S2 = 0;
@@ -918,7 +918,7 @@ namespace ValbeFen.Pedana
                         if (istanza != null && istanza.IDESAME == 0)
                         {
                             DateTime start = DateTime.Now;
-                            istanza.Stato = EsameStatoEnum.Eseguito;
+                            istanza.Stato = EsameStatoEnum.Completato;
 
                             istanza.FotoFineEsame = null;
                             bool saved = false;

@@ -602,7 +602,7 @@ namespace ValbeFen.Display
             // the plain two-leg view.
             if (IstanzaEsame == null)
             {
-                this.StampaPesata(p, MonoPodalicoEnum.Bipodalico);
+                this.StampaPesata(p, MonoPodalicoEnum.Entrambi);
                 return;
             }
 
@@ -613,7 +613,7 @@ namespace ValbeFen.Display
 
                 if (esameBio.TipoBio == EsameBioEnum.Nodisegno)
                 {
-                    this.StampaPesata(p, MonoPodalicoEnum.Bipodalico);
+                    this.StampaPesata(p, MonoPodalicoEnum.Entrambi);
                     return;
                 }
 
@@ -654,18 +654,18 @@ namespace ValbeFen.Display
                     BS_BD[0] = _BS;
                     BS_BD[1] = _BD;
 
-                    if (MonoPodalico == MonoPodalicoEnum.Bipodalico)
+                    if (MonoPodalico == MonoPodalicoEnum.Entrambi)
                     {
                         m_line_aa.Draw(BS_BD, Color.LightGray);
                     }
                     // The grey markers are centred by moving left and up by half of the 30×30
                     // image.
                     m_sprite.Begin(SpriteFlags.AlphaBlend);
-                    if (MonoPodalico == MonoPodalicoEnum.Bipodalico || MonoPodalico == MonoPodalicoEnum.SoloSin)
+                    if (MonoPodalico == MonoPodalicoEnum.Entrambi || MonoPodalico == MonoPodalicoEnum.Sinistra)
                         m_sprite.Draw(m_tex_bar_bn, r_bar, new Vector3(0, 0, 0), new Vector3(_BS.X - s_bar.Width / 2, _BS.Y - s_bar.Height / 2, 0f), Color.White);
-                    if (MonoPodalico == MonoPodalicoEnum.Bipodalico || MonoPodalico == MonoPodalicoEnum.SoloDes)
+                    if (MonoPodalico == MonoPodalicoEnum.Entrambi || MonoPodalico == MonoPodalicoEnum.Destra)
                         m_sprite.Draw(m_tex_bar_bn, r_bar, new Vector3(0, 0, 0), new Vector3(_BD.X - s_bar.Width / 2, _BD.Y - s_bar.Height / 2, 0f), Color.White);
-                    if (MonoPodalico == MonoPodalicoEnum.Bipodalico)
+                    if (MonoPodalico == MonoPodalicoEnum.Entrambi)
                         m_sprite.Draw(m_tex_bar_bn, r_bar, new Vector3(0, 0, 0), new Vector3(_BG.X - s_bar.Width / 2, _BG.Y - s_bar.Height / 2, 0f), Color.White);
 
                     m_sprite.End();
@@ -727,7 +727,7 @@ namespace ValbeFen.Display
 
                     // The line between the two leg centres is drawn only when both legs are in
                     // use.
-                    if (MonoPodalico == MonoPodalicoEnum.Bipodalico)
+                    if (MonoPodalico == MonoPodalicoEnum.Entrambi)
                     {
                         m_line_aa.Draw(BS_BD, BariLinePen.Color);
                     }
@@ -736,11 +736,11 @@ namespace ValbeFen.Display
 
 
                     m_sprite.Begin(SpriteFlags.AlphaBlend);
-                    if (MonoPodalico == MonoPodalicoEnum.Bipodalico || MonoPodalico == MonoPodalicoEnum.SoloSin)
+                    if (MonoPodalico == MonoPodalicoEnum.Entrambi || MonoPodalico == MonoPodalicoEnum.Sinistra)
                         m_sprite.Draw(m_tex_bar_piede, r_bar, new Vector3(0, 0, 0), new Vector3(BS.X - s_bar.Width / 2, BS.Y - s_bar.Height / 2, 0f), Color.White);
-                    if (MonoPodalico == MonoPodalicoEnum.Bipodalico || MonoPodalico == MonoPodalicoEnum.SoloDes)
+                    if (MonoPodalico == MonoPodalicoEnum.Entrambi || MonoPodalico == MonoPodalicoEnum.Destra)
                         m_sprite.Draw(m_tex_bar_piede, r_bar, new Vector3(0, 0, 0), new Vector3(BD.X - s_bar.Width / 2, BD.Y - s_bar.Height / 2, 0f), Color.White);
-                    if (MonoPodalico == MonoPodalicoEnum.Bipodalico)
+                    if (MonoPodalico == MonoPodalicoEnum.Entrambi)
                         m_sprite.Draw(m_tex_bar_tot, r_bar, new Vector3(0, 0, 0), new Vector3(BG.X - s_bar.Width / 2, BG.Y - s_bar.Height / 2, 0f), Color.White);
 
                     //
@@ -759,7 +759,7 @@ namespace ValbeFen.Display
                     this.PLeg[1].Render();
                     this.PLeg[2].Render();
 
-                    if (MonoPodalico == MonoPodalicoEnum.Bipodalico || MonoPodalico == MonoPodalicoEnum.SoloSin)
+                    if (MonoPodalico == MonoPodalicoEnum.Entrambi || MonoPodalico == MonoPodalicoEnum.Sinistra)
                     {
                         this.PSx[0].Text = string.Format("{0:00.0}", p.S1);
                         this.PSx[1].Text = string.Format("{0:00.0}", p.S2);
@@ -769,7 +769,7 @@ namespace ValbeFen.Display
                         this.PSx[2].Render();
                     }
 
-                    if (MonoPodalico == MonoPodalicoEnum.Bipodalico || MonoPodalico == MonoPodalicoEnum.SoloDes)
+                    if (MonoPodalico == MonoPodalicoEnum.Entrambi || MonoPodalico == MonoPodalicoEnum.Destra)
                     {
                         this.PDx[0].Text = string.Format("{0:00.0}", p.D1);
                         this.PDx[1].Text = string.Format("{0:00.0}", p.D2);
@@ -779,14 +779,14 @@ namespace ValbeFen.Display
                         this.PDx[2].Render();
                     }
 
-                    if (MonoPodalico == MonoPodalicoEnum.Bipodalico || MonoPodalico == MonoPodalicoEnum.SoloSin)
+                    if (MonoPodalico == MonoPodalicoEnum.Entrambi || MonoPodalico == MonoPodalicoEnum.Sinistra)
                     {
                         this.PInfo[0].Render();
                         this.PInfo[1].Render();
                         this.PInfo[2].Render();
                     }
 
-                    if (MonoPodalico == MonoPodalicoEnum.Bipodalico || MonoPodalico == MonoPodalicoEnum.SoloDes)
+                    if (MonoPodalico == MonoPodalicoEnum.Entrambi || MonoPodalico == MonoPodalicoEnum.Destra)
                     {
                         this.PInfo[3].Render();
                         this.PInfo[4].Render();
@@ -824,11 +824,11 @@ namespace ValbeFen.Display
                         m_sprite.Draw(t_freccia, r_info_small, new Vector3(0, 0, 0), new Vector3(f_sx.X, f_sx.Y, 0f), Color.White);
                     }
 
-                    // Sensor indices 1–3 belong to the left foot and 4–6 to the right. SoloSin
-                    // limits the loop to 1–3, and SoloDes limits it to 4–6.
+                    // Sensor indices 1–3 belong to the left foot and 4–6 to the right. Sinistra
+                    // limits the loop to 1–3, and Destra limits it to 4–6.
                     int min1 = 1, max6 = 6;
-                    if (MonoPodalico == MonoPodalicoEnum.SoloSin) max6 = 3;
-                    if (MonoPodalico == MonoPodalicoEnum.SoloDes) min1 = 4;
+                    if (MonoPodalico == MonoPodalicoEnum.Sinistra) max6 = 3;
+                    if (MonoPodalico == MonoPodalicoEnum.Destra) min1 = 4;
 
                     for (int i = min1; i <= max6; i++)
                     {

@@ -169,7 +169,7 @@ namespace ValbeFen.Display
             try
             {
                 // Definiamo il tipo di esame
-                MonoPodalicoEnum tipo_esame = MonoPodalicoEnum.Bipodalico;
+                MonoPodalicoEnum tipo_esame = MonoPodalicoEnum.Entrambi;
                 if (e != null)
                     tipo_esame = e.MonoPodalico;
 
@@ -214,7 +214,7 @@ namespace ValbeFen.Display
                         if (e != null && e.DatiEsame != null && e.DatiEsameSx != null && e.DatiEsameDx != null)
                         {
                             // Stampa del Baricentro Sinistro
-                            if (tipo_esame == MonoPodalicoEnum.Bipodalico || tipo_esame == MonoPodalicoEnum.MonoSinistro)
+                            if (tipo_esame == MonoPodalicoEnum.Entrambi || tipo_esame == MonoPodalicoEnum.Sinistra)
                             {
                                 // Example: with Bx 2 and XBarShift 10 the line sits at x 81 + 20 =
                                 // 101. As for the live points below, X is scaled by XBarShift and
@@ -225,7 +225,7 @@ namespace ValbeFen.Display
                             }
 
                             // Stampa Baricentro Destro
-                            if (tipo_esame == MonoPodalicoEnum.Bipodalico || tipo_esame == MonoPodalicoEnum.MonoDestro)
+                            if (tipo_esame == MonoPodalicoEnum.Entrambi || tipo_esame == MonoPodalicoEnum.Destra)
                             {
                                 v2[0] = new Vector2(xassexD + (float)e.DatiEsameDx.Bx * XBarShift, 10);
                                 v2[1] = new Vector2(xassexD + (float)e.DatiEsameDx.Bx * XBarShift, 256);
@@ -233,7 +233,7 @@ namespace ValbeFen.Display
                             }
 
                             // Stampa Piano Sinistro
-                            if (tipo_esame == MonoPodalicoEnum.Bipodalico || tipo_esame == MonoPodalicoEnum.MonoSinistro)
+                            if (tipo_esame == MonoPodalicoEnum.Entrambi || tipo_esame == MonoPodalicoEnum.Sinistra)
                             {
                                 // Screen Y grows downward, so By is subtracted from 133 to make a
                                 // positive value move up.
@@ -243,7 +243,7 @@ namespace ValbeFen.Display
                             }
 
                             // Stampa Piano Destro
-                            if (tipo_esame == MonoPodalicoEnum.Bipodalico || tipo_esame == MonoPodalicoEnum.MonoDestro)
+                            if (tipo_esame == MonoPodalicoEnum.Entrambi || tipo_esame == MonoPodalicoEnum.Destra)
                             {
                                 v2[0] = new Vector2(xassexD - xpiano_width / 2, 133 - (float)e.DatiEsameDx.By * YBarShift);
                                 v2[1] = new Vector2(xassexD + xpiano_width / 2, 133 - (float)e.DatiEsameDx.By * YBarShift);
@@ -251,7 +251,7 @@ namespace ValbeFen.Display
                             }
 
                             // Stampa del Baricentro Generale e del Piano Generale
-                            if (tipo_esame == MonoPodalicoEnum.Bipodalico)
+                            if (tipo_esame == MonoPodalicoEnum.Entrambi)
                             {
                                 // [Baricentro]
                                 v2[0] = new Vector2(xassexG + (float)e.DatiEsame.Bx * XBarShift, 10);
@@ -267,7 +267,7 @@ namespace ValbeFen.Display
                             #region Stampa Membrana ed Area
                             m_sprite_font.Begin(SpriteFlags.AlphaBlend);
 
-                            if (tipo_esame == MonoPodalicoEnum.Bipodalico || tipo_esame == MonoPodalicoEnum.MonoSinistro)
+                            if (tipo_esame == MonoPodalicoEnum.Entrambi || tipo_esame == MonoPodalicoEnum.Sinistra)
                             {
                                 m_font_small.DrawText(m_sprite_font,
                                         "A: " + e.DatiEsameSx.Area.ToString("0.00")
@@ -278,7 +278,7 @@ namespace ValbeFen.Display
                                             DrawTextFormat.Center, Color.Black);
                             }
 
-                            if (tipo_esame == MonoPodalicoEnum.Bipodalico)
+                            if (tipo_esame == MonoPodalicoEnum.Entrambi)
                             {
                                 m_font_small.DrawText(m_sprite_font,
                                     "A: " + e.DatiEsame.Area.ToString("0.00")
@@ -289,7 +289,7 @@ namespace ValbeFen.Display
                                         DrawTextFormat.Center, Color.Black);
                             }
 
-                            if (tipo_esame == MonoPodalicoEnum.Bipodalico || tipo_esame == MonoPodalicoEnum.MonoDestro)
+                            if (tipo_esame == MonoPodalicoEnum.Entrambi || tipo_esame == MonoPodalicoEnum.Destra)
                             {
                                 m_font_small.DrawText(m_sprite_font,
                                     "A: " + e.DatiEsameDx.Area.ToString("0.00")
@@ -357,15 +357,15 @@ namespace ValbeFen.Display
                     // Tavolo Sinistro
                     if (PrimaPesataStampata)
                     {
-                        if (tipo_esame == MonoPodalicoEnum.Bipodalico || tipo_esame == MonoPodalicoEnum.MonoSinistro)
+                        if (tipo_esame == MonoPodalicoEnum.Entrambi || tipo_esame == MonoPodalicoEnum.Sinistra)
                             m_line_aa.Draw(v2_BS, BariPenLight.Color);
 
                         // Tavolo Destro
-                        if (tipo_esame == MonoPodalicoEnum.Bipodalico || tipo_esame == MonoPodalicoEnum.MonoDestro)
+                        if (tipo_esame == MonoPodalicoEnum.Entrambi || tipo_esame == MonoPodalicoEnum.Destra)
                             m_line_aa.Draw(v2_BD, BariPenLight.Color);
 
                         // Tavolo Generale
-                        if (tipo_esame == MonoPodalicoEnum.Bipodalico)
+                        if (tipo_esame == MonoPodalicoEnum.Entrambi)
                             m_line_aa.Draw(v2_BG, BariLinePenLight.Color);
                     }
                     #region Render

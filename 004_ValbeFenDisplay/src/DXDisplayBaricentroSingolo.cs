@@ -175,7 +175,7 @@ namespace ValbeFen.Display
 			try
 			{
 				// With no exam, both feet is the default mode.
-				MonoPodalicoEnum _monoPodalico = MonoPodalicoEnum.AMBI;
+				MonoPodalicoEnum _monoPodalico = MonoPodalicoEnum.Entrambi;
 				if (current_e != null)
 					_monoPodalico = current_e.MonoPodalico;
 				DX_Device.BeginScene();
@@ -200,7 +200,7 @@ namespace ValbeFen.Display
 
 						// The vertical axis is drawn only for both feet; single-foot modes use the
 						// ideal line instead when enabled.
-						if (_monoPodalico == MonoPodalicoEnum.AMBI)
+						if (_monoPodalico == MonoPodalicoEnum.Entrambi)
 						{
 							lines[0] = new Microsoft.DirectX.Vector2(130, 10);
 							lines[1] = new Microsoft.DirectX.Vector2(130, 256);
@@ -223,21 +223,21 @@ namespace ValbeFen.Display
 						// reads only one of them.
 						if (current_e != null && current_e.DatiEsame != null && current_e.DatiEsameSx != null && current_e.DatiEsameDx != null)
 						{
-							if (_monoPodalico == MonoPodalicoEnum.Sinistro)
+							if (_monoPodalico == MonoPodalicoEnum.Sinistra)
 							{
 								lines[0] = new Microsoft.DirectX.Vector2(xassexS + (float)current_e.DatiEsameSx.Bx * DisplayPesate.XBarShift, 10);
 								lines[1] = new Microsoft.DirectX.Vector2(xassexS + (float)current_e.DatiEsameSx.Bx * DisplayPesate.XBarShift, 256);
 								m_line_aa.Draw(lines, Color.LightBlue);
 							}
 
-							if (_monoPodalico == MonoPodalicoEnum.Destro)
+							if (_monoPodalico == MonoPodalicoEnum.Destra)
 							{
 								lines[0] = new Microsoft.DirectX.Vector2(xassexD + (float)current_e.DatiEsameDx.Bx * DisplayPesate.XBarShift, 10);
 								lines[1] = new Microsoft.DirectX.Vector2(xassexD + (float)current_e.DatiEsameDx.Bx * DisplayPesate.XBarShift, 256);
 								m_line_aa.Draw(lines, Color.LightBlue);
 							}
 
-							if (_monoPodalico == MonoPodalicoEnum.Sinistro)
+							if (_monoPodalico == MonoPodalicoEnum.Sinistra)
 							{
 								// The mean line spans the plate width around the axis;
 								// xpiano_width / 2 is integer division, so 261 gives 130 and the
@@ -247,14 +247,14 @@ namespace ValbeFen.Display
 								m_line_aa.Draw(lines, Color.LightBlue);
 							}
 
-							if (_monoPodalico == MonoPodalicoEnum.Destro)
+							if (_monoPodalico == MonoPodalicoEnum.Destra)
 							{
 								lines[0] = new Microsoft.DirectX.Vector2(xassexD - xpiano_width / 2, 133f - (float)current_e.DatiEsameDx.By * DisplayPesate.YBarShift);
 								lines[1] = new Microsoft.DirectX.Vector2(xassexD + xpiano_width / 2, 133f - (float)current_e.DatiEsameDx.By * DisplayPesate.YBarShift);
 								m_line_aa.Draw(lines, Color.LightBlue);
 							}
 
-							if (_monoPodalico == MonoPodalicoEnum.AMBI)
+							if (_monoPodalico == MonoPodalicoEnum.Entrambi)
 							{
 								lines[0] = new Microsoft.DirectX.Vector2(xassexG + (float)current_e.DatiEsame.Bx * DisplayPesate.XBarShift, 10);
 								lines[1] = new Microsoft.DirectX.Vector2(xassexG + (float)current_e.DatiEsame.Bx * DisplayPesate.XBarShift, 256);
@@ -267,19 +267,19 @@ namespace ValbeFen.Display
 
 							m_sprite_font.Begin(SpriteFlags.ObjectSpace);
 
-							if (_monoPodalico == MonoPodalicoEnum.Sinistro)
+							if (_monoPodalico == MonoPodalicoEnum.Sinistra)
 							{
 								m_font_small.DrawText(m_sprite_font, string.Format("A: {0:0.00}   VV: {1:0.00}   RF: {2:0.00}", current_e.DatiEsameSx.Area, current_e.DatiEsameSx.VarianzaVelocita, current_e.DatiEsameSx.RapportodiForma),
 								new Rectangle(xassexS - xpiano_width / 2 + 5, 253, xpiano_width, 10), DrawTextFormat.Center, Color.Black);
 							}
 
-							if (_monoPodalico == MonoPodalicoEnum.AMBI)
+							if (_monoPodalico == MonoPodalicoEnum.Entrambi)
 							{
 								m_font_small.DrawText(m_sprite_font, string.Format("A: {0:0.00}   VV: {1:0.00}   RF: {2:0.00}", current_e.DatiEsame.Area, current_e.DatiEsame.VarianzaVelocita, current_e.DatiEsame.RapportodiForma),
 								new Rectangle(xassexG - xpiano_width / 2 + 5, 253, xpiano_width, 10), DrawTextFormat.Center, Color.Black);
 							}
 
-							if (_monoPodalico == MonoPodalicoEnum.Destro)
+							if (_monoPodalico == MonoPodalicoEnum.Destra)
 							{
 								m_font_small.DrawText(m_sprite_font, string.Format("A: {0:0.00}   VV: {1:0.00}   RF: {2:0.00}", current_e.DatiEsameDx.Area, current_e.DatiEsameDx.VarianzaVelocita, current_e.DatiEsameDx.RapportodiForma),
 								new Rectangle(xassexD - xpiano_width / 2 + 5, 253, xpiano_width, 10), DrawTextFormat.Center, Color.Black);
@@ -297,9 +297,9 @@ namespace ValbeFen.Display
 				{
 					m_line.Begin();
 
-					if (_monoPodalico == MonoPodalicoEnum.Sinistro)
+					if (_monoPodalico == MonoPodalicoEnum.Sinistra)
 						m_line.Draw(_BS_Ideal, Color.DarkBlue);
-					if (_monoPodalico == MonoPodalicoEnum.Destro)
+					if (_monoPodalico == MonoPodalicoEnum.Destra)
 						m_line.Draw(_BD_Ideal, Color.DarkBlue);
 
 					m_line.End();
@@ -340,9 +340,9 @@ namespace ValbeFen.Display
 					if (PrimaPesataStampata)
 					{
 						
-						if (_monoPodalico == MonoPodalicoEnum.Sinistro) m_line_aa.Draw(_LineArraySx, BariPenLight.Color);
-						if (_monoPodalico == MonoPodalicoEnum.Destro) m_line_aa.Draw(_LineArrayDx, BariPenLight.Color);
-						if (_monoPodalico == MonoPodalicoEnum.AMBI) m_line_aa.Draw(_LineArrayGenerale, BariLinePenLight.Color);
+						if (_monoPodalico == MonoPodalicoEnum.Sinistra) m_line_aa.Draw(_LineArraySx, BariPenLight.Color);
+						if (_monoPodalico == MonoPodalicoEnum.Destra) m_line_aa.Draw(_LineArrayDx, BariPenLight.Color);
+						if (_monoPodalico == MonoPodalicoEnum.Entrambi) m_line_aa.Draw(_LineArrayGenerale, BariLinePenLight.Color);
 						
 					}
 

@@ -285,21 +285,21 @@ namespace ValbeFen.Grafici
             if (p4.Length > 1) g.DrawLines(verdeY, p4);
 
             // Foot traces are drawn only for the foot or feet the examination loads: both when
-            // Statico, one foot otherwise.
-            if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Statico)
+            // Entrambi, one foot otherwise.
+            if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Entrambi)
             {
                 if (p2.Length > 1) g.DrawLines(bluX, p2);
                 if (p5.Length > 1) g.DrawLines(verdeY, p5);
                 if (p3.Length > 1) g.DrawLines(bluX, p3);
                 if (p6.Length > 1) g.DrawLines(verdeY, p6);
             }
-            if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Sinistro)
+            if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Sinistra)
             {
                 if (p2.Length > 1) g.DrawLines(bluX, p2);
                 if (p5.Length > 1) g.DrawLines(verdeY, p5);
             }
 
-            if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Destro)
+            if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Destra)
             {
                 if (p3.Length > 1) g.DrawLines(bluX, p3);
                 if (p6.Length > 1) g.DrawLines(verdeY, p6);
@@ -345,7 +345,7 @@ namespace ValbeFen.Grafici
                 gS1.Text = "X: " + p.BaricentroGenerale.X.ToString("0.00");
                 gD1.Text = "Y: " + p.BaricentroGenerale.Y.ToString("0.00");
 
-                if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Statico)
+                if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Entrambi)
                 {
                     gS2.Text = "X: " + ValbeFen.Entita.Pesata.BSX(p.BaricentroSinistro.X).ToString("0.00");
                     gD2.Text = "Y: " + ValbeFen.Entita.Pesata.BSY(p.BaricentroSinistro.Y).ToString("0.00");
@@ -355,7 +355,7 @@ namespace ValbeFen.Grafici
 
                 // In single-foot modes the unused foot's labels are blanked, matching the traces
                 // Paint leaves out.
-                if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Sinistro)
+                if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Sinistra)
                 {
                     gS2.Text = "X: " + ValbeFen.Entita.Pesata.BSX(p.BaricentroSinistro.X).ToString("0.00");
                     gD2.Text = "Y: " + ValbeFen.Entita.Pesata.BSY(p.BaricentroSinistro.Y).ToString("0.00");
@@ -363,7 +363,7 @@ namespace ValbeFen.Grafici
                     gD3.Text = string.Empty;
                 }
 
-                if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Destro)
+                if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Destra)
                 {
                     gS2.Text = string.Empty;
                     gD2.Text = string.Empty;

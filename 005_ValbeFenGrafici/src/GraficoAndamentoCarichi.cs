@@ -217,9 +217,9 @@ namespace ValbeFen.Grafici
             StampaFrecciaAsseX(p(780, 550));
             StampaFrecciaAsseY(p(70, 50));
 
-            // Only the foot in use is plotted: all six curves for Normale, the left three for
-            // Bipodalico_SX, the right three for Bipodalico_DX.
-            if (_IstanzaEsame.MonoPodalico == Entita.MonoPodalicoEnum.Normale)
+            // Only the foot in use is plotted: all six curves for Entrambi, the left three for
+            // Sinistra, the right three for Destra.
+            if (_IstanzaEsame.MonoPodalico == Entita.MonoPodalicoEnum.Entrambi)
             {
                 // The Length check keeps DrawLines from being called with fewer than two points
                 // when there are fewer than two samples.
@@ -230,13 +230,13 @@ namespace ValbeFen.Grafici
                 if (PuntiGD2.Length > 1) g.DrawLines(verde, PuntiGD2);
                 if (PuntiGD3.Length > 1) g.DrawLines(blu, PuntiGD3);
             }
-            if (_IstanzaEsame.MonoPodalico == Entita.MonoPodalicoEnum.Bipodalico_SX)
+            if (_IstanzaEsame.MonoPodalico == Entita.MonoPodalicoEnum.Sinistra)
             {
                 if (PuntiGS1.Length > 1) g.DrawLines(rosso, PuntiGS1);
                 if (PuntiGS2.Length > 1) g.DrawLines(viola, PuntiGS2);
                 if (PuntiGS3.Length > 1) g.DrawLines(giallo, PuntiGS3);
             }
-            if (_IstanzaEsame.MonoPodalico == Entita.MonoPodalicoEnum.Bipodalico_DX)
+            if (_IstanzaEsame.MonoPodalico == Entita.MonoPodalicoEnum.Destra)
             {
                 if (PuntiGD1.Length > 1) g.DrawLines(celeste, PuntiGD1);
                 if (PuntiGD2.Length > 1) g.DrawLines(verde, PuntiGD2);
@@ -278,17 +278,17 @@ namespace ValbeFen.Grafici
 
                 // Left variances are hidden when only the right foot is tested, and the reverse
                 // for the right ones.
-                if (_IstanzaEsame.MonoPodalico != MonoPodalicoEnum.Bipodalico_DX)
+                if (_IstanzaEsame.MonoPodalico != MonoPodalicoEnum.Destra)
                     vS1.Paint(gl, BackPen.Brush, Brushes.Gray, null);
-                if (_IstanzaEsame.MonoPodalico != MonoPodalicoEnum.Bipodalico_DX)
+                if (_IstanzaEsame.MonoPodalico != MonoPodalicoEnum.Destra)
                     vS2.Paint(gl, BackPen.Brush, Brushes.Gray, null);
-                if (_IstanzaEsame.MonoPodalico != MonoPodalicoEnum.Bipodalico_DX)
+                if (_IstanzaEsame.MonoPodalico != MonoPodalicoEnum.Destra)
                     vS3.Paint(gl, BackPen.Brush, Brushes.Gray, null);
-                if (_IstanzaEsame.MonoPodalico != MonoPodalicoEnum.Bipodalico_SX) 
+                if (_IstanzaEsame.MonoPodalico != MonoPodalicoEnum.Sinistra) 
                     vD1.Paint(gl, BackPen.Brush, Brushes.Gray, null);
-                if (_IstanzaEsame.MonoPodalico != MonoPodalicoEnum.Bipodalico_SX)
+                if (_IstanzaEsame.MonoPodalico != MonoPodalicoEnum.Sinistra)
                     vD2.Paint(gl, BackPen.Brush, Brushes.Gray, null);
-                if (_IstanzaEsame.MonoPodalico != MonoPodalicoEnum.Bipodalico_SX)
+                if (_IstanzaEsame.MonoPodalico != MonoPodalicoEnum.Sinistra)
                     vD3.Paint(gl, BackPen.Brush, Brushes.Gray, null);
             }
 
@@ -298,7 +298,7 @@ namespace ValbeFen.Grafici
             {
                 Pesata pesa = _IstanzaEsame.ListaPesate[CurPesata];
 
-                if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Normale)
+                if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Entrambi)
                 {
                     gS1.Text = pesa.S1.ToString("0.00");
                     gS2.Text = pesa.S2.ToString("0.00");
@@ -308,7 +308,7 @@ namespace ValbeFen.Grafici
                     gD3.Text = pesa.D3.ToString("0.00");
                 }
 
-                if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Bipodalico_SX)
+                if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Sinistra)
                 {
                     gS1.Text = pesa.S1.ToString("0.00");
                     gS2.Text = pesa.S2.ToString("0.00");
@@ -318,7 +318,7 @@ namespace ValbeFen.Grafici
                     gD3.Text = string.Empty;
                 }
 
-                if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Bipodalico_DX)
+                if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Destra)
                 {
                     gS1.Text = string.Empty;
                     gS2.Text = string.Empty;

@@ -98,11 +98,11 @@ namespace ValbeFen.Grafici
 
                 // In single-foot exams only X passes through the left or right foot conversion. Y
                 // is used as it is, and the same rule applies to the path points below.
-                if (esame.MonoPodalico == MonoPodalicoEnum.Sinistro)
+                if (esame.MonoPodalico == MonoPodalicoEnum.Sinistra)
                 {
                     g.DrawLine(tratteggio, new Point(CentroX + x(di(Pesata.BSX(DatiEsame.Bx) * YScala)), y(75)), new Point(CentroX + x(di(Pesata.BSX(DatiEsame.Bx) * YScala)), y(525)));
                 }
-                else if (esame.MonoPodalico == MonoPodalicoEnum.Destro)
+                else if (esame.MonoPodalico == MonoPodalicoEnum.Destra)
                 {
                     g.DrawLine(tratteggio, new Point(CentroX + x(di(Pesata.BDX(DatiEsame.Bx) * YScala)), y(75)), new Point(CentroX + x(di(Pesata.BDX(DatiEsame.Bx) * YScala)), y(525)));
                 }
@@ -118,11 +118,11 @@ namespace ValbeFen.Grafici
                 int k = 0;
                 foreach (Pesata pesata in esame.ListaPesate)
                 {
-                    if (esame.MonoPodalico == MonoPodalicoEnum.Sinistro)
+                    if (esame.MonoPodalico == MonoPodalicoEnum.Sinistra)
                     {
                         pts[k] = new Point(CentroX + x(di(Pesata.BSX((double)pesata.BaricentroGenerale.X) * YScala)), CentroY - y(di(pesata.BaricentroGenerale.Y * YScala)));
                     }
-                    else if (esame.MonoPodalico == MonoPodalicoEnum.Destro)
+                    else if (esame.MonoPodalico == MonoPodalicoEnum.Destra)
                     {
                         pts[k] = new Point(CentroX + x(di(Pesata.BDX((double)pesata.BaricentroGenerale.X) * YScala)), CentroY - y(di(pesata.BaricentroGenerale.Y * YScala)));
                     }

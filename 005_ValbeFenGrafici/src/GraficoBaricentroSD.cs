@@ -134,7 +134,7 @@ namespace ValbeFen.Grafici
                 // Guide lines for a foot are drawn only when the exam includes that foot. Both
                 // feet are drawn for two-foot exams, and only the stance foot for single-foot
                 // exams.
-                if (esame.MonoPodalico == MonoPodalicoEnum.Bipodalico || esame.MonoPodalico == MonoPodalicoEnum.Sinistro)
+                if (esame.MonoPodalico == MonoPodalicoEnum.Entrambi || esame.MonoPodalico == MonoPodalicoEnum.Sinistra)
                 {
                     // Y is subtracted from the centre because GDI+ Y grows downward. Positive Y
                     // therefore plots upward.
@@ -142,7 +142,7 @@ namespace ValbeFen.Grafici
                     g.DrawLine(tratteggio, new Point(CentroXSX + x(di(DatiEsameSx.Bx * YScala)), y(20)), new Point(CentroXSX + x(di(DatiEsameSx.Bx * YScala)), y(384)));
                 }
 
-                if (esame.MonoPodalico == MonoPodalicoEnum.Bipodalico || esame.MonoPodalico == MonoPodalicoEnum.Destro)
+                if (esame.MonoPodalico == MonoPodalicoEnum.Entrambi || esame.MonoPodalico == MonoPodalicoEnum.Destra)
                 {
                     g.DrawLine(tratteggio, new Point(x(420), CentroYDX - y(di(DatiEsameDx.By * YScala))), new Point(x(784), CentroYDX - y(di(DatiEsameDx.By * YScala))));
                     g.DrawLine(tratteggio, new Point(CentroXDX + x(di(DatiEsameDx.Bx * YScala)), y(20)), new Point(CentroXDX + x(di(DatiEsameDx.Bx * YScala)), y(384)));
@@ -161,14 +161,14 @@ namespace ValbeFen.Grafici
                 }
                 // Each DrawCurve call is guarded so an exam with fewer than two readings draws no
                 // path.
-                if (esame.MonoPodalico == MonoPodalicoEnum.Bipodalico)
+                if (esame.MonoPodalico == MonoPodalicoEnum.Entrambi)
                 {
                     if (ptsSx.Length > 1) g.DrawCurve(Colore, ptsSx);
                     if (ptsDx.Length > 1) g.DrawCurve(Colore, ptsDx);
                 }
 
-                if (esame.MonoPodalico == MonoPodalicoEnum.Sinistro && ptsSx.Length > 1) g.DrawCurve(Colore, ptsSx);
-                if (esame.MonoPodalico == MonoPodalicoEnum.Destro && ptsDx.Length > 1) g.DrawCurve(Colore, ptsDx);
+                if (esame.MonoPodalico == MonoPodalicoEnum.Sinistra && ptsSx.Length > 1) g.DrawCurve(Colore, ptsSx);
+                if (esame.MonoPodalico == MonoPodalicoEnum.Destra && ptsDx.Length > 1) g.DrawCurve(Colore, ptsDx);
 
                 int riga = y(17);
                 int rigapicc = y(15);
@@ -194,7 +194,7 @@ namespace ValbeFen.Grafici
                     g.DrawString("L mm", fontDin, Brushes.Black, new PointF((n1r + n1l * 7), n2sx));
                 }
 
-                if (esame.MonoPodalico == MonoPodalicoEnum.Bipodalico || esame.MonoPodalico == MonoPodalicoEnum.Sinistro)
+                if (esame.MonoPodalico == MonoPodalicoEnum.Entrambi || esame.MonoPodalico == MonoPodalicoEnum.Sinistra)
                 {
                     g.DrawString(esame.CODESAME, fontDin, Colore.Brush, new PointF(n1r + x(5), n2sx + riga));
                     g.DrawString(DatiEsameSx.Bx.ToString("0.00"), fontDin, Colore.Brush, new PointF((n1r + n1l), n2sx + riga));
@@ -217,7 +217,7 @@ namespace ValbeFen.Grafici
                     g.DrawString("L mm", fontDin, Brushes.Black, new PointF((n2dx + n1l * 7), n2sx));
                 }
 
-                if (esame.MonoPodalico == MonoPodalicoEnum.Bipodalico || esame.MonoPodalico == MonoPodalicoEnum.Destro)
+                if (esame.MonoPodalico == MonoPodalicoEnum.Entrambi || esame.MonoPodalico == MonoPodalicoEnum.Destra)
                 {
                     g.DrawString(esame.CODESAME, fontDin, Colore.Brush, new PointF(n2dx + x(5), n2sx + riga));
                     g.DrawString(DatiEsameDx.Bx.ToString("0.00"), fontDin, Colore.Brush, new PointF(n2dx + n1l, n2sx + riga));

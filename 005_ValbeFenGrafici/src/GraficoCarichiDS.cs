@@ -266,7 +266,7 @@ namespace ValbeFen.Grafici
             // all six sensors.
             switch (_IstanzaEsame.MonoPodalico)
             {
-                case Entita.MonoPodalicoEnum.Bipodalico:
+                case Entita.MonoPodalicoEnum.Entrambi:
                     if (S1.Length > 1)
                         g.DrawLines(rosso, S1);
                     if (S2.Length > 1)
@@ -280,7 +280,7 @@ namespace ValbeFen.Grafici
                     if (D3.Length > 1)
                         g.DrawLines(blu, D3);
                     break;
-                case Entita.MonoPodalicoEnum.Sinistro:
+                case Entita.MonoPodalicoEnum.Sinistra:
                     if (S1.Length > 1)
                         g.DrawLines(rosso, S1);
                     if (S2.Length > 1)
@@ -288,7 +288,7 @@ namespace ValbeFen.Grafici
                     if (S3.Length > 1)
                         g.DrawLines(giallo, S3);
                     break;
-                case Entita.MonoPodalicoEnum.Destro:
+                case Entita.MonoPodalicoEnum.Destra:
                     if (D1.Length > 1)
                         g.DrawLines(celeste, D1);
                     if (D2.Length > 1)
@@ -344,10 +344,10 @@ namespace ValbeFen.Grafici
                 // in grey to set them apart from the sample values.
                 switch (this._IstanzaEsame.MonoPodalico)
                 {
-                    case Entita.MonoPodalicoEnum.Destro:
+                    case Entita.MonoPodalicoEnum.Destra:
                         break;
-                    case Entita.MonoPodalicoEnum.Bipodalico:
-                    case Entita.MonoPodalicoEnum.Sinistro:
+                    case Entita.MonoPodalicoEnum.Entrambi:
+                    case Entita.MonoPodalicoEnum.Sinistra:
                         vS1.Paint(gl, BackPen.Brush, Brushes.Gray, null);
                         vS2.Paint(gl, BackPen.Brush, Brushes.Gray, null);
                         vS3.Paint(gl, BackPen.Brush, Brushes.Gray, null);
@@ -356,10 +356,10 @@ namespace ValbeFen.Grafici
 
                 switch (this._IstanzaEsame.MonoPodalico)
                 {
-                    case Entita.MonoPodalicoEnum.Sinistro:
+                    case Entita.MonoPodalicoEnum.Sinistra:
                         break;
-                    case Entita.MonoPodalicoEnum.Bipodalico:
-                    case Entita.MonoPodalicoEnum.Destro:
+                    case Entita.MonoPodalicoEnum.Entrambi:
+                    case Entita.MonoPodalicoEnum.Destra:
                         vD1.Paint(gl, BackPen.Brush, Brushes.Gray, null);
                         vD2.Paint(gl, BackPen.Brush, Brushes.Gray, null);
                         vD3.Paint(gl, BackPen.Brush, Brushes.Gray, null);
@@ -376,7 +376,7 @@ namespace ValbeFen.Grafici
                 switch (this._IstanzaEsame.MonoPodalico)
                 {
 
-                    case Entita.MonoPodalicoEnum.Bipodalico:
+                    case Entita.MonoPodalicoEnum.Entrambi:
                         gS1.Text = p.S1.ToString("0.00");
                         gS2.Text = p.S2.ToString("0.00");
                         gS3.Text = p.S3.ToString("0.00");
@@ -384,7 +384,7 @@ namespace ValbeFen.Grafici
                         gD2.Text = p.D2.ToString("0.00");
                         gD3.Text = p.D3.ToString("0.00");
                         break;
-                    case Entita.MonoPodalicoEnum.Sinistro:
+                    case Entita.MonoPodalicoEnum.Sinistra:
                         gS1.Text = p.S1.ToString("0.00");
                         gS2.Text = p.S2.ToString("0.00");
                         gS3.Text = p.S3.ToString("0.00");
@@ -392,7 +392,7 @@ namespace ValbeFen.Grafici
                         gD2.Text = string.Empty;
                         gD3.Text = string.Empty;
                         break;
-                    case Entita.MonoPodalicoEnum.Destro:
+                    case Entita.MonoPodalicoEnum.Destra:
                         gS1.Text = string.Empty;
                         gS2.Text = string.Empty;
                         gS3.Text = string.Empty;

@@ -269,7 +269,7 @@ namespace ValbeFen.Grafici
             // green and blue, matching the legend swatches; only the examined foot or feet are
             // drawn. DrawLines throws on fewer than two points, so the Length check skips a
             // lone sample.
-            if(_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.DoublePed)
+            if(_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Entrambi)
             {
                 if (ay1.Length > 1) g.DrawLines(rosso, ay1);
                 if (ay2.Length > 1) g.DrawLines(viola, ay2);
@@ -279,14 +279,14 @@ namespace ValbeFen.Grafici
                 if (by3.Length > 1) g.DrawLines(blu, by3);
             }
 
-            if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Left)
+            if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Sinistra)
             {
                 if (ay1.Length > 1) g.DrawLines(rosso, ay1);
                 if (ay2.Length > 1) g.DrawLines(viola, ay2);
                 if (ay3.Length > 1) g.DrawLines(giallo, ay3);
             }
 
-            if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Right)
+            if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Destra)
             {
                 if (by1.Length > 1) g.DrawLines(celeste, by1);
                 if (by2.Length > 1) g.DrawLines(verde, by2);
@@ -326,22 +326,22 @@ namespace ValbeFen.Grafici
                 this.vD2.Text = DatiEsameDx.VarianzaVelocitaD2.ToString("0.00");
                 this.vD3.Text = DatiEsameDx.VarianzaVelocitaD3.ToString("0.00");
 
-                if (_IstanzaEsame.MonoPodalico != MonoPodalicoEnum.Right) 
+                if (_IstanzaEsame.MonoPodalico != MonoPodalicoEnum.Destra) 
                     vS1.Paint(gl, BackPen.Brush, Brushes.Gray, null);
 
-                if (_IstanzaEsame.MonoPodalico != MonoPodalicoEnum.Right)
+                if (_IstanzaEsame.MonoPodalico != MonoPodalicoEnum.Destra)
                     vS2.Paint(gl, BackPen.Brush, Brushes.Gray, null);
 
-                if (_IstanzaEsame.MonoPodalico != MonoPodalicoEnum.Right)
+                if (_IstanzaEsame.MonoPodalico != MonoPodalicoEnum.Destra)
                     vS3.Paint(gl, BackPen.Brush, Brushes.Gray, null);
 
-                if (_IstanzaEsame.MonoPodalico != MonoPodalicoEnum.Left)
+                if (_IstanzaEsame.MonoPodalico != MonoPodalicoEnum.Sinistra)
                     vD1.Paint(gl, BackPen.Brush, Brushes.Gray, null);
 
-                if (_IstanzaEsame.MonoPodalico != MonoPodalicoEnum.Left)
+                if (_IstanzaEsame.MonoPodalico != MonoPodalicoEnum.Sinistra)
                     vD2.Paint(gl, BackPen.Brush, Brushes.Gray, null);
 
-                if (_IstanzaEsame.MonoPodalico != MonoPodalicoEnum.Left)
+                if (_IstanzaEsame.MonoPodalico != MonoPodalicoEnum.Sinistra)
                     vD3.Paint(gl, BackPen.Brush, Brushes.Gray, null);
             }
 
@@ -350,7 +350,7 @@ namespace ValbeFen.Grafici
             if (CurPesata >= 0 && CurPesata < pesate_num)
             {
                 Pesata curpeso = this._IstanzaEsame.ListaPesate[CurPesata];
-                if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.DoublePed)
+                if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Entrambi)
                 {
                     gS1.Text = curpeso.S1.ToString("0.00");
                     gS2.Text = curpeso.S2.ToString("0.00");
@@ -360,7 +360,7 @@ namespace ValbeFen.Grafici
                     gD3.Text = curpeso.D3.ToString("0.00");
                 }
 
-                if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Left)
+                if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Sinistra)
                 {
                     gS1.Text = curpeso.S1.ToString("0.00");
                     gS2.Text = curpeso.S2.ToString("0.00");
@@ -370,7 +370,7 @@ namespace ValbeFen.Grafici
                     gD3.Text = string.Empty;
                 }
 
-                if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Right)
+                if (_IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Destra)
                 {
                     gS1.Text = string.Empty;
                     gS2.Text = string.Empty;

@@ -7,7 +7,7 @@ namespace ValbeFen.Grafici
 	/// <summary>
 	/// Plots one point per repetition (series) of a continuous examination: sway area in blue,
 	/// velocity variance in green, and work power in red scaled by 10. Points are drawn only when
-	/// the mode is Statico.
+	/// the mode is Entrambi.
 	/// </summary>
 	public class GraficoContinuativo : Grafico
 	{
@@ -190,7 +190,7 @@ namespace ValbeFen.Grafici
 
             // Stampa le tracce
 
-            if (this._IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Statico)
+            if (this._IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Entrambi)
             {
                 if (p1.Length > 1) g.DrawLines(blu, p1);
                 if (p2.Length > 1) g.DrawLines(verde, p2);
@@ -232,7 +232,7 @@ namespace ValbeFen.Grafici
             {
                 ValbeFen.Pedana.DatiStatisticiEsame p = this.datiEsamePerGrafico_generale[CurPesata];
 
-                if (this._IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Statico)
+                if (this._IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Entrambi)
                 {
                     gS1.Text = p.Area.ToString("0.00") + " mmq";
                     gS2.Text = p.VarianzaVelocita.ToString("0.00") + " VV";

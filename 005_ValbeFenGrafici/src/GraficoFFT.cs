@@ -243,7 +243,7 @@ namespace ValbeFen.Grafici
 
                 // The left panel is drawn only for two-foot or left-foot exams, and the right
                 // panel only for two-foot or right-foot exams. Otherwise that band stays empty.
-                if ((IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Bipodalico) || (IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Monopodalico_sx))
+                if ((IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Entrambi) || (IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Sinistra))
                 {
                     if (bsX > bsY)
                     {
@@ -257,7 +257,7 @@ namespace ValbeFen.Grafici
                     }
                 }
 
-                if ((IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Bipodalico) || (IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Monopodalico_dx))
+                if ((IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Entrambi) || (IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Destra))
                 {
                     if (bdX > bdY)
                     {
@@ -328,7 +328,7 @@ namespace ValbeFen.Grafici
                 gS1.Text = "X: " + FFT_1X[CurPesata].ToString("0.00");
                 gD1.Text = "Y: " + FFT_1Y[CurPesata].ToString("0.00");
 
-                if (IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Bipodalico)
+                if (IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Entrambi)
                 {
                     gS2.Text = "X: " + FFT_2X[CurPesata].ToString("0.00");
                     gD2.Text = "Y: " + FFT_2Y[CurPesata].ToString("0.00");
@@ -336,14 +336,14 @@ namespace ValbeFen.Grafici
                     gS3.Text = "X: " + FFT_3X[CurPesata].ToString("0.00");
                     gD3.Text = "Y: " + FFT_3Y[CurPesata].ToString("0.00");
                 }
-                else if (IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Monopodalico_sx)
+                else if (IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Sinistra)
                 {
                     gS2.Text = "X: " + FFT_2X[CurPesata].ToString("0.00");
                     gD2.Text = "Y: " + FFT_2Y[CurPesata].ToString("0.00");
                     gS3.Text = string.Empty;
                     gD3.Text = string.Empty;
                 }
-                else if (IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Monopodalico_dx)
+                else if (IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Destra)
                 {
                     gS2.Text = string.Empty;
                     gD2.Text = string.Empty;

@@ -119,7 +119,7 @@ namespace ValbeFen.Grafici
 
                 // A single-foot exam draws only the foot it tested. The right panel is skipped
                 // when MonoPodalico is SX, and the left when it is DX.
-                if (tmp.MonoPodalico != Entita.MonoPodalicoEnum.DX)
+                if (tmp.MonoPodalico != Entita.MonoPodalicoEnum.Destra)
                 {
                     // Dashed guide lines through the load-centre point. Offsets in mm are
                     // multiplied by YScala to get chart units, so with the fixed scale of 5 a 10
@@ -127,16 +127,16 @@ namespace ValbeFen.Grafici
                     g.DrawLine(tratteggio, new Point(x(20), yf - y(di(DatiEsameSx.By * YScala))), new Point(x(384), yf - y(di(DatiEsameSx.By * YScala))));
                     g.DrawLine(tratteggio, new Point(xf + x(di(DatiEsameSx.Bx * YScala)), y(20)), new Point(xf + x(di(DatiEsameSx.Bx * YScala)), y(384)));
                 }
-                if (tmp.MonoPodalico != Entita.MonoPodalicoEnum.SX)
+                if (tmp.MonoPodalico != Entita.MonoPodalicoEnum.Sinistra)
                 {
                     g.DrawLine(tratteggio, new Point(x(420), yg - y(di(DatiEsameDx.By * YScala))), new Point(x(784), yg - y(di(DatiEsameDx.By * YScala))));
                     g.DrawLine(tratteggio, new Point(xg + x(di(DatiEsameDx.Bx * YScala)), y(20)), new Point(xg + x(di(DatiEsameDx.Bx * YScala)), y(384)));
                 }
                 
 
-                if (tmp.MonoPodalico != Entita.MonoPodalicoEnum.DX) 
+                if (tmp.MonoPodalico != Entita.MonoPodalicoEnum.Destra) 
                     g.DrawLine(colore, p(202, 207), new Point(xf + x(di(DatiEsameSx.Bx * YScala)), yf - y(di(DatiEsameSx.By * YScala))));
-                if (tmp.MonoPodalico != Entita.MonoPodalicoEnum.SX)
+                if (tmp.MonoPodalico != Entita.MonoPodalicoEnum.Sinistra)
                     g.DrawLine(colore, p(602, 207), new Point(xg + x(di(DatiEsameDx.Bx * YScala)), yg - y(di(DatiEsameDx.By * YScala))));
 
 
@@ -211,7 +211,7 @@ namespace ValbeFen.Grafici
                     g.DrawString(Lingue.AngoloSx + " (°)", fontDin, Brushes.Black, new PointF(xSx + xDiff + x2 * 2, yDati));
                     g.DrawString(Lingue.VettSx + " mm", fontDin, Brushes.Black, new PointF(xSx + xDiff + x2 * 3, yDati));
                 }
-                if (tmp.MonoPodalico != Entita.MonoPodalicoEnum.DX)
+                if (tmp.MonoPodalico != Entita.MonoPodalicoEnum.Destra)
                 {
                     g.DrawString(tmp.CODESAME, fontDin, colore.Brush, new PointF(xSx + x(5), yDati + H));
                     g.DrawString(DatiEsameSx.Bx.ToString("0.00"), fontDin, colore.Brush, new PointF(xSx + xDiff, yDati + H));
@@ -227,7 +227,7 @@ namespace ValbeFen.Grafici
                     g.DrawString(Lingue.AngoloDx + " (°)", fontDin, Brushes.Black, new PointF(xDx + xDiff + x2 * 2, yDati));
                     g.DrawString(Lingue.VettDx + " mm", fontDin, Brushes.Black, new PointF(xDx + xDiff + x2 * 3, yDati));
                 }
-                if (tmp.MonoPodalico != Entita.MonoPodalicoEnum.SX)
+                if (tmp.MonoPodalico != Entita.MonoPodalicoEnum.Sinistra)
                 {
                     g.DrawString(tmp.CODESAME, fontDin, colore.Brush, new PointF(xDx + x(5), yDati + H));
                     g.DrawString(DatiEsameDx.Bx.ToString("0.00"), fontDin, colore.Brush, new PointF(xDx + xDiff, yDati + H));

@@ -336,7 +336,7 @@ namespace ValbeFen.Display
         }
 
         /// <summary>
-        /// Without an exam, or with a training exam of type display_empty, the standard two-foot
+        /// Without an exam, or with a training exam of type Nodisegno, the standard two-foot
         /// view is drawn. Other training exams use the training view, and regular exams use their
         /// own one-foot setting.
         /// </summary>
@@ -349,15 +349,15 @@ namespace ValbeFen.Display
             if (!Initialized && !Inizializza())
                 return;
             if (e == null)
-                StampaPesata(p, MonoPodalicoEnum.MonoPodalicoComune);
+                StampaPesata(p, MonoPodalicoEnum.Entrambi);
             else
             {
                 if (e is EsameBio)
                 {
                     EsameBio EB = (EsameBio)e;
-                    if (EB.TipoBio == EsameBioEnum.display_empty)
+                    if (EB.TipoBio == EsameBioEnum.Nodisegno)
                     {
-                        StampaPesata(p, MonoPodalicoEnum.MonoPodalicoComune);
+                        StampaPesata(p, MonoPodalicoEnum.Entrambi);
                     }
                     else
                     {
@@ -388,13 +388,13 @@ namespace ValbeFen.Display
                         // 100..220, 50..210 and 5..45. These are valid byte values for
                         // Color.FromArgb.
                         System.Drawing.Pen PaintBrush = new Pen(System.Drawing.Color.FromArgb(100 + OldLineCount * 6, 210 - OldLineCount * 8, 5 + OldLineCount * 2));
-                        if (MonoPodalico == MonoPodalicoEnum.MonoPodalicoComune)
+                        if (MonoPodalico == MonoPodalicoEnum.Entrambi)
                             GDI.DrawLine(PaintBrush, PT1_old, PT2_old);
-                        if (MonoPodalico == MonoPodalicoEnum.MonoPodalicoComune || MonoPodalico == MonoPodalicoEnum.MonoPodalicoSinistro)
+                        if (MonoPodalico == MonoPodalicoEnum.Entrambi || MonoPodalico == MonoPodalicoEnum.Sinistra)
                             GDI.DrawImage(m_tex_bar_bn, BS_old);
-                        if (MonoPodalico == MonoPodalicoEnum.MonoPodalicoComune || MonoPodalico == MonoPodalicoEnum.MonoPodalicoDestro)
+                        if (MonoPodalico == MonoPodalicoEnum.Entrambi || MonoPodalico == MonoPodalicoEnum.Destra)
                             GDI.DrawImage(m_tex_bar_bn, BD_old);
-                        if (MonoPodalico == MonoPodalicoEnum.MonoPodalicoComune)
+                        if (MonoPodalico == MonoPodalicoEnum.Entrambi)
                             GDI.DrawImage(m_tex_bar_bn, BG_old);
 
                         // OldLineCount bounces between 1 and 20: past 20 it is set to 19 and
@@ -477,18 +477,18 @@ namespace ValbeFen.Display
                     #endregion
 
 
-                    if (MonoPodalico == MonoPodalicoEnum.MonoPodalicoComune)
+                    if (MonoPodalico == MonoPodalicoEnum.Entrambi)
                     {
                         GDI.DrawLine(BariLinePen, PointT1, PointT2);
                     }
 
-                    if (MonoPodalico == MonoPodalicoEnum.MonoPodalicoComune || MonoPodalico == MonoPodalicoEnum.MonoPodalicoSinistro)
+                    if (MonoPodalico == MonoPodalicoEnum.Entrambi || MonoPodalico == MonoPodalicoEnum.Sinistra)
                         GDI.DrawImage(m_tex_bar_piede, PointS);
 
-                    if (MonoPodalico == MonoPodalicoEnum.MonoPodalicoComune || MonoPodalico == MonoPodalicoEnum.MonoPodalicoDestro)
+                    if (MonoPodalico == MonoPodalicoEnum.Entrambi || MonoPodalico == MonoPodalicoEnum.Destra)
                         GDI.DrawImage(m_tex_bar_piede, PointD);
 
-                    if (MonoPodalico == MonoPodalicoEnum.MonoPodalicoComune)
+                    if (MonoPodalico == MonoPodalicoEnum.Entrambi)
                         GDI.DrawImage(m_tex_bar_tot, PointG);
 
                     // The markers above always use the live reading. Only the numbers and arrows
@@ -506,7 +506,7 @@ namespace ValbeFen.Display
                     PLeg[1].Render();
                     PLeg[2].Render();
 
-                    if (MonoPodalico == MonoPodalicoEnum.MonoPodalicoComune || MonoPodalico == MonoPodalicoEnum.MonoPodalicoSinistro)
+                    if (MonoPodalico == MonoPodalicoEnum.Entrambi || MonoPodalico == MonoPodalicoEnum.Sinistra)
                     {
                         PSx[0].Text = string.Format("{0:00.0}", p.S1);
                         PSx[1].Text = string.Format("{0:00.0}", p.S2);
@@ -517,7 +517,7 @@ namespace ValbeFen.Display
                         PSx[2].Render();
                     }
 
-                    if (MonoPodalico == MonoPodalicoEnum.MonoPodalicoComune || MonoPodalico == MonoPodalicoEnum.MonoPodalicoDestro)
+                    if (MonoPodalico == MonoPodalicoEnum.Entrambi || MonoPodalico == MonoPodalicoEnum.Destra)
                     {
                         PDx[0].Text = string.Format("{0:00.0}", p.D1);
                         PDx[1].Text = string.Format("{0:00.0}", p.D2);
@@ -528,14 +528,14 @@ namespace ValbeFen.Display
                         PDx[2].Render();
                     }
 
-                    if (MonoPodalico == MonoPodalicoEnum.MonoPodalicoComune || MonoPodalico == MonoPodalicoEnum.MonoPodalicoSinistro)
+                    if (MonoPodalico == MonoPodalicoEnum.Entrambi || MonoPodalico == MonoPodalicoEnum.Sinistra)
                     {
                         PInfo[0].Render();
                         PInfo[1].Render();
                         PInfo[2].Render();
                     }
 
-                    if (MonoPodalico == MonoPodalicoEnum.MonoPodalicoComune || MonoPodalico == MonoPodalicoEnum.MonoPodalicoDestro)
+                    if (MonoPodalico == MonoPodalicoEnum.Entrambi || MonoPodalico == MonoPodalicoEnum.Destra)
                     {
                         PInfo[3].Render();
                         PInfo[4].Render();
@@ -583,9 +583,9 @@ namespace ValbeFen.Display
                     // Zone indexes 1..3 are the left foot and 4..6 the right foot. In one-foot
                     // mode only that foot's range is drawn, so count1/count2 become 1..3 or 4..6.
                     int count1 = 1, count2 = 6;
-                    if (MonoPodalico == MonoPodalicoEnum.MonoPodalicoSinistro)
+                    if (MonoPodalico == MonoPodalicoEnum.Sinistra)
                         count2 = 3;
-                    if (MonoPodalico == MonoPodalicoEnum.MonoPodalicoDestro)
+                    if (MonoPodalico == MonoPodalicoEnum.Destra)
                         count1 = 4;
                     for (int j = count1; j <= count2; j++)
                     {

@@ -126,7 +126,7 @@ namespace ValbeFen.Display
 			}
 			try
 			{
-				MonoPodalicoEnum monoPodalicoEnum = MonoPodalicoEnum.Double;
+				MonoPodalicoEnum monoPodalicoEnum = MonoPodalicoEnum.Entrambi;
 				if (esame != null)
 				{
 					monoPodalicoEnum = esame.MonoPodalico;
@@ -163,38 +163,38 @@ namespace ValbeFen.Display
 							// figures are drawn.
 							if (esame != null && esame.DatiEsame != null && esame.DatiEsameSx != null && esame.DatiEsameDx != null)
 							{
-								if (monoPodalicoEnum == MonoPodalicoEnum.Double || monoPodalicoEnum == MonoPodalicoEnum.Left)
+								if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi || monoPodalicoEnum == MonoPodalicoEnum.Sinistra)
 								{
 									gDI_Device.DrawLine(LightBlue, new Point(Convert.ToInt32((float)xassexS + (float)esame.DatiEsameSx.Bx * XBarShift), 10), new Point(Convert.ToInt32((float)xassexS + (float)esame.DatiEsameSx.Bx * XBarShift), 256));
 								}
-								if (monoPodalicoEnum == MonoPodalicoEnum.Double || monoPodalicoEnum == MonoPodalicoEnum.Right)
+								if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi || monoPodalicoEnum == MonoPodalicoEnum.Destra)
 								{
 									gDI_Device.DrawLine(LightBlue, new Point(Convert.ToInt32((float)xassexD + (float)esame.DatiEsameDx.Bx * XBarShift), 10), new Point(Convert.ToInt32((float)xassexD + (float)esame.DatiEsameDx.Bx * XBarShift), 256));
 								}
-								if (monoPodalicoEnum == MonoPodalicoEnum.Double || monoPodalicoEnum == MonoPodalicoEnum.Left)
+								if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi || monoPodalicoEnum == MonoPodalicoEnum.Sinistra)
 								{
 									// The Y average is scaled with YBarShift, as the trace Y
 									// is.
 									gDI_Device.DrawLine(LightBlue, new Point(xassexS - xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameSx.By * YBarShift)), new Point(xassexS + xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameSx.By * YBarShift)));
 								}
-								if (monoPodalicoEnum == MonoPodalicoEnum.Double || monoPodalicoEnum == MonoPodalicoEnum.Right)
+								if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi || monoPodalicoEnum == MonoPodalicoEnum.Destra)
 								{
 									gDI_Device.DrawLine(LightBlue, new Point(xassexD - xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameDx.By * YBarShift)), new Point(xassexD + xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameDx.By * YBarShift)));
 								}
-								if (monoPodalicoEnum == MonoPodalicoEnum.Double)
+								if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi)
 								{
 									gDI_Device.DrawLine(LightPink, new Point(Convert.ToInt32((float)xassexG + (float)esame.DatiEsame.Bx * XBarShift), 10), new Point(Convert.ToInt32((float)xassexG + (float)esame.DatiEsame.Bx * XBarShift), 256));
 									gDI_Device.DrawLine(LightPink, new Point(xassexG - xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsame.By * YBarShift)), new Point(xassexG + xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsame.By * YBarShift)));
 								}
-								if (monoPodalicoEnum == MonoPodalicoEnum.Double || monoPodalicoEnum == MonoPodalicoEnum.Left)
+								if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi || monoPodalicoEnum == MonoPodalicoEnum.Sinistra)
 								{
 									gDI_Device.DrawString(string.Format("A: {0:0.00}   VV: {1:0.00}   RF: {2:0.00}", esame.DatiEsameSx.Area, esame.DatiEsameSx.VarianzaVelocita, esame.DatiEsameSx.RapportodiForma), m_font_small, Brushes.Black, new Rectangle(xassexS - xpiano_width / 2 + 5, 253, xpiano_width, 10));
 								}
-								if (monoPodalicoEnum == MonoPodalicoEnum.Double)
+								if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi)
 								{
 									gDI_Device.DrawString(string.Format("A: {0:0.00}   VV: {1:0.00}   RF: {2:0.00}", esame.DatiEsame.Area, esame.DatiEsame.VarianzaVelocita, esame.DatiEsame.RapportodiForma), m_font_small, Brushes.Black, new Rectangle(xassexG - xpiano_width / 2 + 5, 253, xpiano_width, 10));
 								}
-								if (monoPodalicoEnum == MonoPodalicoEnum.Double || monoPodalicoEnum == MonoPodalicoEnum.Right)
+								if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi || monoPodalicoEnum == MonoPodalicoEnum.Destra)
 								{
 									gDI_Device.DrawString(string.Format("A: {0:0.00}   VV: {1:0.00}   RF: {2:0.00}", esame.DatiEsameDx.Area, esame.DatiEsameDx.VarianzaVelocita, esame.DatiEsameDx.RapportodiForma), m_font_small, Brushes.Black, new Rectangle(xassexD - xpiano_width / 2 + 5, 253, xpiano_width, 10));
 								}
@@ -227,15 +227,15 @@ namespace ValbeFen.Display
 					// default (0,0).
 					if (PrimaPesataStampata)
 					{
-						if (monoPodalicoEnum == MonoPodalicoEnum.Double || monoPodalicoEnum == MonoPodalicoEnum.Left)
+						if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi || monoPodalicoEnum == MonoPodalicoEnum.Sinistra)
 						{
 							gDI_Device.DrawLine(BariPenLight, point2, BS_old);
 						}
-						if (monoPodalicoEnum == MonoPodalicoEnum.Double || monoPodalicoEnum == MonoPodalicoEnum.Right)
+						if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi || monoPodalicoEnum == MonoPodalicoEnum.Destra)
 						{
 							gDI_Device.DrawLine(BariPenLight, point3, BD_old);
 						}
-						if (monoPodalicoEnum == MonoPodalicoEnum.Double)
+						if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi)
 						{
 							gDI_Device.DrawLine(BariLinePenLight, point, BG_old);
 						}

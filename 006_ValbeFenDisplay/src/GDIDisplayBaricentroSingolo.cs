@@ -134,7 +134,7 @@ namespace ValbeFen.Display
 			try
 			{
 				// With no exam the display falls back to the combined-centre mode.
-				MonoPodalicoEnum monoPodalicoEnum = MonoPodalicoEnum.Double;
+				MonoPodalicoEnum monoPodalicoEnum = MonoPodalicoEnum.Entrambi;
 				if (esame != null)
 				{
 					monoPodalicoEnum = esame.MonoPodalico;
@@ -161,7 +161,7 @@ namespace ValbeFen.Display
 						{
 							gDI_Device.Clear(BackColorLight);
 							gDI_Device.DrawLine(Black, new Point(5, 133), new Point(256, 133));
-							if (monoPodalicoEnum == MonoPodalicoEnum.Double)
+							if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi)
 							{
 								gDI_Device.DrawLine(Black, new Point(130, 10), new Point(130, 256));
 							}
@@ -173,41 +173,41 @@ namespace ValbeFen.Display
 							// sets exist, even though each mode uses only one of them.
 							if (esame != null && esame.DatiEsame != null && esame.DatiEsameSx != null && esame.DatiEsameDx != null)
 							{
-								if (monoPodalicoEnum == MonoPodalicoEnum.Left)
+								if (monoPodalicoEnum == MonoPodalicoEnum.Sinistra)
 								{
 									// The average X line uses the same XBarShift scale as the
 									// trace, e.g. Bx = 2 with XBarShift = 10 puts it at 130 + 20 =
 									// 150.
 									gDI_Device.DrawLine(LightBlue, new Point(Convert.ToInt32((float)xassexS + (float)esame.DatiEsameSx.Bx * XBarShift), 10), new Point(Convert.ToInt32((float)xassexS + (float)esame.DatiEsameSx.Bx * XBarShift), 256));
 								}
-								if (monoPodalicoEnum == MonoPodalicoEnum.Right)
+								if (monoPodalicoEnum == MonoPodalicoEnum.Destra)
 								{
 									gDI_Device.DrawLine(LightBlue, new Point(Convert.ToInt32((float)xassexD + (float)esame.DatiEsameDx.Bx * XBarShift), 10), new Point(Convert.ToInt32((float)xassexD + (float)esame.DatiEsameDx.Bx * XBarShift), 256));
 								}
-								if (monoPodalicoEnum == MonoPodalicoEnum.Left)
+								if (monoPodalicoEnum == MonoPodalicoEnum.Sinistra)
 								{
 									// The average Y line is scaled by YBarShift, as the trace Y
 									// below is.
 									gDI_Device.DrawLine(LightBlue, new Point(xassexS - xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameSx.By * YBarShift)), new Point(xassexS + xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameSx.By * YBarShift)));
 								}
-								if (monoPodalicoEnum == MonoPodalicoEnum.Right)
+								if (monoPodalicoEnum == MonoPodalicoEnum.Destra)
 								{
 									gDI_Device.DrawLine(LightBlue, new Point(xassexD - xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameDx.By * YBarShift)), new Point(xassexD + xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameDx.By * YBarShift)));
 								}
-								if (monoPodalicoEnum == MonoPodalicoEnum.Double)
+								if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi)
 								{
 									gDI_Device.DrawLine(LightPink, new Point(Convert.ToInt32((float)xassexG + (float)esame.DatiEsame.Bx * XBarShift), 10), new Point(Convert.ToInt32((float)xassexG + (float)esame.DatiEsame.Bx * XBarShift), 256));
 									gDI_Device.DrawLine(LightPink, new Point(xassexG - xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsame.By * YBarShift)), new Point(xassexG + xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsame.By * YBarShift)));
 								}
-								if (monoPodalicoEnum == MonoPodalicoEnum.Left)
+								if (monoPodalicoEnum == MonoPodalicoEnum.Sinistra)
 								{
 									gDI_Device.DrawString(string.Format("A: {0:0.00}   VV: {1:0.00}   RF: {2:0.00}", esame.DatiEsameSx.Area, esame.DatiEsameSx.VarianzaVelocita, esame.DatiEsameSx.RapportodiForma), m_font_small, Brushes.Black, new Rectangle(xassexS - xpiano_width / 2 + 5, 253, xpiano_width, 10));
 								}
-								if (monoPodalicoEnum == MonoPodalicoEnum.Double)
+								if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi)
 								{
 									gDI_Device.DrawString(string.Format("A: {0:0.00}   VV: {1:0.00}   RF: {2:0.00}", esame.DatiEsame.Area, esame.DatiEsame.VarianzaVelocita, esame.DatiEsame.RapportodiForma), m_font_small, Brushes.Black, new Rectangle(xassexG - xpiano_width / 2 + 5, 253, xpiano_width, 10));
 								}
-								if (monoPodalicoEnum == MonoPodalicoEnum.Right)
+								if (monoPodalicoEnum == MonoPodalicoEnum.Destra)
 								{
 									gDI_Device.DrawString(string.Format("A: {0:0.00}   VV: {1:0.00}   RF: {2:0.00}", esame.DatiEsameDx.Area, esame.DatiEsameDx.VarianzaVelocita, esame.DatiEsameDx.RapportodiForma), m_font_small, Brushes.Black, new Rectangle(xassexD - xpiano_width / 2 + 5, 253, xpiano_width, 10));
 								}
@@ -234,11 +234,11 @@ namespace ValbeFen.Display
 					Point point3 = new Point(Convert.ToInt32((float)xassexD + (float)num2 * XBarShift), Convert.ToInt32(133f - pesata2.BaricentroDestro.Y * YBarShift));
 					if (DisplayPesate.StampaBaricentriIdeali)
 					{
-						if (monoPodalicoEnum == MonoPodalicoEnum.Left)
+						if (monoPodalicoEnum == MonoPodalicoEnum.Sinistra)
 						{
 							gDI_Device.DrawLine(BariPenLight, new Point(Convert.ToInt32(xassexS), 10), new Point(Convert.ToInt32(xassexS), 256));
 						}
-						if (monoPodalicoEnum == MonoPodalicoEnum.Right)
+						if (monoPodalicoEnum == MonoPodalicoEnum.Destra)
 						{
 							gDI_Device.DrawLine(BariPenLight, new Point(Convert.ToInt32(xassexD), 10), new Point(Convert.ToInt32(xassexD), 256));
 						}
@@ -247,15 +247,15 @@ namespace ValbeFen.Display
 					// point.
 					if (PrimaPesataStampata)
 					{
-						if (monoPodalicoEnum == MonoPodalicoEnum.Left)
+						if (monoPodalicoEnum == MonoPodalicoEnum.Sinistra)
 						{
 							gDI_Device.DrawLine(BariPenLight, point2, BS_old);
 						}
-						if (monoPodalicoEnum == MonoPodalicoEnum.Right)
+						if (monoPodalicoEnum == MonoPodalicoEnum.Destra)
 						{
 							gDI_Device.DrawLine(BariPenLight, point3, BD_old);
 						}
-						if (monoPodalicoEnum == MonoPodalicoEnum.Double)
+						if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi)
 						{
 							gDI_Device.DrawLine(BariLinePenLight, point, BG_old);
 						}

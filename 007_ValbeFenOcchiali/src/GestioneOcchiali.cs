@@ -807,7 +807,7 @@ namespace ValbeFen.Occhiali
                     // salvataggio dati
                     if (esPlaying != null && esPlaying.IDESAME == 0)
                     {
-                        esPlaying.Stato = EsameStatoEnum.Terminato;
+                        esPlaying.Stato = EsameStatoEnum.Completato;
                         esPlaying.FotoFineEsame = null;
                         esPlaying.GeneraDatiDaLista();
                         EsameOcchiale ret = ValbeFen.Data.Istanze._DMEsameOcchiale.CreaNuovoEsame(esPlaying);

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace ValbeFen.Tests
 {
-    /// <summary>Issue 2: patient, exam with samples and ini through the core library.</summary>
+    /// <summary>Patient, exam with samples and ini through the core library.</summary>
     [Collection("Istanze")]
     public class DatiBaseTests : IDisposable
     {
@@ -65,8 +65,8 @@ namespace ValbeFen.Tests
                 });
             Esame es = Istanze._DMEsame.CreaNuovoEsameIstanza(Istanze.IDSTUDIO, idPaz, 30000);
             es.CODESAME = "STAB_OA";
-            es.Stato = EsameStatoEnum.Eseguito;
-            es.MonoPodalico = MonoPodalicoEnum.Sinistro;
+            es.Stato = EsameStatoEnum.Completato;
+            es.MonoPodalico = MonoPodalicoEnum.Sinistra;
             es.ListaPesate = pesate;
             es.GeneraDatiDaLista();
 

@@ -16,7 +16,6 @@ namespace ValbeFen.Entita
 
 		// No drawing (outside the 0..7 image indices; not part of the contract).
 		Nodisegno = -1,
-		display_empty = Nodisegno,
 	}
 	
 }

@@ -10,9 +10,5 @@ namespace ValbeFen.Entita
 		[EnumMember] Interrotto = 2,
 		[EnumMember] Completato = 10,
 		[EnumMember] CompletatoConErrori = 11,
-
-		// Other names used for the finished exam.
-		Eseguito = Completato,
-		Terminato = Completato,
     }
 }
