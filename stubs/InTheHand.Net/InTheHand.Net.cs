@@ -1,5 +1,5 @@
 // Stand-in for the outside library InTheHand.Net (32feet, v3 API), with only the members that
-// 002 (RadioBT, ComunicaBT self-check/pairing) calls. A Bluetooth radio is a device: this machine has
+// ValbeFen.Pedana (RadioBT, ComunicaBT self-check/pairing) calls. A Bluetooth radio is a device: this machine has
 // none, so PrimaryRadio is null, AllRadios is empty, discovery finds nothing, and connect/pair fail.
 using System;
 using System.Net.Sockets;

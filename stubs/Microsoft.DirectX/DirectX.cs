@@ -1,7 +1,7 @@
 // Stand-in for Managed DirectX 1.1 (Microsoft.DirectX, Microsoft.DirectX.Direct3D): only the members the
-// 004 displays call. There is no Direct3D 9 adapter on this host, so creating a Device fails with a
+// DX displays call. There is no Direct3D 9 adapter on this host, so creating a Device fails with a
 // GraphicsException; the displays then report DisplayInizialize() == false and the host uses the GDI
-// displays (006). Nothing here renders. It defines no Color/Rectangle/Point/Size/Image/Bitmap.
+// displays. Nothing here renders. It defines no Color/Rectangle/Point/Size/Image/Bitmap.
 using System;
 using System.IO;
 using System.Windows.Forms;

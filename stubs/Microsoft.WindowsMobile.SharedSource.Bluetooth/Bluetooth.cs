@@ -1,5 +1,5 @@
 // Stand-in for the outside library Microsoft.WindowsMobile.SharedSource.Bluetooth, with only the
-// members that 002/ComunicaBT calls. The "paired device" is the force-platform stand-in
+// members that ComunicaBT calls. The "paired device" is the force-platform stand-in
 // (stubs/PedanaSimulator) reached over TCP: setting VALBEFEN_PEDANA_TCP = "[name@]host:port"
 // (default "127.0.0.1:47015"; name default "Lizard", the program's default DispositivoBT). The device is listed only while something accepts
 // at that address; BluetoothDevice.Connect returns the NetworkStream of a TCP connection to it.

@@ -1,4 +1,4 @@
-// Stand-in for the Internet Servizio2026 SOAP service (001/Service2026/Service2026.cs is its client side).
+// Stand-in for the Internet Servizio2026 SOAP service (ValbeFen.Core/src/Service2026/Service2026.cs is its client side).
 // Answers GetDatiAzienda, GetDatiSupporto, GetUrlAITecnica and GetDatiStudio over BasicHttpBinding with the
 // message contracts of Service2026.cs, from the lines "key=value" of a data file:
 //   GetDatiAzienda_<lingua>=...   GetDatiSupporto_<lingua>=...   (lingua: the request's Software, "it"/"en")

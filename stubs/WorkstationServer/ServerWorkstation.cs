@@ -8,7 +8,7 @@ using System.ServiceModel.Description;
 namespace WorkstationServer
 {
     /// <summary>
-    /// SOAP namespaces of the service contracts: the proxies in 001/WebService*/ use three different ones.
+    /// SOAP namespaces of the service contracts: the proxies in ValbeFen.Core/src/WebService*/ use three different ones.
     /// </summary>
     static class Spazi
     {

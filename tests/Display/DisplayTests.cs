@@ -16,7 +16,7 @@ using static ValbeFen.Tests.UI;
 
 namespace ValbeFen.Tests.Display
 {
-    /// <summary>The exam screen (FormEsame) with the live displays, the platform (002) and the platform stand-in.</summary>
+    /// <summary>The exam screen (FormEsame) with the live displays, the platform (ValbeFen.Pedana) and the platform stand-in.</summary>
     [Collection("Istanze")]
     public class DisplayTests
     {

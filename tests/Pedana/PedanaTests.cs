@@ -14,7 +14,7 @@ using static ValbeFen.Tests.UI;
 
 namespace ValbeFen.Tests.Pedana
 {
-    /// <summary>The platform (002) against the platform stand-in on loopback, reached through the Bluetooth stand-in.</summary>
+    /// <summary>The platform (ValbeFen.Pedana) against the platform stand-in on loopback, reached through the Bluetooth stand-in.</summary>
     [Collection("Istanze")]
     public class PedanaTests
     {

@@ -1,4 +1,4 @@
-// Stand-in for the workstation's anamnesis services (proxies 001/WebServiceAnamnesi, WebServiceAnamnesiSezione,
+// Stand-in for the workstation's anamnesis services (proxies ValbeFen.Core/src/WebServiceAnamnesi, WebServiceAnamnesiSezione,
 // WebServiceAnamnesiTipologia): the operations DMAnamnesi, DMAnamnesiSezione and DMAnamnesiTipologia call,
 // done on the SQLite file by their DM*Local classes.
 using System.Collections.Generic;

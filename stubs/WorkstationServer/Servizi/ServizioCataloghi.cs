@@ -1,4 +1,4 @@
-// Stand-in for the workstation's muscle, licence and version services (proxies 001/WebServiceMuscolo,
+// Stand-in for the workstation's muscle, licence and version services (proxies ValbeFen.Core/src/WebServiceMuscolo,
 // WebServiceLicenza, WebServiceVersione): the operations DMMuscolo, DMLicenza and DMVersione call, done on the
 // SQLite file by their DM*Local classes. The licence record is only stored and read back here; its checks
 // stay in the program.

@@ -1,4 +1,4 @@
-// Stand-in for the workstation's platform-exam service (proxy 001/WebServiceEsame): the operations DMEsame
+// Stand-in for the workstation's platform-exam service (proxy ValbeFen.Core/src/WebServiceEsame): the operations DMEsame
 // calls, done on the SQLite file by DMEsameLocal.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the workstation's biofeedback-exam service (proxy 001/WebServiceEsameBio): the operations
+// Stand-in for the workstation's biofeedback-exam service (proxy ValbeFen.Core/src/WebServiceEsameBio): the operations
 // DMEsameBio calls, done on the SQLite file by DMEsameBioLocal.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the workstation's patient service (proxy 001/WebServicePaziente): the operations DMPaziente
+// Stand-in for the workstation's patient service (proxy ValbeFen.Core/src/WebServicePaziente): the operations DMPaziente
 // calls, done on the SQLite file by DMPazienteLocal.
 using System;
 using System.Collections.Generic;

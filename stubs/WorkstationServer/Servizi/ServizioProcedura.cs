@@ -1,4 +1,4 @@
-// Stand-in for the workstation's procedure services (proxies 001/WebServiceProcedura, WebServiceTipoEsameProcedura):
+// Stand-in for the workstation's procedure services (proxies ValbeFen.Core/src/WebServiceProcedura, WebServiceTipoEsameProcedura):
 // the operations DMProcedura and DMTipoEsameProcedura call, done on the SQLite file by their DM*Local classes.
 using System.Collections.Generic;
 using System.ServiceModel;

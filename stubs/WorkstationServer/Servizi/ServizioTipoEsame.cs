@@ -1,4 +1,4 @@
-// Stand-in for the workstation's exam-type services (proxies 001/WebServiceTipoEsame, WebServiceTipoEsameBio):
+// Stand-in for the workstation's exam-type services (proxies ValbeFen.Core/src/WebServiceTipoEsame, WebServiceTipoEsameBio):
 // the operations DMTipoEsame and DMTipoEsameBio call, done on the SQLite file by their DM*Local classes.
 using System.Collections.Generic;
 using System.ServiceModel;

@@ -1,4 +1,4 @@
-// Stand-in for the workstation's user service (proxy 001/WebServiceUtente): the operations DMUtente calls,
+// Stand-in for the workstation's user service (proxy ValbeFen.Core/src/WebServiceUtente): the operations DMUtente calls,
 // done on the SQLite file by DMUtenteLocal.
 using System.Collections.Generic;
 using System.ServiceModel;

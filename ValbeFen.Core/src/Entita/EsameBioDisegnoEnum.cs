@@ -23,7 +23,7 @@ namespace ValbeFen.Entita
 		DisegnoArmaDefault,
 		DisegnoBersaglioDefault,
 
-		// Names used by the displays (004/006) for the same values.
+		// Names used by the displays (ValbeFen.Display) for the same values.
 		BaricentroNonInMovimento = SferaBaricentro,
 		BaricentroInMovimento = SferaBaricentroMini,
 		BerzaglioNonColpito = Anello,

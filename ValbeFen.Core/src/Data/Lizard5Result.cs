@@ -17,7 +17,7 @@ namespace ValbeFen.Data
 		NonTrovata = 2,
 		CallBack = 3,
 
-		// Names used by the self-check (002).
+		// Names used by the self-check (ValbeFen.Pedana).
 		ND = InAttesa,
 		OK = Trovata,
 		KO = NonTrovata,
