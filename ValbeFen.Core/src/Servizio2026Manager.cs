@@ -36,9 +36,9 @@ namespace ValbeFen
                 System.ServiceModel.BasicHttpBinding basicHttpBinding = new System.ServiceModel.BasicHttpBinding(url.StartsWith("https:") ? System.ServiceModel.BasicHttpSecurityMode.Transport : System.ServiceModel.BasicHttpSecurityMode.None);
                 basicHttpBinding.Security.Transport.ClientCredentialType = System.ServiceModel.HttpClientCredentialType.None;
 
-                System.ServiceModel.EndpointAddress ipoint = new System.ServiceModel.EndpointAddress(url);
+                System.ServiceModel.EndpointAddress endpoint = new System.ServiceModel.EndpointAddress(url);
 
-                ValbeFen.Service2026.Servizio2026SoapClient servizio2026 = new ValbeFen.Service2026.Servizio2026SoapClient(basicHttpBinding, ipoint);
+                ValbeFen.Service2026.Servizio2026SoapClient servizio2026 = new ValbeFen.Service2026.Servizio2026SoapClient(basicHttpBinding, endpoint);
 
                 servizio2026.ClientCredentials.Windows.ClientCredential = System.Net.CredentialCache.DefaultNetworkCredentials;
 

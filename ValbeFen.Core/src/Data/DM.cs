@@ -628,7 +628,7 @@ namespace ValbeFen.Data
             return ExecuteReader(sqlcmd.ToString(), sql_params);
         }
 
-        protected List<T> ExecuteSelect(string order_by, string[] param_op, int limit, int offset, params DbParameter[] sql_params)
+        protected List<T> ExecuteSelect(string order_by, string[] param_op, int righeDaSaltare, int numeroRighe, params DbParameter[] sql_params)
         {
             var sqlcmd = new StringBuilder();
             sqlcmd.AppendFormat("SELECT * FROM {0} ", TableName);
@@ -643,12 +643,11 @@ namespace ValbeFen.Data
                 sqlcmd.Append(order_by);
             }
 
-            // SQLite reads "LIMIT a,b" as skip a rows and return b, so here the limit argument
-            // acts as the skip count and offset acts as the row count.
+            // SQLite reads "LIMIT a,b" as skip a rows and return b.
             sqlcmd.Append(" LIMIT ");
-            sqlcmd.Append(limit);
+            sqlcmd.Append(righeDaSaltare);
             sqlcmd.Append(",");
-            sqlcmd.Append(offset);
+            sqlcmd.Append(numeroRighe);
 
             return ExecuteReader(sqlcmd.ToString(), sql_params);
         }
@@ -672,10 +671,10 @@ namespace ValbeFen.Data
         }
 
         /// <summary>
-        /// The same SQLite rule applies here: the limit argument becomes the number of rows skipped
-        /// and offset the number returned. The paging overload below depends on this.
+        /// Emits "LIMIT righeDaSaltare,numeroRighe" (SQLite: skip righeDaSaltare rows, return numeroRighe).
+        /// The paging overload below depends on this.
         /// </summary>
-        protected List<T> ExecuteSelect(string order_by, int limit, int offset, params DbParameter[] sql_params)
+        protected List<T> ExecuteSelect(string order_by, int righeDaSaltare, int numeroRighe, params DbParameter[] sql_params)
         {
             var sqlcmd = new StringBuilder();
             sqlcmd.AppendFormat("SELECT * FROM {0} ", TableName);
@@ -691,27 +690,27 @@ namespace ValbeFen.Data
             }
 
             sqlcmd.Append(" LIMIT ");
-            sqlcmd.Append(limit);
+            sqlcmd.Append(righeDaSaltare);
             sqlcmd.Append(",");
-            sqlcmd.Append(offset);
+            sqlcmd.Append(numeroRighe);
 
             return ExecuteReader(sqlcmd.ToString(), sql_params);
         }
 
         /// <summary>
         /// nPage is first clamped to the range 1..MaxPage. The skip count is then (nPage - 1) *
-        /// default_offset, and default_offset is also the page size. For example, page 3 with a
-        /// size of 20 gives "LIMIT 40,20", which is rows 41–60.
+        /// dimensionePagina. For example, page 3 with a size of 20 gives "LIMIT 40,20", which is
+        /// rows 41–60.
         /// </summary>
-        protected List<T> ExecuteSelect(string order_by, int nPage, int MaxPage, int default_offset, params DbParameter[] sql_params)
+        protected List<T> ExecuteSelect(string order_by, int nPage, int MaxPage, int dimensionePagina, params DbParameter[] sql_params)
         {
             if (nPage < 1)
                 nPage = 1;
             if (nPage > MaxPage)
                 nPage = MaxPage;
 
-            int offs = (nPage - 1) * default_offset;
-            return ExecuteSelect(order_by, offs, default_offset, sql_params);
+            int righeDaSaltare = (nPage - 1) * dimensionePagina;
+            return ExecuteSelect(order_by, righeDaSaltare, dimensionePagina, sql_params);
         }
 
         protected int ExecuteSelectCount(params DbParameter[] sql_params)

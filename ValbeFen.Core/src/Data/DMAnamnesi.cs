@@ -161,8 +161,7 @@ namespace ValbeFen.Data
             var res = new List<Anamnesi>();
             foreach (var o in Lobj)
             {
-                var obj = ConvertiDaWebService(o);
-                res.Add(obj);
+                res.Add(ConvertiDaWebService(o));
             }
             return res;
         }
@@ -192,8 +191,7 @@ namespace ValbeFen.Data
             var res = new List<WebServiceAnamnesi.Anamnesi>();
             foreach (var o in Lobj)
             {
-                var obj = ConvertiInWebService(o);
-                res.Add(obj);
+                res.Add(ConvertiInWebService(o));
             }
             return res;
         }

@@ -193,7 +193,7 @@ namespace ValbeFen.Data
         /// </summary>
         public override Entita.Anamnesi Parse(DbDataReader dr)
         {
-            Entita.Anamnesi o = new Entita.Anamnesi()
+            return new Entita.Anamnesi()
             {
                 IDANAMNESI = GetInt32(dr, 0),
                 IDPAZIENTE = GetInt32(dr, 1),
@@ -203,7 +203,6 @@ namespace ValbeFen.Data
                 ValoreDescrizioneTipologia = GetString(dr, 5),
                 BitArr = (uint)GetInt32(dr, 6),
             };
-            return o;
         }
     }
 }

@@ -117,8 +117,7 @@ namespace ValbeFen.Data
             List<ValbeFen.Entita.AnamnesiSezione> ContenitoreRitorno = new List<ValbeFen.Entita.AnamnesiSezione>();
             foreach (ValbeFen.WebServiceAnamnesiSezione.AnamnesiSezione o in Lobj)
             {
-                ValbeFen.Entita.AnamnesiSezione OggettoTemporaneo = ConvertiDaWebService(o);
-                ContenitoreRitorno.Add(OggettoTemporaneo);
+                ContenitoreRitorno.Add(ConvertiDaWebService(o));
             }
             return ContenitoreRitorno;
         }
@@ -149,8 +148,7 @@ namespace ValbeFen.Data
             List<ValbeFen.WebServiceAnamnesiSezione.AnamnesiSezione> ContenitoreRitorno = new List<ValbeFen.WebServiceAnamnesiSezione.AnamnesiSezione>();
             foreach (ValbeFen.Entita.AnamnesiSezione o in Lobj)
             {
-                ValbeFen.WebServiceAnamnesiSezione.AnamnesiSezione OggettoTemporaneo = ConvertiInWebService(o);
-                ContenitoreRitorno.Add(OggettoTemporaneo);
+                ContenitoreRitorno.Add(ConvertiInWebService(o));
             }
             return ContenitoreRitorno;
         }

@@ -106,7 +106,7 @@ namespace ValbeFen.Data
         /// </summary>
         public override Entita.AnamnesiSezione Parse(DbDataReader dr)
         {
-            Entita.AnamnesiSezione o = new Entita.AnamnesiSezione()
+            return new Entita.AnamnesiSezione()
             {
                 IDSEZIONE = GetInt32(dr, 0),
                 CodiceSezione = GetString(dr, 1),
@@ -114,7 +114,6 @@ namespace ValbeFen.Data
                 EntitaUtente = GetBoolean(dr, 3),
                 BitArr = (uint)GetInt32(dr, 4),
             };
-            return o;
         }
     }
 }

@@ -180,8 +180,7 @@ namespace ValbeFen.Data
             List<ValbeFen.Entita.AnamnesiTipologia> ContenitoreRitorno = new List<ValbeFen.Entita.AnamnesiTipologia>();
             foreach (ValbeFen.WebServiceAnamnesiTipologia.AnamnesiTipologia o in Lobj)
             {
-                ValbeFen.Entita.AnamnesiTipologia OggettoTemporaneo = ConvertiDaWebService(o);
-                ContenitoreRitorno.Add(OggettoTemporaneo);
+                ContenitoreRitorno.Add(ConvertiDaWebService(o));
             }
             return ContenitoreRitorno;
         }
@@ -213,8 +212,7 @@ namespace ValbeFen.Data
             List<ValbeFen.WebServiceAnamnesiTipologia.AnamnesiTipologia> ContenitoreRitorno = new List<ValbeFen.WebServiceAnamnesiTipologia.AnamnesiTipologia>();
             foreach (ValbeFen.Entita.AnamnesiTipologia o in Lobj)
             {
-                ValbeFen.WebServiceAnamnesiTipologia.AnamnesiTipologia OggettoTemporaneo = ConvertiInWebService(o);
-                ContenitoreRitorno.Add(OggettoTemporaneo);
+                ContenitoreRitorno.Add(ConvertiInWebService(o));
             }
             return ContenitoreRitorno;
         }

@@ -202,7 +202,7 @@ namespace ValbeFen.Data
         /// </summary>
         public override Entita.AnamnesiTipologia Parse(DbDataReader dr)
         {
-            Entita.AnamnesiTipologia o = new Entita.AnamnesiTipologia()
+            return new Entita.AnamnesiTipologia()
             {
                 CODANAMNESI = GetString(dr, 0),
                 IDSEZIONE = GetInt32(dr, 1),
@@ -212,7 +212,6 @@ namespace ValbeFen.Data
                 EntitaUtente = GetBoolean(dr, 5),
                 BitArr = (uint)GetInt32(dr, 6),
             };
-            return o;
         }
     }
 }

@@ -367,8 +367,7 @@ namespace ValbeFen.Data
             List<ValbeFen.Entita.Esame> ContenitoreRitorno = new List<Entita.Esame>();
             foreach (ValbeFen.WebServiceEsame.Esame o in Lobj)
             {
-                ValbeFen.Entita.Esame OggettoTemporaneo = ConvertiDaWebService(o);
-                ContenitoreRitorno.Add(OggettoTemporaneo);
+                ContenitoreRitorno.Add(ConvertiDaWebService(o));
             }
             return ContenitoreRitorno;
         }
@@ -413,8 +412,7 @@ namespace ValbeFen.Data
             List<ValbeFen.Entita.Pesata> ContenitoreRitorno = new List<Entita.Pesata>();
             foreach (ValbeFen.WebServiceEsame.Pesata o in Lobj)
             {
-                ValbeFen.Entita.Pesata OggettoTemporaneo = ConvertiPesataDaWebService(o);
-                ContenitoreRitorno.Add(OggettoTemporaneo);
+                ContenitoreRitorno.Add(ConvertiPesataDaWebService(o));
             }
             return ContenitoreRitorno;
         }
@@ -446,8 +444,7 @@ namespace ValbeFen.Data
             List<ValbeFen.WebServiceEsame.Pesata> ContenitoreRitorno = new List<ValbeFen.WebServiceEsame.Pesata>();
             foreach (ValbeFen.Entita.Pesata o in Lobj)
             {
-                ValbeFen.WebServiceEsame.Pesata OggettoTemporaneo = ConvertiPesataInWebService(o);
-                ContenitoreRitorno.Add(OggettoTemporaneo);
+                ContenitoreRitorno.Add(ConvertiPesataInWebService(o));
             }
             return ContenitoreRitorno;
         }
@@ -475,8 +472,7 @@ namespace ValbeFen.Data
             List<ValbeFen.WebServiceEsame.Esame> ContenitoreRitorno = new List<ValbeFen.WebServiceEsame.Esame>();
             foreach (ValbeFen.Entita.Esame o in Lobj)
             {
-                ValbeFen.WebServiceEsame.Esame OggettoTemporaneo = ConvertiInWebService(o);
-                ContenitoreRitorno.Add(OggettoTemporaneo);
+                ContenitoreRitorno.Add(ConvertiInWebService(o));
             }
             return ContenitoreRitorno;
         }

@@ -272,8 +272,7 @@ namespace ValbeFen.Data
             List<EsameBio> lista = new List<EsameBio>();
             foreach (WebServiceEsameBio.EsameBio_Factory o in Lobj)
             {
-                EsameBio Item = ConvertiDaWebService(o);
-                lista.Add(Item);
+                lista.Add(ConvertiDaWebService(o));
             }
             return lista;
         }
@@ -282,46 +281,46 @@ namespace ValbeFen.Data
         /// Builds a factory from TipoBio and returns GeneraIstanzaCorretta's result, so callers
         /// receive the instance that the exam type selects.
         /// </summary>
-        public static EsameBio ConvertiDaWebService(WebServiceEsameBio.EsameBio_Factory es2)
+        public static EsameBio ConvertiDaWebService(WebServiceEsameBio.EsameBio_Factory obj)
         {
-            if (es2 == null)
+            if (obj == null)
                 return null;
 
             // Enum.ToObject maps by number, so an unknown TipoBio value yields an unnamed enum
             // value instead of an exception.
-            return new EsameBio_Factory((EsameBioEnum)Enum.ToObject(typeof(EsameBioEnum), es2.TipoBio))
+            return new EsameBio_Factory((EsameBioEnum)Enum.ToObject(typeof(EsameBioEnum), obj.TipoBio))
             {
-                BitArr = es2.BitArr,
-                Canale = es2.Canale,
-                Checked = es2.Checked,
-                CodDottoreEsterno = es2.CodDottoreEsterno,
-                CODESAME = es2.CODESAME,
-                CodStudioEsterno = es2.CodStudioEsterno,
-                Data = es2.Data,
-                DatiPesate = es2.DatiPesate,
-                Descrizione = es2.Descrizione,
-                DurataEsame_ms = es2.DurataEsame_ms,
-                EsameTerminato = es2.EsameTerminato,
-                FotoFineEsame = es2.FotoFineEsame,
-                Hz = es2.Hz,
-                IDESAME = es2.IDESAME,
-                IDESAMEBIO = es2.IDESAMEBIO,
-                IDPAZIENTE = es2.IDPAZIENTE,
-                IDSTUDIO = es2.IDSTUDIO,
-                ListaPesate = ConvertiPesataDaWebService(es2.ListaPesate),
-                MonoPodalico = (MonoPodalicoEnum)Enum.ToObject(typeof(MonoPodalicoEnum), es2.MonoPodalico),
-                Note = es2.Note,
-                NumeroBersagliCentrati = es2.NumeroBersagliCentrati,
-                NumeroBersagliTotali = es2.NumeroBersagliTotali,
-                NumeroFuoriTraccia = es2.NumeroFuoriTraccia,
-                PunteggioEsame = es2.PunteggioEsame,
-                RipetiEsame = es2.RipetiEsame,
-                RipetiEsameCount = es2.RipetiEsameCount,
-                RipetiEsameIndex = es2.RipetiEsameIndex,
-                Stato = (EsameStatoEnum)Enum.ToObject(typeof(EsameStatoEnum), es2.Stato),
-                TipoBio = (EsameBioEnum)Enum.ToObject(typeof(EsameBioEnum), es2.TipoBio),
-                UltimoBersaglioCoplito = es2.UltimoBersaglioCoplito,
-                VersioneSoftware = es2.VersioneSoftware
+                BitArr = obj.BitArr,
+                Canale = obj.Canale,
+                Checked = obj.Checked,
+                CodDottoreEsterno = obj.CodDottoreEsterno,
+                CODESAME = obj.CODESAME,
+                CodStudioEsterno = obj.CodStudioEsterno,
+                Data = obj.Data,
+                DatiPesate = obj.DatiPesate,
+                Descrizione = obj.Descrizione,
+                DurataEsame_ms = obj.DurataEsame_ms,
+                EsameTerminato = obj.EsameTerminato,
+                FotoFineEsame = obj.FotoFineEsame,
+                Hz = obj.Hz,
+                IDESAME = obj.IDESAME,
+                IDESAMEBIO = obj.IDESAMEBIO,
+                IDPAZIENTE = obj.IDPAZIENTE,
+                IDSTUDIO = obj.IDSTUDIO,
+                ListaPesate = ConvertiPesataDaWebService(obj.ListaPesate),
+                MonoPodalico = (MonoPodalicoEnum)Enum.ToObject(typeof(MonoPodalicoEnum), obj.MonoPodalico),
+                Note = obj.Note,
+                NumeroBersagliCentrati = obj.NumeroBersagliCentrati,
+                NumeroBersagliTotali = obj.NumeroBersagliTotali,
+                NumeroFuoriTraccia = obj.NumeroFuoriTraccia,
+                PunteggioEsame = obj.PunteggioEsame,
+                RipetiEsame = obj.RipetiEsame,
+                RipetiEsameCount = obj.RipetiEsameCount,
+                RipetiEsameIndex = obj.RipetiEsameIndex,
+                Stato = (EsameStatoEnum)Enum.ToObject(typeof(EsameStatoEnum), obj.Stato),
+                TipoBio = (EsameBioEnum)Enum.ToObject(typeof(EsameBioEnum), obj.TipoBio),
+                UltimoBersaglioCoplito = obj.UltimoBersaglioCoplito,
+                VersioneSoftware = obj.VersioneSoftware
             }.GeneraIstanzaCorretta();
         }
 
@@ -333,8 +332,7 @@ namespace ValbeFen.Data
             List<Pesata> lista = new List<Pesata>();
             foreach (WebServiceEsameBio.Pesata o in Lobj)
             {
-                Pesata Item = ConvertiPesataDaWebService(o);
-                lista.Add(Item);
+                lista.Add(ConvertiPesataDaWebService(o));
             }
 
             return lista;
@@ -368,8 +366,7 @@ namespace ValbeFen.Data
             List<WebServiceEsameBio.Pesata> lista = new List<WebServiceEsameBio.Pesata>();
             foreach (Pesata o in Lobj)
             {
-                WebServiceEsameBio.Pesata Item = ConvertiPesataInWebService(o);
-                lista.Add(Item);
+                lista.Add(ConvertiPesataInWebService(o));
             }
 
             return lista;
@@ -400,8 +397,7 @@ namespace ValbeFen.Data
             List<WebServiceEsameBio.EsameBio_Factory> lista = new List<WebServiceEsameBio.EsameBio_Factory>();
             foreach (EsameBio o in Lobj)
             {
-                WebServiceEsameBio.EsameBio_Factory Item = ConvertiInWebService(o);
-                lista.Add(Item);
+                lista.Add(ConvertiInWebService(o));
             }
 
             return lista;

@@ -161,8 +161,7 @@ namespace ValbeFen.Data
             // exact patient id.
             String[] operatori = { ">=", "<=", "=" };
 
-            List<EsameBio> retval = ExecuteSelect("", operatori, new DbParameter[] { DataDa_DbP, DataA_DbP, IDPAZIENTE_DbP });
-            return retval;
+            return ExecuteSelect("", operatori, new DbParameter[] { DataDa_DbP, DataA_DbP, IDPAZIENTE_DbP });
 
         }
         
@@ -331,16 +330,16 @@ namespace ValbeFen.Data
                 // insert must stay inside the same lock; two callers outside it could both read
                 // the same last exam and try to insert the same number. The lock is static, so it
                 // serialises all instances, but only inside this process.
-                EsameBio esSuccessivo = LeggiUltimoEsamePaziente(es.IDPAZIENTE);
+                EsameBio esUltimo = LeggiUltimoEsamePaziente(es.IDPAZIENTE);
 
                 // A patient with no exams gets number 1; otherwise numbering continues from the
                 // highest existing IDESAMEBIO, so gaps left by deleted exams are never reused
                 // unless the last one was deleted. Example: exams 1, 2, 5 give 6; deleting 5 then
                 // gives 5 again.
-                if (esSuccessivo == null)
+                if (esUltimo == null)
                     es.IDESAMEBIO = 1;
                 else
-                    es.IDESAMEBIO = esSuccessivo.IDESAMEBIO + 1;
+                    es.IDESAMEBIO = esUltimo.IDESAMEBIO + 1;
 
                 // On a failed insert the caller gets null, but es keeps the number assigned above,
                 // so the instance is not left as it was passed in.
@@ -414,13 +413,13 @@ namespace ValbeFen.Data
             TipoBio_DbP.Value = (Int32)o.TipoBio;
 
             DbParameter NumeroBersagliCentrati_DbP = this.newParameter("NumeroBersagliCentrati", System.Data.DbType.Int32);
-            NumeroBersagliCentrati_DbP.Value = (Int32)o.NumeroBersagliCentrati;
+            NumeroBersagliCentrati_DbP.Value = o.NumeroBersagliCentrati;
 
             DbParameter NumeroFuoriTraccia_DbP = this.newParameter("NumeroFuoriTraccia", System.Data.DbType.Int32);
-            NumeroFuoriTraccia_DbP.Value = (Int32)o.NumeroFuoriTraccia;
+            NumeroFuoriTraccia_DbP.Value = o.NumeroFuoriTraccia;
 
             DbParameter NumeroBersagliTotali_DbP = this.newParameter("NumeroBersagliTotali", System.Data.DbType.Int32);
-            NumeroBersagliTotali_DbP.Value = (Int32)o.NumeroBersagliTotali;
+            NumeroBersagliTotali_DbP.Value = o.NumeroBersagliTotali;
 
 
 
@@ -491,13 +490,13 @@ namespace ValbeFen.Data
             TipoBio_DbP.Value = (Int32)o.TipoBio;
 
             DbParameter NumeroBersagliCentrati_DbP = this.newParameter("NumeroBersagliCentrati", System.Data.DbType.Int32);
-            NumeroBersagliCentrati_DbP.Value = (Int32)o.NumeroBersagliCentrati;
+            NumeroBersagliCentrati_DbP.Value = o.NumeroBersagliCentrati;
 
             DbParameter NumeroFuoriTraccia_DbP = this.newParameter("NumeroFuoriTraccia", System.Data.DbType.Int32);
-            NumeroFuoriTraccia_DbP.Value = (Int32)o.NumeroFuoriTraccia;
+            NumeroFuoriTraccia_DbP.Value = o.NumeroFuoriTraccia;
 
             DbParameter NumeroBersagliTotali_DbP = this.newParameter("NumeroBersagliTotali", System.Data.DbType.Int32);
-            NumeroBersagliTotali_DbP.Value = (Int32)o.NumeroBersagliTotali;
+            NumeroBersagliTotali_DbP.Value = o.NumeroBersagliTotali;
 
             // Parameter order follows the column order read back in Parse; adding a column means
             // adding it here, in Update and in Parse at the same position.

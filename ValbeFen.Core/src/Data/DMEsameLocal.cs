@@ -350,7 +350,7 @@ namespace ValbeFen.Data
         {
             // The column indexes follow the table's column order; a change to the schema's order
             // has to be made here as well.
-            Esame e = new Esame
+            return new Esame
             {
                 IDPAZIENTE = this.GetInt32(dr, 0),
                 IDESAME = this.GetInt32(dr, 1),
@@ -370,7 +370,6 @@ namespace ValbeFen.Data
                 BitArr = (UInt32)this.GetInt32(dr, 15),
                 MonoPodalico = this.GetEnum<MonoPodalicoEnum>(dr, 16, MonoPodalicoEnum.Entrambi)
             };
-            return e;
         }
 
         #endregion // SCRIVI

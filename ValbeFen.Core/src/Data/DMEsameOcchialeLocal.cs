@@ -59,7 +59,7 @@ namespace ValbeFen.Data
             p1.Value = IDPAZIENTE;
             p = new DbParameter[] { p1 };
 
-            // Ordered by IDESAME ascending with limit 0 and offset 1, as passed to the base class.
+            // Ordered by IDESAME ascending, skip 0 rows, take 1.
             // The lowest IDESAME is taken as the first exam.
             var lstEs = ExecuteSelect("IDESAME", 0, 1, p);
 

@@ -222,8 +222,7 @@ namespace ValbeFen.Data
             List<ValbeFen.Entita.Muscolo> Lnew = new List<ValbeFen.Entita.Muscolo>();
             foreach (var item in Lobj)
             {
-                var obj = ConvertiDaWebService(item);
-                Lnew.Add(obj);
+                Lnew.Add(ConvertiDaWebService(item));
             }
 
             return Lnew;
@@ -264,8 +263,7 @@ namespace ValbeFen.Data
             List<ValbeFen.WebServiceMuscolo.Muscolo> Lnew = new List<ValbeFen.WebServiceMuscolo.Muscolo>();
             foreach (var item in Lobj)
             {
-                var obj = ConvertiInWebService(item);
-                Lnew.Add(obj);
+                Lnew.Add(ConvertiInWebService(item));
             }
 
             return Lnew;

@@ -305,8 +305,7 @@ namespace ValbeFen.Data
             List<ValbeFen.Entita.Paziente> list = new List<ValbeFen.Entita.Paziente>();
             foreach (ValbeFen.WebServicePaziente.Paziente pw in Lpw)
             {
-                ValbeFen.Entita.Paziente Ti = ConvertiDaWebService(pw);
-                list.Add(Ti);
+                list.Add(ConvertiDaWebService(pw));
             }
             return list;
         }
@@ -366,8 +365,7 @@ namespace ValbeFen.Data
             List<ValbeFen.WebServicePaziente.Paziente> list = new List<ValbeFen.WebServicePaziente.Paziente>();
             foreach (ValbeFen.Entita.Paziente pw in Lpw)
             {
-                ValbeFen.WebServicePaziente.Paziente Ti = ConvertiInWebService(pw);
-                list.Add(Ti);
+                list.Add(ConvertiInWebService(pw));
             }
             return list;
         }

@@ -114,8 +114,7 @@ namespace ValbeFen.Data
             System.Data.Common.DbParameter p4 = newParameter("DataNascita", System.Data.DbType.Int64); p4.Value = DataNascita.Ticks;
             // An empty ordering string leaves the row order to the database, so when several
             // patients share these fields which one comes back is not fixed.
-            string strWhere = ""; /*Restituisce unico record*/
-            return this.ExecuteSelect1(this.ExecuteSelect(strWhere, 0, 1, p1, p2, p3, p4));
+            return this.ExecuteSelect1(this.ExecuteSelect("", 0, 1, p1, p2, p3, p4)); /*Restituisce unico record*/
         }
 
         /// <summary>
@@ -185,16 +184,16 @@ namespace ValbeFen.Data
                 // The operators pair up with the parameters in the order they are passed: IDUTENTE
                 // =, Cognome LIKE, Canale =, IDPAZIENTE IN. Reordering either one changes the
                 // query.
-                string[] operands3 = { "=", "LIKE", "=", "IN" };
+                string[] operatori = { "=", "LIKE", "=", "IN" };
                 System.Data.Common.DbParameter pCanale = base.newParameter("Canale", System.Data.DbType.Int32); pCanale.Value = Canale;
-                return ExecuteSelect("Cognome,Nome", operands3, p1, p2, pCanale, p3);
+                return ExecuteSelect("Cognome,Nome", operatori, p1, p2, pCanale, p3);
             }
             else
             {
                 // Without a channel the operators are IDUTENTE =, Cognome LIKE, IDPAZIENTE IN,
                 // matching the three parameters below.
-                string[] operands3 = { "=", "LIKE", "IN" };
-                return ExecuteSelect("Cognome,Nome", operands3, p1, p2,p3);
+                string[] operatori = { "=", "LIKE", "IN" };
+                return ExecuteSelect("Cognome,Nome", operatori, p1, p2,p3);
             }
         }
         /// <summary>
@@ -310,15 +309,15 @@ namespace ValbeFen.Data
                 System.Data.Common.DbParameter pCanale = base.newParameter("Canale", System.Data.DbType.Int32);
                 pCanale.Value = Canale;
                 // Operators follow the parameter order: IDUTENTE =, Canale =, IDPAZIENTE IN.
-                string[] operands3 = { "=", "=", "IN" };
-                return ExecuteSelect("Cognome,Nome", operands3, paramIDUtente, pCanale, pIDPAZIENTE);
+                string[] operatori = { "=", "=", "IN" };
+                return ExecuteSelect("Cognome,Nome", operatori, paramIDUtente, pCanale, pIDPAZIENTE);
 
             }
             else
             {
                 // Operators follow the parameter order: IDUTENTE =, IDPAZIENTE IN.
-                string[] operands3 = { "=", "IN" };
-                return ExecuteSelect("Cognome,Nome", operands3, paramIDUtente, pIDPAZIENTE);
+                string[] operatori = { "=", "IN" };
+                return ExecuteSelect("Cognome,Nome", operatori, paramIDUtente, pIDPAZIENTE);
             }
         }
         public int LeggiTuttoCount()

@@ -46,8 +46,8 @@ namespace ValbeFen.Data
                 BasicHttpBinding binding = new BasicHttpBinding();
                 // The address is the workstation base URL with the service path appended, so the
                 // base URL is expected to end with a slash.
-                EndpointAddress enderpoint = new EndpointAddress(Istanze.Url_Workstation + "ServiceProcedura/basic");
-                WebService = new ServiceProceduraClient(binding, enderpoint);
+                EndpointAddress endpoint = new EndpointAddress(Istanze.Url_Workstation + "ServiceProcedura/basic");
+                WebService = new ServiceProceduraClient(binding, endpoint);
                 Uty.ImpostaParametriWebService(binding, WebService.Endpoint);
             }
         }
@@ -122,8 +122,7 @@ namespace ValbeFen.Data
             List<Procedura> tmp = new List<Procedura>();
             foreach (WebServiceProcedura.Procedura obj in Lobj)
             {
-                Procedura o = DMProcedura.ConvertiDaWebService(obj);
-                tmp.Add(o);
+                tmp.Add(DMProcedura.ConvertiDaWebService(obj));
             }
             return tmp;
         }
@@ -161,8 +160,7 @@ namespace ValbeFen.Data
             List<WebServiceProcedura.Procedura> tmp = new List<WebServiceProcedura.Procedura>();
             foreach (Procedura obj in Lobj)
             {
-                WebServiceProcedura.Procedura o = DMProcedura.ConvertiInWebService(obj);
-                tmp.Add(o);
+                tmp.Add(DMProcedura.ConvertiInWebService(obj));
             }
             return tmp;
         }

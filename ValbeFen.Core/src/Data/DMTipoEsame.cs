@@ -214,8 +214,7 @@ namespace ValbeFen.Data
             List<ValbeFen.Entita.TipoEsame> ret = new List<ValbeFen.Entita.TipoEsame>();
             foreach (var item in Lobj)
             {
-                ValbeFen.Entita.TipoEsame NewEnt = DMTipoEsame.ConvertiDaWebService(item);
-                ret.Add(NewEnt);
+                ret.Add(DMTipoEsame.ConvertiDaWebService(item));
             }
             return ret;
         }
@@ -258,8 +257,7 @@ namespace ValbeFen.Data
             List<ValbeFen.WebServiceTipoEsame.TipoEsame> ret = new List<ValbeFen.WebServiceTipoEsame.TipoEsame>();
             foreach (var item in Lobj)
             {
-                ValbeFen.WebServiceTipoEsame.TipoEsame NewEnt = DMTipoEsame.ConvertiInWebService(item);
-                ret.Add(NewEnt);
+                ret.Add(DMTipoEsame.ConvertiInWebService(item));
             }
             return ret;
         }

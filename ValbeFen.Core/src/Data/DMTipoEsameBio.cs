@@ -98,8 +98,7 @@ namespace ValbeFen.Data
             List<TipoEsameBio> retval = new List<TipoEsameBio>();
             foreach (var item in Lobj)
             {
-                TipoEsameBio app = DMTipoEsameBio.ConvertiDaWebService(item);
-                retval.Add(app);
+                retval.Add(DMTipoEsameBio.ConvertiDaWebService(item));
             }
             return retval;
         }
@@ -136,8 +135,7 @@ namespace ValbeFen.Data
             List<WebServiceTipoEsameBio.TipoEsameBio> retval = new List<WebServiceTipoEsameBio.TipoEsameBio>();
             foreach (var item in Lobj)
             {
-                WebServiceTipoEsameBio.TipoEsameBio app = DMTipoEsameBio.ConvertiInWebService(item);
-                retval.Add(app);
+                retval.Add(DMTipoEsameBio.ConvertiInWebService(item));
             }
             return retval;
         }

@@ -43,8 +43,8 @@ namespace ValbeFen.Data
                 BasicHttpBinding binding = new BasicHttpBinding();
                 // Built by appending to the workstation base URL, which therefore needs its
                 // trailing slash.
-                EndpointAddress enderpoint = new EndpointAddress(Istanze.Url_Workstation + "ServiceTipoEsameProcedura/basic");
-                WebService = new ServiceTipoEsameProceduraClient(binding, enderpoint);
+                EndpointAddress endpoint = new EndpointAddress(Istanze.Url_Workstation + "ServiceTipoEsameProcedura/basic");
+                WebService = new ServiceTipoEsameProceduraClient(binding, endpoint);
                 Uty.ImpostaParametriWebService(binding, WebService.Endpoint);
             }
         }
@@ -111,8 +111,7 @@ namespace ValbeFen.Data
             List<TipoEsameProcedura> tmp = new List<TipoEsameProcedura>();
             foreach (WebServiceTipoEsameProcedura.TipoEsameProcedura obj in Lobj)
             {
-                TipoEsameProcedura o = DMTipoEsameProcedura.ConvertiDaWebService(obj);
-                tmp.Add(o);
+                tmp.Add(DMTipoEsameProcedura.ConvertiDaWebService(obj));
             }
             return tmp;
         }
@@ -152,8 +151,7 @@ namespace ValbeFen.Data
             List<WebServiceTipoEsameProcedura.TipoEsameProcedura> tmp = new List<WebServiceTipoEsameProcedura.TipoEsameProcedura>();
             foreach (TipoEsameProcedura obj in Lobj)
             {
-                WebServiceTipoEsameProcedura.TipoEsameProcedura o = DMTipoEsameProcedura.ConvertiInWebService(obj);
-                tmp.Add(o);
+                tmp.Add(DMTipoEsameProcedura.ConvertiInWebService(obj));
             }
             return tmp;
         }

@@ -103,8 +103,7 @@ namespace ValbeFen.Data
             List<Utente> rtn = new List<Utente>();
             foreach (WebServiceUtente.Utente item in Lobj)
             {
-                Utente newU = ConvertiDaWebService(item);
-                rtn.Add(newU);
+                rtn.Add(ConvertiDaWebService(item));
             }
             return rtn;
         }
@@ -131,8 +130,7 @@ namespace ValbeFen.Data
             List<WebServiceUtente.Utente> rtn = new List<WebServiceUtente.Utente>();
             foreach (Utente item in Lobj)
             {
-                WebServiceUtente.Utente newU = ConvertiInWebService(item);
-                rtn.Add(newU);
+                rtn.Add(ConvertiInWebService(item));
             }
             return rtn;
         }

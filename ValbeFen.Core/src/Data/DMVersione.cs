@@ -119,8 +119,7 @@ namespace ValbeFen.Data
             List<Versione> lista = new List<Versione>();
             foreach (WebServiceVersione.Versione o in Lobj)
             {
-                Versione Item = ConvertiDaWebService(o);
-                lista.Add(Item);
+                lista.Add(ConvertiDaWebService(o));
             }
 
             return lista;
@@ -149,8 +148,7 @@ namespace ValbeFen.Data
             List<WebServiceVersione.Versione> lista = new List<WebServiceVersione.Versione>();
             foreach (Versione o in Lobj)
             {
-                WebServiceVersione.Versione Item = ConvertiInWebService(o);
-                lista.Add(Item);
+                lista.Add(ConvertiInWebService(o));
             }
 
             return lista;

@@ -96,18 +96,18 @@ namespace ValbeFen.Data
         /// </summary>
         public override Versione Parse(DbDataReader dr)
         {
-            Versione apoggio = new Versione();
-            apoggio.ID = this.GetInt32(dr, 0);
-            apoggio.DBVER = this.GetInt32(dr, 1);
-            apoggio.BitArr = (uint)this.GetInt32(dr, 2);
-            apoggio.ExternDB = this.GetInt32(dr, 3);
+            Versione versione = new Versione();
+            versione.ID = this.GetInt32(dr, 0);
+            versione.DBVER = this.GetInt32(dr, 1);
+            versione.BitArr = (uint)this.GetInt32(dr, 2);
+            versione.ExternDB = this.GetInt32(dr, 3);
 
             if (dr.FieldCount > 4)
             {
-                apoggio.Password = this.GetString(dr, 4);
+                versione.Password = this.GetString(dr, 4);
             }
 
-            return apoggio;
+            return versione;
         }
 
     }

@@ -82,20 +82,20 @@ namespace ValbeFen.Data
 
         public override Versione Parse(DbDataReader dr)
         {
-            Versione apoggio = new Versione();
-            apoggio.ID = this.GetInt32(dr, 0);
-            apoggio.DBVER = this.GetInt32(dr, 1);
-            apoggio.BitArr = (uint)this.GetInt32(dr, 2);
-            apoggio.ExternDB = this.GetInt32(dr, 3);
+            Versione versione = new Versione();
+            versione.ID = this.GetInt32(dr, 0);
+            versione.DBVER = this.GetInt32(dr, 1);
+            versione.BitArr = (uint)this.GetInt32(dr, 2);
+            versione.ExternDB = this.GetInt32(dr, 3);
 
             // Older tables can lack the Password column. In that case the property keeps its
             // default value.
             if (dr.FieldCount > 4)
             {
-              apoggio.Password = this.GetString(dr, 4);
+              versione.Password = this.GetString(dr, 4);
             }
 
-            return apoggio;
+            return versione;
         }
 
     }

@@ -646,7 +646,7 @@ namespace ValbeFen.Entita
                     ListaPesate.Add(p);
                 }
 
-                i += 12;
+                i += Pesata.PesataLength;
                 cont++;
             }
 
@@ -664,10 +664,10 @@ namespace ValbeFen.Entita
                 return new byte[0];
             }
 
-            byte[] datiPesate = new byte[listaPesate.Count * 12];
+            byte[] datiPesate = new byte[listaPesate.Count * Pesata.PesataLength];
             for (int j = 0; j < listaPesate.Count; j++)
             {
-                Pesata.SetBuffer(listaPesate[j], datiPesate, j * 12);
+                Pesata.SetBuffer(listaPesate[j], datiPesate, j * Pesata.PesataLength);
             }
 
             return datiPesate;
@@ -710,14 +710,14 @@ namespace ValbeFen.Entita
             get
             {
                 string nomeEsame = TipoEsame;
-                string CF = CodEsterno;
-                if (CF.Length > 0)
+                string codEsterno = CodEsterno;
+                if (codEsterno.Length > 0)
                 {
                     if (Canale == 2)
                     {
-                        return $"{nomeEsame} [M, {CF}]";
+                        return $"{nomeEsame} [M, {codEsterno}]";
                     }
-                    return $"{nomeEsame} [{CF}]";
+                    return $"{nomeEsame} [{codEsterno}]";
                 }
                 else
                 {
@@ -759,37 +759,37 @@ namespace ValbeFen.Entita
         #endregion
 
         /// <summary>
-        /// Copies from es2 into es1 (source first). References such as DatiPesate, ListaPesate and
-        /// FotoFineEsame end up shared, not duplicated. Reading es2.ListaPesate may build that list
-        /// from its bytes. The note cache is not copied, so es1 splits Note again when it is next
-        /// read.
+        /// Copies from origine into destinazione. References such as DatiPesate, ListaPesate and
+        /// FotoFineEsame end up shared, not duplicated. Reading origine.ListaPesate may build that
+        /// list from its bytes. The note cache is not copied, so destinazione splits Note again when
+        /// it is next read.
         /// </summary>
-        public static void CopiaEsameSemplice(Esame es2, Esame es1)
+        public static void CopiaEsameSemplice(Esame origine, Esame destinazione)
         {
-            es1.BitArr = es2.BitArr;
-            es1.Canale = es2.Canale;
-            es1.Checked = es2.Checked;
-            es1.CodDottoreEsterno = es2.CodDottoreEsterno;
-            es1.CODESAME = es2.CODESAME;
-            es1.CodStudioEsterno = es2.CodStudioEsterno;
-            es1.Data = es2.Data;
-            es1.DatiEsame = es2.DatiEsame;
-            es1.DatiEsameDx = es2.DatiEsameDx;
-            es1.DatiEsameSx = es2.DatiEsameSx;
-            es1.DatiPesate = es2.DatiPesate;
-            es1.Descrizione = es2.Descrizione;
-            es1.DurataEsame_ms = es2.DurataEsame_ms;
-            es1.FotoFineEsame = es2.FotoFineEsame;
-            es1.Hz = es2.Hz;
-            es1.IDESAME = es2.IDESAME;
-            es1.IDPAZIENTE = es2.IDPAZIENTE;
-            es1.IDSTUDIO = es2.IDSTUDIO;
-            es1.ListaPesate = es2.ListaPesate;
-            es1.MonoPodalico = es2.MonoPodalico;
-            es1.Note = es2.Note;
-            es1.NoteArray = null;
-            es1.Stato = es2.Stato;
-            es1.VersioneSoftware = es2.VersioneSoftware;
+            destinazione.BitArr = origine.BitArr;
+            destinazione.Canale = origine.Canale;
+            destinazione.Checked = origine.Checked;
+            destinazione.CodDottoreEsterno = origine.CodDottoreEsterno;
+            destinazione.CODESAME = origine.CODESAME;
+            destinazione.CodStudioEsterno = origine.CodStudioEsterno;
+            destinazione.Data = origine.Data;
+            destinazione.DatiEsame = origine.DatiEsame;
+            destinazione.DatiEsameDx = origine.DatiEsameDx;
+            destinazione.DatiEsameSx = origine.DatiEsameSx;
+            destinazione.DatiPesate = origine.DatiPesate;
+            destinazione.Descrizione = origine.Descrizione;
+            destinazione.DurataEsame_ms = origine.DurataEsame_ms;
+            destinazione.FotoFineEsame = origine.FotoFineEsame;
+            destinazione.Hz = origine.Hz;
+            destinazione.IDESAME = origine.IDESAME;
+            destinazione.IDPAZIENTE = origine.IDPAZIENTE;
+            destinazione.IDSTUDIO = origine.IDSTUDIO;
+            destinazione.ListaPesate = origine.ListaPesate;
+            destinazione.MonoPodalico = origine.MonoPodalico;
+            destinazione.Note = origine.Note;
+            destinazione.NoteArray = null;
+            destinazione.Stato = origine.Stato;
+            destinazione.VersioneSoftware = origine.VersioneSoftware;
         }
 
         public int GetPesateCount()

@@ -253,10 +253,10 @@ namespace ValbeFen.Entita
 
             // Three times the sampling rate, truncated to int; it scales hits per sample into hits
             // per three seconds.
-            int Hz = Convert.ToInt32(3 * this.Hz);
+            int campioniIn3Secondi = Convert.ToInt32(3 * this.Hz);
 
             // calcolo il punteggio con il tempo massimo
-            _PunteggioEsame = ((_NumeroBersagliCentrati * 100) * Hz) / NumeroPesateCorrenti;
+            _PunteggioEsame = ((_NumeroBersagliCentrati * 100) * campioniIn3Secondi) / NumeroPesateCorrenti;
             
             // CONTROLLO ANTIPARADOSSO : MAI MINORE DI ZERO!!!!
             if (_PunteggioEsame < 0)

@@ -167,10 +167,10 @@ namespace ValbeFen.Entita
             }
 
             // Three times the sampling rate, truncated: 100 Hz gives 300.
-            int Hz = Convert.ToInt32(3 * this.Hz);
+            int campioniIn3Secondi = Convert.ToInt32(3 * this.Hz);
 
             // calcolo il punteggio con il tempo massimo
-            _PunteggioEsame = ((_NumeroBersagliCentrati * 100) * Hz) / NumeroPesateCorrenti;
+            _PunteggioEsame = ((_NumeroBersagliCentrati * 100) * campioniIn3Secondi) / NumeroPesateCorrenti;
 
             // CONTROLLO ANTIPARADOSSO : MAI MINORE DI ZERO!!!!
             if (_PunteggioEsame < 0)

@@ -718,13 +718,13 @@ namespace ValbeFen.Entita
             int x = 219 + Convert.ToInt32(BaricentroGenerale.X);
             int y = 200 - Convert.ToInt32(BaricentroGenerale.Y);
 
-            Bitmap bit = this.EsameMask;
+            Bitmap maschera = this.EsameMask;
             // Anything outside the bitmap is reported as white, the same colour the subclasses
             // treat as "beyond the mask" and ignore, so GetPixel is never called out of range.
-            if (x >= 0 && x < bit.Width)
+            if (x >= 0 && x < maschera.Width)
             {
-                if (y >= 0 && y < bit.Height)
-                    CommandColor = bit.GetPixel(x, y);
+                if (y >= 0 && y < maschera.Height)
+                    CommandColor = maschera.GetPixel(x, y);
                 else
                     CommandColor = Color.White;
             }
@@ -786,9 +786,9 @@ namespace ValbeFen.Entita
             }
         }
 
-        public static EsameBio FromCODESAME(String __CODESAME)
+        public static EsameBio FromCODESAME(String codEsame)
         {
-            switch (__CODESAME)
+            switch (codEsame)
             {
                 case "BIOPOS":
                     return new EsameBioPostura();
@@ -821,53 +821,53 @@ namespace ValbeFen.Entita
         }
 
         /// <summary>
-        /// Copies from es2 into es1, the reverse of the parameter order. Lists and bitmaps are
-        /// assigned by reference, so both objects then share them.
+        /// Copies from origine into destinazione. Lists and bitmaps are assigned by reference, so
+        /// both objects then share them.
         /// </summary>
-        public static void Copia(EsameBio es2, EsameBio es1)
+        public static void Copia(EsameBio origine, EsameBio destinazione)
         {
-            es1.AudioPlayingCount = es2.AudioPlayingCount;
-            es1.BitArr = es2.BitArr;
-            es1.Canale = es2.Canale;
-            es1.Checked = es2.Checked;
-            es1.CodDottoreEsterno = es2.CodDottoreEsterno;
-            es1.CODESAME = es2.CODESAME;
-            es1.CodStudioEsterno = es2.CodStudioEsterno;
-            es1.CommandColor = es2.CommandColor;
-            es1.Data = es2.Data;
-            es1.DatiEsame = es2.DatiEsame;
-            es1.DatiEsameDx = es2.DatiEsameDx;
-            es1.DatiEsameSx = es2.DatiEsameSx;
-            es1.DatiPesate = es2.DatiPesate;
-            es1.Descrizione = es2.Descrizione;
-            es1.DurataEsame_ms = es2.DurataEsame_ms;
-            es1.EsameTerminato = es2.EsameTerminato;
-            es1.FotoFineEsame = es2.FotoFineEsame;
-            es1.Hz = es2.Hz;
-            es1.IDESAME = es2.IDESAME;
-            es1.IDESAMEBIO = es2.IDESAMEBIO;
-            es1.IDPAZIENTE = es2.IDPAZIENTE;
-            es1.IDSTUDIO = es2.IDSTUDIO;
-            es1.IsAudioPlaying = es2.IsAudioPlaying;
-            es1.ListaPesate = es2.ListaPesate;
+            destinazione.AudioPlayingCount = origine.AudioPlayingCount;
+            destinazione.BitArr = origine.BitArr;
+            destinazione.Canale = origine.Canale;
+            destinazione.Checked = origine.Checked;
+            destinazione.CodDottoreEsterno = origine.CodDottoreEsterno;
+            destinazione.CODESAME = origine.CODESAME;
+            destinazione.CodStudioEsterno = origine.CodStudioEsterno;
+            destinazione.CommandColor = origine.CommandColor;
+            destinazione.Data = origine.Data;
+            destinazione.DatiEsame = origine.DatiEsame;
+            destinazione.DatiEsameDx = origine.DatiEsameDx;
+            destinazione.DatiEsameSx = origine.DatiEsameSx;
+            destinazione.DatiPesate = origine.DatiPesate;
+            destinazione.Descrizione = origine.Descrizione;
+            destinazione.DurataEsame_ms = origine.DurataEsame_ms;
+            destinazione.EsameTerminato = origine.EsameTerminato;
+            destinazione.FotoFineEsame = origine.FotoFineEsame;
+            destinazione.Hz = origine.Hz;
+            destinazione.IDESAME = origine.IDESAME;
+            destinazione.IDESAMEBIO = origine.IDESAMEBIO;
+            destinazione.IDPAZIENTE = origine.IDPAZIENTE;
+            destinazione.IDSTUDIO = origine.IDSTUDIO;
+            destinazione.IsAudioPlaying = origine.IsAudioPlaying;
+            destinazione.ListaPesate = origine.ListaPesate;
             // An empty or null target list on the source keeps the destination's own list.
-            if (es2.ListaTarget != null && es2.ListaTarget.Count > 0)
-                es1.ListaTarget = es2.ListaTarget;
-            es1.MonoPodalico = es2.MonoPodalico;
-            es1.Note = es2.Note;
-            es1.NumeroBersagliCentrati = es2.NumeroBersagliCentrati;
-            es1.NumeroBersagliTotali = es2.NumeroBersagliTotali;
-            es1.NumeroFuoriTraccia = es2.NumeroFuoriTraccia;
-            es1.PunteggioEsame = es2.PunteggioEsame;
-            es1.RipetiEsame = es2.RipetiEsame;
-            es1.RipetiEsameCount = es2.RipetiEsameCount;
-            es1.RipetiEsameIndex = es2.RipetiEsameIndex;
-            es1.Stato = es2.Stato;
-            es1.TipoBio = es2.TipoBio;
-            es1.TipoDisegnoBaricentro = es2.TipoDisegnoBaricentro;
-            es1.TipoDisegnoBersaglioDefault = es2.TipoDisegnoBersaglioDefault;
-            es1.UltimoBersaglioCoplito = es2.UltimoBersaglioCoplito;
-            es1.VersioneSoftware = es2.VersioneSoftware;
+            if (origine.ListaTarget != null && origine.ListaTarget.Count > 0)
+                destinazione.ListaTarget = origine.ListaTarget;
+            destinazione.MonoPodalico = origine.MonoPodalico;
+            destinazione.Note = origine.Note;
+            destinazione.NumeroBersagliCentrati = origine.NumeroBersagliCentrati;
+            destinazione.NumeroBersagliTotali = origine.NumeroBersagliTotali;
+            destinazione.NumeroFuoriTraccia = origine.NumeroFuoriTraccia;
+            destinazione.PunteggioEsame = origine.PunteggioEsame;
+            destinazione.RipetiEsame = origine.RipetiEsame;
+            destinazione.RipetiEsameCount = origine.RipetiEsameCount;
+            destinazione.RipetiEsameIndex = origine.RipetiEsameIndex;
+            destinazione.Stato = origine.Stato;
+            destinazione.TipoBio = origine.TipoBio;
+            destinazione.TipoDisegnoBaricentro = origine.TipoDisegnoBaricentro;
+            destinazione.TipoDisegnoBersaglioDefault = origine.TipoDisegnoBersaglioDefault;
+            destinazione.UltimoBersaglioCoplito = origine.UltimoBersaglioCoplito;
+            destinazione.VersioneSoftware = origine.VersioneSoftware;
         }
     }
 

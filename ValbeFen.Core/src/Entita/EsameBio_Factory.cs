@@ -60,7 +60,7 @@ namespace ValbeFen.Entita
                                 newE = new EsameBioPosizioneManuale();
                             }
                             else
-                                if (es.TipoBio == (EsameBioEnum)0)
+                                if (es.TipoBio == EsameBioEnum.Postura)
                                 {
                                     newE = new EsameBioPostura();
                                 }

@@ -55,16 +55,16 @@ namespace ValbeFen.Entita
 		{
 			NoteArray = new string[] { string.Empty, string.Empty, string.Empty};
 			if(_Note != null && _Note.Contains(NOTE_SEPARATOR[0])){
-				string[] tmp = _Note.Split(NOTE_SEPARATOR, StringSplitOptions.None);
-				if(tmp != null){
-					if(tmp.Length > 0){
-						NoteArray[0] = tmp[0];
+				string[] SpNote = _Note.Split(NOTE_SEPARATOR, StringSplitOptions.None);
+				if(SpNote != null){
+					if(SpNote.Length > 0){
+						NoteArray[0] = SpNote[0];
 					} 
-					if(tmp.Length > 1){
-						NoteArray[1] = tmp[1];
+					if(SpNote.Length > 1){
+						NoteArray[1] = SpNote[1];
 					} 
-					if(tmp.Length > 2){
-						NoteArray[2] = tmp[2];
+					if(SpNote.Length > 2){
+						NoteArray[2] = SpNote[2];
 					}
 				}
 			}
@@ -250,9 +250,9 @@ namespace ValbeFen.Entita
 				}
 				// Cuts the four-digit year to its last two digits inside the culture's short date,
 				// for example 2024 becomes 24.
-				string Y1 = _Data.Year.ToString();
-				string Y2 = Y1.Substring(2);
-				return Data.ToShortDateString().Replace(Y1, Y2);
+				string anno = _Data.Year.ToString();
+				string annoShort = anno.Substring(2);
+				return Data.ToShortDateString().Replace(anno, annoShort);
 			}
 		}
 
@@ -592,7 +592,7 @@ namespace ValbeFen.Entita
 
 		public string StatoEsame{
 			get{
-				switch((EsameStatoEnum)this._Stato){
+				switch(this._Stato){
 					case EsameStatoEnum.Completato:
 						return "Completato";
 					case EsameStatoEnum.InAttesa:
@@ -613,37 +613,36 @@ namespace ValbeFen.Entita
 		}
 
 		/// <summary>
-		/// Copies es2 into es1, so the argument order is source first, then destination. The
-		/// reference fields (DatiPesate, ListaPesate, FotoFineEsame) end up shared between both
-		/// exams, not duplicated.
+		/// Copies origine into destinazione. The reference fields (DatiPesate, ListaPesate,
+		/// FotoFineEsame) end up shared between both exams, not duplicated.
 		/// </summary>
-		public static void CopiaEsameSemplice(EsameOcchiale es2, EsameOcchiale es1)
+		public static void CopiaEsameSemplice(EsameOcchiale origine, EsameOcchiale destinazione)
 		{
-			es1.BitArr = es2.BitArr;
-			es1.Canale = es2.Canale;
-			es1.Checked = es2.Checked;
-			es1.CodDottoreEsterno = es2.CodDottoreEsterno;
-			es1.CODESAME = es2.CODESAME;
-			es1.CodStudioEsterno = es2.CodStudioEsterno;
-			es1.Data = es2.Data;
-			es1.DatiPesate = es2.DatiPesate;
-			es1.Descrizione = es2.Descrizione;
-			es1.DurataEsame_ms = es2.DurataEsame_ms;
-			es1.FotoFineEsame = es2.FotoFineEsame;
-			es1.Hz = es2.Hz;
-			es1.IDESAME = es2.IDESAME;
-			es1.IDPAZIENTE = es2.IDPAZIENTE;
-			es1.IDSTUDIO = es2.IDSTUDIO;
-			es1.ListaPesate = es2.ListaPesate;
-			es1.MaxGradoDx = es2.MaxGradoDx;
-			es1.MaxGradoSx = es2.MaxGradoSx;
-			es1.MinPitch = es2.MinPitch;
-			es1.MaxPitch = es2.MaxPitch;
-			es1.MinRoll = es2.MinRoll;
-			es1.MaxRoll = es2.MaxRoll;
-			es1.Note = es2.Note;
-			es1.Stato = es2.Stato;
-			es1.VersioneSoftware = es2.VersioneSoftware;
+			destinazione.BitArr = origine.BitArr;
+			destinazione.Canale = origine.Canale;
+			destinazione.Checked = origine.Checked;
+			destinazione.CodDottoreEsterno = origine.CodDottoreEsterno;
+			destinazione.CODESAME = origine.CODESAME;
+			destinazione.CodStudioEsterno = origine.CodStudioEsterno;
+			destinazione.Data = origine.Data;
+			destinazione.DatiPesate = origine.DatiPesate;
+			destinazione.Descrizione = origine.Descrizione;
+			destinazione.DurataEsame_ms = origine.DurataEsame_ms;
+			destinazione.FotoFineEsame = origine.FotoFineEsame;
+			destinazione.Hz = origine.Hz;
+			destinazione.IDESAME = origine.IDESAME;
+			destinazione.IDPAZIENTE = origine.IDPAZIENTE;
+			destinazione.IDSTUDIO = origine.IDSTUDIO;
+			destinazione.ListaPesate = origine.ListaPesate;
+			destinazione.MaxGradoDx = origine.MaxGradoDx;
+			destinazione.MaxGradoSx = origine.MaxGradoSx;
+			destinazione.MinPitch = origine.MinPitch;
+			destinazione.MaxPitch = origine.MaxPitch;
+			destinazione.MinRoll = origine.MinRoll;
+			destinazione.MaxRoll = origine.MaxRoll;
+			destinazione.Note = origine.Note;
+			destinazione.Stato = origine.Stato;
+			destinazione.VersioneSoftware = origine.VersioneSoftware;
 		}
 	}
 }

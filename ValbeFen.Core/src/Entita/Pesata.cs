@@ -498,11 +498,11 @@ namespace ValbeFen.Entita
             {
                 double RetX = P1X * S1 + P2X * S2 + P3X * S3 + P4X * D1 + P5X * D2 + P6X * D3;
                 if (PesoTotale != 0)
-                    RetX /= (double)PesoTotale;
+                    RetX /= PesoTotale;
                 else RetX = 0;
                 double RetY = P1Y * S1 + P2Y * S2 + P3Y * S3 + P4Y * D1 + P5Y * D2 + P6Y * D3;
                 if (PesoTotale != 0)
-                    RetY /= (double)PesoTotale;
+                    RetY /= PesoTotale;
                 else RetY = 0;
 
                 return new System.Drawing.PointF((float)RetX, (float)RetY);
@@ -589,11 +589,11 @@ namespace ValbeFen.Entita
             {
                 double RetX = P1X * S1 + P2X * S2 + P3X * S3;
                 if (PesoTotaleSinistro != 0)
-                    RetX /= (double)PesoTotaleSinistro;
+                    RetX /= PesoTotaleSinistro;
                 else RetX = 0;
                 double RetY = P1Y * S1 + P2Y * S2 + P3Y * S3;
                 if (PesoTotaleSinistro != 0)
-                    RetY /= (double)PesoTotaleSinistro;
+                    RetY /= PesoTotaleSinistro;
                 else RetY = 0;
                 
                 return new System.Drawing.PointF((float)RetX, (float)RetY);
@@ -606,12 +606,12 @@ namespace ValbeFen.Entita
             {
                 double RetX =  P4X * D1 + P5X * D2 + P6X * D3;
                 if (PesoTotaleDestro != 0)
-                    RetX /= (double)PesoTotaleDestro;
+                    RetX /= PesoTotaleDestro;
                 else RetX = 0;
 
                 double RetY = P4Y * D1 + P5Y * D2 + P6Y * D3;
                 if (PesoTotaleDestro != 0)
-                    RetY /= (double)PesoTotaleDestro;
+                    RetY /= PesoTotaleDestro;
                 else RetY = 0;
 
                 return new System.Drawing.PointF((float)RetX, (float)RetY);
@@ -691,7 +691,7 @@ namespace ValbeFen.Entita
                 Perc = CalcolaPercentuale(Valore, PesoTotale);
                 // In a single-foot exam the whole weight sits on three sensors, so the percentage
                 // is halved to compare against the same two-foot bands.
-                if (Ese != null && Ese is Esame && (Ese as Esame).MonoPodalico != 0)
+                if (Ese != null && Ese is Esame && (Ese as Esame).MonoPodalico != MonoPodalicoEnum.Entrambi)
                     Perc /= 2;
                 if (Perc >= 14.667 && Perc < 18.667)
                 {
@@ -719,7 +719,7 @@ namespace ValbeFen.Entita
                 Valore = _D3;
 
             Perc = CalcolaPercentuale(Valore, PesoTotale);
-            if (Ese != null && Ese is Esame && (Ese as Esame).MonoPodalico != 0)
+            if (Ese != null && Ese is Esame && (Ese as Esame).MonoPodalico != MonoPodalicoEnum.Entrambi)
                 Perc /= 2;
             if (Perc >= 14.667 && Perc < 18.667)
             {
