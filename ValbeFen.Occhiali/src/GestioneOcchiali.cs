@@ -616,10 +616,10 @@ namespace ValbeFen.Occhiali
         /// </summary>
         private void TimerStepEsame_Elapsed(object sender, EventArgs e)
         {
-            EsameOcchiale esPlaying = null;
+            EsameOcchiale esameCorrente = null;
             if (Data.Istanze.IstanzaEsame != null && Data.Istanze.IstanzaEsame is EsameOcchiale)
             {
-                esPlaying = (EsameOcchiale)Data.Istanze.IstanzaEsame;
+                esameCorrente = (EsameOcchiale)Data.Istanze.IstanzaEsame;
             }
 
             // Verifica Connessioni hardware
@@ -733,8 +733,8 @@ namespace ValbeFen.Occhiali
                         }
 
                         // Salvo dati in memoria
-                        if (esPlaying != null)
-                            esPlaying.ListaPesate = this.GetListaPesateAcquisiteRec();
+                        if (esameCorrente != null)
+                            esameCorrente.ListaPesate = this.GetListaPesateAcquisiteRec();
 
                         TimerStepEsame_Voce = -1;
                         TimerStepEsame_step = 4;
@@ -753,8 +753,8 @@ namespace ValbeFen.Occhiali
                         {
                             SetRecInCorso(false);
                             // scrivo dati in memoria
-                            if (esPlaying != null)
-                                esPlaying.ListaPesate = this.GetListaPesateAcquisiteRec();
+                            if (esameCorrente != null)
+                                esameCorrente.ListaPesate = this.GetListaPesateAcquisiteRec();
 
                             TimerStepEsame_Voce = -1;
                             TimerStepEsame_step = 4;
@@ -765,8 +765,8 @@ namespace ValbeFen.Occhiali
                     else if (LetturaTerminata == true)
                     {
                         SetRecInCorso(false);
-                        if (esPlaying != null)
-                            esPlaying.ListaPesate = this.GetListaPesateAcquisiteRec();
+                        if (esameCorrente != null)
+                            esameCorrente.ListaPesate = this.GetListaPesateAcquisiteRec();
                         TimerStepEsame_Voce = -1;
                         TimerStepEsame_step = 4;
 
@@ -805,12 +805,12 @@ namespace ValbeFen.Occhiali
                 else
                 {
                     // salvataggio dati
-                    if (esPlaying != null && esPlaying.IDESAME == 0)
+                    if (esameCorrente != null && esameCorrente.IDESAME == 0)
                     {
-                        esPlaying.Stato = EsameStatoEnum.Completato;
-                        esPlaying.FotoFineEsame = null;
-                        esPlaying.GeneraDatiDaLista();
-                        EsameOcchiale ret = ValbeFen.Data.Istanze._DMEsameOcchiale.CreaNuovoEsame(esPlaying);
+                        esameCorrente.Stato = EsameStatoEnum.Completato;
+                        esameCorrente.FotoFineEsame = null;
+                        esameCorrente.GeneraDatiDaLista();
+                        EsameOcchiale ret = ValbeFen.Data.Istanze._DMEsameOcchiale.CreaNuovoEsame(esameCorrente);
                         bool result = ret != null;
                         if (ret != null)
                         {
@@ -1019,7 +1019,7 @@ namespace ValbeFen.Occhiali
         /// <param name="indexDelta">Numero di frame da saltare rispetto alla posizione attuale</param>
         public void PlayerSeekDelta(int indexDelta)
         {
-            PlayerSeek(indexNextStampa + (int)indexDelta);
+            PlayerSeek(indexNextStampa + indexDelta);
         }
         /// <summary>
         /// Salto assoluto a un determinato frame, se inferiore a 0 va al primo frame, se maggiore del numero dei frame considera l'ultimo frame
@@ -1050,7 +1050,7 @@ namespace ValbeFen.Occhiali
         {
             // Milliseconds per frame at the given rate scaled by delay. Example: Hz 100 and delay
             // 0.5 give 1000/50 = 20 ms. A zero Hz or delay divides by zero.
-            SleepTimeout = Convert.ToInt32(1000f / (double)(Hz * delay));
+            SleepTimeout = Convert.ToInt32(1000f / (Hz * delay));
             TimingSetup();
         }
         public void PlayerSetupDisplay(int num)

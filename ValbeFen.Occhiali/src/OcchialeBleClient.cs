@@ -94,20 +94,20 @@ namespace ValbeFen.Occhiali
 
         private static string ConvertDeviceID(ulong number) 
         {            
-            string err = "err";
+            string idDispositivo = "err";
 
             // The address is padded to 12 uppercase hex digits. A value needing more digits fails
             // the length check and returns "err".
-            string hex2 = string.Format("{0:X12}", number);
+            string hex = string.Format("{0:X12}", number);
 
-            if(hex2.Length == 12)
+            if(hex.Length == 12)
             {
                 // The digits are paired with colons, so 0x112233445566 becomes
                 // "11:22:33:44:55:66".
-                err = hex2[0].ToString() + hex2[1].ToString() + ":" + hex2[2].ToString() + hex2[3].ToString() + ":" + hex2[4].ToString() + hex2[5].ToString() + ":" + hex2[6].ToString() + hex2[7].ToString() + ":" + hex2[8].ToString() + hex2[9].ToString() + ":" + hex2[10].ToString() + hex2[11].ToString();
+                idDispositivo = hex[0].ToString() + hex[1].ToString() + ":" + hex[2].ToString() + hex[3].ToString() + ":" + hex[4].ToString() + hex[5].ToString() + ":" + hex[6].ToString() + hex[7].ToString() + ":" + hex[8].ToString() + hex[9].ToString() + ":" + hex[10].ToString() + hex[11].ToString();
             }            
 
-            return err;
+            return idDispositivo;
         }
 
         private void Bleconnection_evResponseReceived(byte[] response)
@@ -159,13 +159,13 @@ namespace ValbeFen.Occhiali
             }
             else
             {
-                PesataOcchiale pesataArray, pesataFronte, pesataDietro, pesataPedane;
-                OcchialeBleHelper.AnalizzaDati(response, out pesataArray, out pesataFronte, out pesataDietro, out pesataPedane);
+                PesataOcchiale lettura1, lettura2, lettura3, lettura4;
+                OcchialeBleHelper.AnalizzaDati(response, out lettura1, out lettura2, out lettura3, out lettura4);
 
-                // A null array means the frame was not a weight reading, so no event is raised.
-                if (pesataArray != null)
+                // A null lettura1 means the frame was not a weight reading, so no event is raised.
+                if (lettura1 != null)
                 {
-                    OnPesataLetta(new PesataOcchialeGruppoLettaEventArgs(pesataArray, pesataFronte, pesataDietro, pesataPedane));
+                    OnPesataLetta(new PesataOcchialeGruppoLettaEventArgs(lettura1, lettura2, lettura3, lettura4));
                 }
             }          
         }
@@ -255,8 +255,7 @@ namespace ValbeFen.Occhiali
             byte[] cmd = { 0x11, 0x0A };
             // Every command is a short byte frame ending in 0x0A, passed to the library as an
             // ASCII string.
-            string str2 = Encoding.ASCII.GetString(cmd);
-            SendCommand(str2);
+            SendCommand(Encoding.ASCII.GetString(cmd));
             // The flag is set after the send returns, whether or not the device accepted the
             // command.
             IsInStreaming = true;
@@ -265,23 +264,20 @@ namespace ValbeFen.Occhiali
         public void SendCommandStop()
         {
             byte[] cmd = { 0x12, 0x0A };
-            string str2 = Encoding.ASCII.GetString(cmd);
-            SendCommand(str2);
+            SendCommand(Encoding.ASCII.GetString(cmd));
             IsInStreaming = false;
         }
 
         public void GetBatteryStatus()
         {
             byte[] cmd = { 0x13, 0x0A };
-            string str2 = Encoding.ASCII.GetString(cmd);
-            SendCommand(str2);
+            SendCommand(Encoding.ASCII.GetString(cmd));
         }
 
         public void SendCheckHardware()
         {
             byte[] cmd = { 0x14, 0x0A };
-            string str2 = Encoding.ASCII.GetString(cmd);
-            SendCommand(str2);
+            SendCommand(Encoding.ASCII.GetString(cmd));
         }
 
         /// <summary>
@@ -290,8 +286,7 @@ namespace ValbeFen.Occhiali
         public void SendAggiornaFirmware()
         {
             byte[] cmd = { 0x20, 0x0A };
-            string str2 = Encoding.ASCII.GetString(cmd);
-            SendCommand(str2);
+            SendCommand(Encoding.ASCII.GetString(cmd));
         }
 
         public void CambiaStatoLed(int led, bool isOn)
@@ -314,8 +309,7 @@ namespace ValbeFen.Occhiali
             // number and an on/off byte before the terminator. Any led value other than 2 selects
             // LED 1.
             byte[] cmd = { 0x14, numLedLeft, isTurnOn, 0x0A };
-            string str2 = Encoding.ASCII.GetString(cmd);
-            SendCommand(str2);
+            SendCommand(Encoding.ASCII.GetString(cmd));
         }
 
         public void StartCalibration()
@@ -325,8 +319,7 @@ namespace ValbeFen.Occhiali
             StatoCalibrazioneForm = 1;
 
             byte[] cmd = { 0x15, 0x0A };
-            string str2 = Encoding.ASCII.GetString(cmd);
-            SendCommand(str2);
+            SendCommand(Encoding.ASCII.GetString(cmd));
         }
 
         public void SendCalibration(double x, double y, double z)
@@ -342,8 +335,7 @@ namespace ValbeFen.Occhiali
             // 0x01 then 0x2C.
             byte[] cmd = { 0x16, readValueBytes_X[1], readValueBytes_X[0], readValueBytes_Y[1], readValueBytes_Y[0], readValueBytes_Z[1], readValueBytes_Z[0], 0x0A };
 
-            string str2 = Encoding.GetEncoding("iso-8859-1").GetString(cmd);
-            SendCommand(str2);
+            SendCommand(Encoding.GetEncoding("iso-8859-1").GetString(cmd));
         }
 
 

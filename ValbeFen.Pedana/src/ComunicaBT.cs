@@ -1112,7 +1112,7 @@ namespace ValbeFen.Pedana
                     {
                         string stringBT = lstDevMacSelected[i];
                         string stringBTProt = lstServiceGuid2Selected[i];
-                        int leggi = stringBT.Length;
+                        int lunghezzaMac = stringBT.Length;
                         oKey = Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\Enum\\BTHENUM");
                         
                         names = oKey.GetSubKeyNames();
@@ -1123,26 +1123,25 @@ namespace ValbeFen.Pedana
                                 // Any BTHENUM entry whose name begins with the chosen MAC is
                                 // searched for a child whose key ends with the service key; that
                                 // child's PortName is the COM port.
-                                if (names[j].Substring(0, leggi) == stringBT)
+                                if (names[j].Substring(0, lunghezzaMac) == stringBT)
                                 {
                                     //puntatore al blueetooth
                                     RegistryKey InKey = oKey.OpenSubKey(names[j]) ;
-                                    string lllll = InKey.ToString();
                                     string[] keyServices2 = InKey.GetSubKeyNames();
                                     for (int i2 = 0; i2 < keyServices2.Length; i2++)
                                     {
                                         try
                                         {
                                             RegistryKey InKey2 = InKey.OpenSubKey(keyServices2[i2]);
-                                            string lllll2 = InKey2.ToString();
-                                            int posc2 = lllll2.LastIndexOf('\\');
-                                            string nomeChiave2 = lllll2.Substring(posc2+1);
+                                            string percorsoChiave = InKey2.ToString();
+                                            int posc2 = percorsoChiave.LastIndexOf('\\');
+                                            string nomeChiave2 = percorsoChiave.Substring(posc2+1);
                                             if (!cachebtenum.ContainsKey(nomeChiave2))
                                                 continue;
 
-                                            int sbt = lllll2.Length - stringBTProt.Length;
+                                            int inizioSuffisso = percorsoChiave.Length - stringBTProt.Length;
 
-                                            if (lllll2.Substring(sbt, stringBTProt.Length) == stringBTProt.Substring(0, stringBTProt.Length))
+                                            if (percorsoChiave.Substring(inizioSuffisso, stringBTProt.Length) == stringBTProt.Substring(0, stringBTProt.Length))
                                             {
                                                 InKey2 = InKey2.OpenSubKey("Device Parameters");
                                                 string nomeporta = InKey2.GetValue("PortName").ToString();
@@ -1287,25 +1286,25 @@ namespace ValbeFen.Pedana
                         for (int i = 0; i < strNames.Length; i++)
                         {
                             RegistryKey oSubKeyA = oSubKey.OpenSubKey(strNames[i]);
-                            byte[] isLizardBytes = (byte[])oSubKeyA.GetValue("FRIENDLYNAME");
-                            byte[] isDevBBytes = (byte[])oSubKeyA.GetValue("SERVICENAME");
+                            byte[] nomeDispositivoBytes = (byte[])oSubKeyA.GetValue("FRIENDLYNAME");
+                            byte[] nomeServizioBytes = (byte[])oSubKeyA.GetValue("SERVICENAME");
 
                             // Toshiba stores names as byte strings; ConvertiHEX_String turns each
                             // byte into a character and drops zero bytes.
-                            if (ConvertiHEX_String(isLizardBytes).ToLower() == "lizard")
+                            if (ConvertiHEX_String(nomeDispositivoBytes).ToLower() == "lizard")
                             {
-                                if ((ConvertiHEX_String(isDevBBytes).ToLower() == "dev b") || (ConvertiHEX_String(isDevBBytes).ToLower() == "spp slave"))
+                                if ((ConvertiHEX_String(nomeServizioBytes).ToLower() == "dev b") || (ConvertiHEX_String(nomeServizioBytes).ToLower() == "spp slave"))
                                 {
 
                                     string[] keyServices = oSubKeyA.GetSubKeyNames();
                                     oSubKeyA = oSubKeyA.OpenSubKey(keyServices[0]);
 
-                                    byte[] isPortByte = (byte[])oSubKeyA.GetValue("PORTNAME");
+                                    byte[] nomePortaBytes = (byte[])oSubKeyA.GetValue("PORTNAME");
 
                                     trovata = true;
 
                                     PortaComDescriptor pcd = new PortaComDescriptor();
-                                    pcd.Nome = ConvertiHEX_String(isPortByte);
+                                    pcd.Nome = ConvertiHEX_String(nomePortaBytes);
                                     pcd.Sistema = "Toshiba";
                                     pcd.Stato = true;
                                     res.Add(pcd);
@@ -1440,21 +1439,21 @@ namespace ValbeFen.Pedana
         /// </summary>
         private static string ConvertiHEX_String(byte[] arrnome)
         {
-            String pp = string.Empty;
+            String testo = string.Empty;
 
             if (arrnome != null)
             {
                 for (int j = 0; j < arrnome.Length; j++)
                 {
-                    int ii2 = Convert.ToInt32(arrnome[j].ToString());
+                    int codice = Convert.ToInt32(arrnome[j].ToString());
 
-                    String a2 = Char.ConvertFromUtf32(ii2);
-                    if (ii2 > 0)
-                        pp = pp + a2;
+                    String carattere = Char.ConvertFromUtf32(codice);
+                    if (codice > 0)
+                        testo = testo + carattere;
                 }
             }
 
-            return pp;
+            return testo;
         }
 
         /// <summary>

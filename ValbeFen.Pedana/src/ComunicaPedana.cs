@@ -289,11 +289,11 @@ namespace ValbeFen.Pedana
         public static void StartLettura()
         {
             // 51200 ms at 60 Hz gives 51200*60/1000 = 3072 readings.
-            StartLettura(LeggiHertz_Default, (51200 * LeggiHertz_Default / 1000), false);
+            StartLettura(LeggiHertz_Default, (LeggiDurata_Default * LeggiHertz_Default / 1000), false);
         }
         public static void StartLettura(bool letturaInfinita)
         {
-            StartLettura(LeggiHertz_Default, (51200 * LeggiHertz_Default / 1000), letturaInfinita);
+            StartLettura(LeggiHertz_Default, (LeggiDurata_Default * LeggiHertz_Default / 1000), letturaInfinita);
         }
         /// <summary>
         /// Attiva la lettura della pedana per le caratteristiche settate nell'esame
@@ -418,8 +418,8 @@ namespace ValbeFen.Pedana
         {
             get { return IsPedanaV1; }
         }
-        private static byte bstart = 255;
-        private static byte bend = 254;
+        private static byte bstart = _bstart_v1;
+        private static byte bend = _bend_v1;
         /// <summary>
         /// Switches between the v0 start/end pair and the v1 pair 255/254. Both formats run at 64
         /// Hz, so the skip setup is recomputed either way.

@@ -857,18 +857,18 @@ namespace ValbeFen.Pedana
                         {
                             bool err = false;
                             int n = 0;
-                            string Err = string.Empty;
+                            string codiceErrore = string.Empty;
                             if (ComunicaPedana.DatiErratiCom > 600)
                             {
                                 err = true;
                                 n = ComunicaPedana.DatiErratiCom;
-                                Err = "A";
+                                codiceErrore = "A";
                             }
                             else if (ComunicaPedana.DatiErrati > 600)
                             {
                                 err = true;
                                 n = ComunicaPedana.DatiErrati;
-                                Err = "B";
+                                codiceErrore = "B";
                             }
                             if (err)
                             {
@@ -878,7 +878,7 @@ namespace ValbeFen.Pedana
                                     istanza.ListaPesate = ComunicaPedana.GetListaPesate();
                                 TimerStepEsame_Voce = -1;
                                 TimerStepEsame_step = 4;
-                                SSEsame.Set(3, StatoStepEnum.Errore, n, Err);
+                                SSEsame.Set(3, StatoStepEnum.Errore, n, codiceErrore);
                             }
                         }
                     }
@@ -1237,7 +1237,7 @@ namespace ValbeFen.Pedana
                 DatiStatisticiEsame.CalcolaDatiStatisticiEsame(EsamePlaying);
                 foreach (IDisplay monitor in DisplayMonitor) monitor.SetupEsame(EsamePlaying);
             }
-            long a, b;
+            long tempoTrascorso, tempoDovuto;
             int n = 0;
             try
             {
@@ -1266,9 +1266,9 @@ namespace ValbeFen.Pedana
                         if (indexNextStampa < 0 || indexNextStampa >= ListaPesate.Count)
                         {
                             isPlaying = false;
-                            a = TimingTempoNuovo - TimingTempoVecchio;
-                            b = (long)SleepTimeout * 10000 * TimingNum;
-                            TimeSpan c = new TimeSpan((b - a));
+                            tempoTrascorso = TimingTempoNuovo - TimingTempoVecchio;
+                            tempoDovuto = (long)SleepTimeout * 10000 * TimingNum;
+                            TimeSpan c = new TimeSpan((tempoDovuto - tempoTrascorso));
                             if (ValbeFen.Data.Istanze.StampaValoriMediFinePlayer)
                             {
                                 if (indexNextStampa >= ListaPesate.Count)
@@ -1287,9 +1287,9 @@ namespace ValbeFen.Pedana
                     foreach (IDisplay monitor in DisplayMonitor) monitor.StampaPesata(p);
                     int TimerSleepTime = SleepTimeout * 10000;//converto ms in tick di 100ns
                     TimingTempoNuovo = DateTime.Now.Ticks;
-                    a = TimingTempoNuovo - TimingTempoVecchio;
-                    b = (long)TimerSleepTime * TimingNum;
-                    long errore = (b - a);
+                    tempoTrascorso = TimingTempoNuovo - TimingTempoVecchio;
+                    tempoDovuto = (long)TimerSleepTime * TimingNum;
+                    long errore = (tempoDovuto - tempoTrascorso);
                     if (errore > TimingResolution)
                     {
                         System.Threading.Thread.Sleep(TimingResolution_ms);

@@ -25,7 +25,7 @@ namespace ValbeFen.Pedana
             }
         }
 
-        // v. [G221] novità: inserimento del primo parametro a seconda del dongle installato
+        // Inserimento del primo parametro a seconda del dongle installato
         public RadioBT(int indexRadio)
         {
             bc = new BluetoothClient();
@@ -89,7 +89,7 @@ namespace ValbeFen.Pedana
         {
             if (bc == null)
                 bc = new BluetoothClient();
-            // v. [G215] novità: se il device bluetooth non ha servizi installati, termina senza connetterti e lanciare eccezioni
+            // Se il device bluetooth non ha servizi installati, termina senza connetterti e lanciare eccezioni
             if (bdi.InstalledServices == null || bdi.InstalledServices.Length == 0)
                 return null;
             // Always uses the first installed service of the device.
