@@ -717,9 +717,9 @@ namespace ValbeFen.Display
                     //
                     // Calcolo e disegno
                     //
-                    Vector2 BG = new Vector2((float)(219f + (p.BaricentroGenerale.X * DisplayPesate.XShift)), (float)(200 - (p.BaricentroGenerale.Y)));
-                    Vector2 BS = new Vector2((float)(219f + (p.BaricentroSinistro.X * DisplayPesate.XShift)), (float)(200 - (p.BaricentroSinistro.Y)));
-                    Vector2 BD = new Vector2((float)(219f + (p.BaricentroDestro.X * DisplayPesate.XShift)), (float)(200 - (p.BaricentroDestro.Y)));
+                    Vector2 BG = new Vector2(219f + (p.BaricentroGenerale.X * DisplayPesate.XShift), 200 - (p.BaricentroGenerale.Y));
+                    Vector2 BS = new Vector2(219f + (p.BaricentroSinistro.X * DisplayPesate.XShift), 200 - (p.BaricentroSinistro.Y));
+                    Vector2 BD = new Vector2(219f + (p.BaricentroDestro.X * DisplayPesate.XShift), 200 - (p.BaricentroDestro.Y));
 
                     BS_BD[0] = BS;
                     BS_BD[1] = BD;
@@ -826,11 +826,11 @@ namespace ValbeFen.Display
 
                     // Sensor indices 1–3 belong to the left foot and 4–6 to the right. Sinistra
                     // limits the loop to 1–3, and Destra limits it to 4–6.
-                    int min1 = 1, max6 = 6;
-                    if (MonoPodalico == MonoPodalicoEnum.Sinistra) max6 = 3;
-                    if (MonoPodalico == MonoPodalicoEnum.Destra) min1 = 4;
+                    int primaZona = 1, ultimaZona = 6;
+                    if (MonoPodalico == MonoPodalicoEnum.Sinistra) ultimaZona = 3;
+                    if (MonoPodalico == MonoPodalicoEnum.Destra) primaZona = 4;
 
-                    for (int i = min1; i <= max6; i++)
+                    for (int i = primaZona; i <= ultimaZona; i++)
                     {
                         Texture t;
                         PointF pf;
@@ -937,7 +937,7 @@ namespace ValbeFen.Display
                     // In exercise mode both axes are scaled by ScalaShift and centred on (219,
                     // 200). For example, X = 10, Y = 30 with ScalaShift 2 gives (239, 140). The
                     // marker is centred on that point by subtracting half its size.
-                    Vector2 BG = new Vector2((float)(219f + (p.BaricentroGenerale.X * EsameBio.ScalaShift)), (float)(200 - (p.BaricentroGenerale.Y * EsameBio.ScalaShift)));
+                    Vector2 BG = new Vector2(219f + (p.BaricentroGenerale.X * EsameBio.ScalaShift), 200 - (p.BaricentroGenerale.Y * EsameBio.ScalaShift));
                     m_sprite.Begin(SpriteFlags.AlphaBlend);
                     int ind = (int)esameBio.TipoDisegnoBaricentro;
                     m_sprite.Draw(t_bio_dis[ind], r_bio_dis[ind], new Vector3(0, 0, 0), new Vector3(BG.X - s_bio_dis[ind].Width / 2, BG.Y - s_bio_dis[ind].Height / 2, 0f), Color.White);

@@ -155,7 +155,7 @@ namespace ValbeFen.Display
         public override void StampaPesata(IPesata pesata)
         {
             Pesata p = (Pesata)pesata;
-            Esame e = (Esame)IstanzaEsame;
+            Esame esame = (Esame)IstanzaEsame;
 
             if (!Initialized)
                 if (!Inizializza())
@@ -163,15 +163,15 @@ namespace ValbeFen.Display
 
 
             // Non fare niente se l'esame è di tipo EsameBio.
-            if (e != null && e is EsameBio) 
+            if (esame != null && esame is EsameBio) 
                 return;
 
             try
             {
                 // Definiamo il tipo di esame
                 MonoPodalicoEnum tipo_esame = MonoPodalicoEnum.Entrambi;
-                if (e != null)
-                    tipo_esame = e.MonoPodalico;
+                if (esame != null)
+                    tipo_esame = esame.MonoPodalico;
 
                 DX_Device.BeginScene();
                 m_line_aa.Begin();
@@ -196,9 +196,9 @@ namespace ValbeFen.Display
                         v2[1] = new Vector2(481, 133);
                         m_line_aa.Draw(v2, Color.Black);
 
-                        // Central Y axis at x 243, which equals xassexG.
-                        v2[0] = new Vector2(243, 10);
-                        v2[1] = new Vector2(243, 256);
+                        // Central Y axis at xassexG (x 243).
+                        v2[0] = new Vector2(xassexG, 10);
+                        v2[1] = new Vector2(xassexG, 256);
                         m_line_aa.Draw(v2, Color.Black);
 
                         m_sprite_font.Begin(SpriteFlags.AlphaBlend);
@@ -211,7 +211,7 @@ namespace ValbeFen.Display
 
                         // Stored statistics are drawn only when all three data sets exist, even if
                         // the exam type uses only one side.
-                        if (e != null && e.DatiEsame != null && e.DatiEsameSx != null && e.DatiEsameDx != null)
+                        if (esame != null && esame.DatiEsame != null && esame.DatiEsameSx != null && esame.DatiEsameDx != null)
                         {
                             // Stampa del Baricentro Sinistro
                             if (tipo_esame == MonoPodalicoEnum.Entrambi || tipo_esame == MonoPodalicoEnum.Sinistra)
@@ -219,16 +219,16 @@ namespace ValbeFen.Display
                                 // Example: with Bx 2 and XBarShift 10 the line sits at x 81 + 20 =
                                 // 101. As for the live points below, X is scaled by XBarShift and
                                 // Y by YBarShift.
-                                v2[0] = new Vector2(xassexS + (float)e.DatiEsameSx.Bx * XBarShift, 10);
-                                v2[1] = new Vector2(xassexS + (float)e.DatiEsameSx.Bx * XBarShift, 256);
+                                v2[0] = new Vector2(xassexS + (float)esame.DatiEsameSx.Bx * XBarShift, 10);
+                                v2[1] = new Vector2(xassexS + (float)esame.DatiEsameSx.Bx * XBarShift, 256);
                                 m_line_aa.Draw(v2, Color.LightBlue);
                             }
 
                             // Stampa Baricentro Destro
                             if (tipo_esame == MonoPodalicoEnum.Entrambi || tipo_esame == MonoPodalicoEnum.Destra)
                             {
-                                v2[0] = new Vector2(xassexD + (float)e.DatiEsameDx.Bx * XBarShift, 10);
-                                v2[1] = new Vector2(xassexD + (float)e.DatiEsameDx.Bx * XBarShift, 256);
+                                v2[0] = new Vector2(xassexD + (float)esame.DatiEsameDx.Bx * XBarShift, 10);
+                                v2[1] = new Vector2(xassexD + (float)esame.DatiEsameDx.Bx * XBarShift, 256);
                                 m_line_aa.Draw(v2, Color.LightBlue);
                             }
 
@@ -237,16 +237,16 @@ namespace ValbeFen.Display
                             {
                                 // Screen Y grows downward, so By is subtracted from 133 to make a
                                 // positive value move up.
-                                v2[0] = new Vector2(xassexS - xpiano_width / 2, 133 - (float)e.DatiEsameSx.By * YBarShift);
-                                v2[1] = new Vector2(xassexS + xpiano_width / 2, 133 - (float)e.DatiEsameSx.By * YBarShift);
+                                v2[0] = new Vector2(xassexS - xpiano_width / 2, 133 - (float)esame.DatiEsameSx.By * YBarShift);
+                                v2[1] = new Vector2(xassexS + xpiano_width / 2, 133 - (float)esame.DatiEsameSx.By * YBarShift);
                                 m_line_aa.Draw(v2, Color.LightBlue);
                             }
 
                             // Stampa Piano Destro
                             if (tipo_esame == MonoPodalicoEnum.Entrambi || tipo_esame == MonoPodalicoEnum.Destra)
                             {
-                                v2[0] = new Vector2(xassexD - xpiano_width / 2, 133 - (float)e.DatiEsameDx.By * YBarShift);
-                                v2[1] = new Vector2(xassexD + xpiano_width / 2, 133 - (float)e.DatiEsameDx.By * YBarShift);
+                                v2[0] = new Vector2(xassexD - xpiano_width / 2, 133 - (float)esame.DatiEsameDx.By * YBarShift);
+                                v2[1] = new Vector2(xassexD + xpiano_width / 2, 133 - (float)esame.DatiEsameDx.By * YBarShift);
                                 m_line_aa.Draw(v2, Color.LightBlue);
                             }
 
@@ -254,13 +254,13 @@ namespace ValbeFen.Display
                             if (tipo_esame == MonoPodalicoEnum.Entrambi)
                             {
                                 // [Baricentro]
-                                v2[0] = new Vector2(xassexG + (float)e.DatiEsame.Bx * XBarShift, 10);
-                                v2[1] = new Vector2(xassexG + (float)e.DatiEsame.Bx * XBarShift, 256);
+                                v2[0] = new Vector2(xassexG + (float)esame.DatiEsame.Bx * XBarShift, 10);
+                                v2[1] = new Vector2(xassexG + (float)esame.DatiEsame.Bx * XBarShift, 256);
                                 m_line_aa.Draw(v2, Color.LightPink);
 
                                 // [Piano]
-                                v2[0] = new Vector2(xassexG - xpiano_width / 2, 133 - (float)e.DatiEsame.By * YBarShift);
-                                v2[1] = new Vector2(xassexG + xpiano_width / 2, 133 - (float)e.DatiEsame.By * YBarShift);
+                                v2[0] = new Vector2(xassexG - xpiano_width / 2, 133 - (float)esame.DatiEsame.By * YBarShift);
+                                v2[1] = new Vector2(xassexG + xpiano_width / 2, 133 - (float)esame.DatiEsame.By * YBarShift);
                                 m_line_aa.Draw(v2, Color.LightPink);
                             }
 
@@ -270,9 +270,9 @@ namespace ValbeFen.Display
                             if (tipo_esame == MonoPodalicoEnum.Entrambi || tipo_esame == MonoPodalicoEnum.Sinistra)
                             {
                                 m_font_small.DrawText(m_sprite_font,
-                                        "A: " + e.DatiEsameSx.Area.ToString("0.00")
-                                        + "   VV: " + e.DatiEsameSx.VarianzaVelocita.ToString("0.00")
-                                        + "   RF: " + e.DatiEsameSx.RapportodiForma.ToString("0.00"),
+                                        "A: " + esame.DatiEsameSx.Area.ToString("0.00")
+                                        + "   VV: " + esame.DatiEsameSx.VarianzaVelocita.ToString("0.00")
+                                        + "   RF: " + esame.DatiEsameSx.RapportodiForma.ToString("0.00"),
                                         new System.Drawing.Rectangle(
                                             xassexS - xpiano_width / 2 + 5, 253, xpiano_width, 10),
                                             DrawTextFormat.Center, Color.Black);
@@ -281,9 +281,9 @@ namespace ValbeFen.Display
                             if (tipo_esame == MonoPodalicoEnum.Entrambi)
                             {
                                 m_font_small.DrawText(m_sprite_font,
-                                    "A: " + e.DatiEsame.Area.ToString("0.00")
-                                    + "   VV: " + e.DatiEsame.VarianzaVelocita.ToString("0.00")
-                                    + "   RF: " + e.DatiEsame.RapportodiForma.ToString("0.00"),
+                                    "A: " + esame.DatiEsame.Area.ToString("0.00")
+                                    + "   VV: " + esame.DatiEsame.VarianzaVelocita.ToString("0.00")
+                                    + "   RF: " + esame.DatiEsame.RapportodiForma.ToString("0.00"),
                                     new System.Drawing.Rectangle(
                                         xassexG - xpiano_width / 2 + 5, 253, xpiano_width, 10),
                                         DrawTextFormat.Center, Color.Black);
@@ -292,9 +292,9 @@ namespace ValbeFen.Display
                             if (tipo_esame == MonoPodalicoEnum.Entrambi || tipo_esame == MonoPodalicoEnum.Destra)
                             {
                                 m_font_small.DrawText(m_sprite_font,
-                                    "A: " + e.DatiEsameDx.Area.ToString("0.00")
-                                    + "   VV: " + e.DatiEsameDx.VarianzaVelocita.ToString("0.00")
-                                    + "   RF: " + e.DatiEsameDx.RapportodiForma.ToString("0.00"),
+                                    "A: " + esame.DatiEsameDx.Area.ToString("0.00")
+                                    + "   VV: " + esame.DatiEsameDx.VarianzaVelocita.ToString("0.00")
+                                    + "   RF: " + esame.DatiEsameDx.RapportodiForma.ToString("0.00"),
                                     new System.Drawing.Rectangle(
                                         xassexD - xpiano_width / 2 + 5, 253, xpiano_width, 10),
                                         DrawTextFormat.Center, Color.Black);
@@ -397,9 +397,9 @@ namespace ValbeFen.Display
                 this.DX_Device.EndScene();
                 this.DX_Device.Present();
             }
-            catch (Exception e2)
+            catch (Exception ex)
             {
-                LastException = e2;
+                LastException = ex;
             }
         }
         /// <summary>
@@ -426,8 +426,7 @@ namespace ValbeFen.Display
             // The JPEG is encoded from the current back buffer. Its contents are kept after
             // Present because of SwapEffect.Copy.
             Surface target = this.DX_Device.GetBackBuffer(0, 0, BackBufferType.Mono);
-            Bitmap img = (Bitmap)Image.FromStream(SurfaceLoader.SaveToStream(ImageFileFormat.Jpg, target));
-            return img;
+            return (Bitmap)Image.FromStream(SurfaceLoader.SaveToStream(ImageFileFormat.Jpg, target));
         }
     }
 }

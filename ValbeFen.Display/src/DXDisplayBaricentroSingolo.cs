@@ -202,8 +202,8 @@ namespace ValbeFen.Display
 						// ideal line instead when enabled.
 						if (_monoPodalico == MonoPodalicoEnum.Entrambi)
 						{
-							lines[0] = new Microsoft.DirectX.Vector2(130, 10);
-							lines[1] = new Microsoft.DirectX.Vector2(130, 256);
+							lines[0] = new Microsoft.DirectX.Vector2(xassexG, 10);
+							lines[1] = new Microsoft.DirectX.Vector2(xassexG, 256);
 							m_line_aa.Draw(lines, Color.Black);
 						}
 

@@ -278,9 +278,7 @@ namespace ValbeFen.Display
         /// </summary>
         public override bool Inizializza()
         {
-            bool ok = InitializeGDI();
-
-            if (!ok)
+            if (!InitializeGDI())
             {
                 Initialized = false;
                 return false;
@@ -387,9 +385,9 @@ namespace ValbeFen.Display
                         // OldLineCount stays between 0 and 20, so the pen components stay within
                         // 100..220, 50..210 and 5..45. These are valid byte values for
                         // Color.FromArgb.
-                        System.Drawing.Pen PaintBrush = new Pen(System.Drawing.Color.FromArgb(100 + OldLineCount * 6, 210 - OldLineCount * 8, 5 + OldLineCount * 2));
+                        System.Drawing.Pen penScia = new Pen(System.Drawing.Color.FromArgb(100 + OldLineCount * 6, 210 - OldLineCount * 8, 5 + OldLineCount * 2));
                         if (MonoPodalico == MonoPodalicoEnum.Entrambi)
-                            GDI.DrawLine(PaintBrush, PT1_old, PT2_old);
+                            GDI.DrawLine(penScia, PT1_old, PT2_old);
                         if (MonoPodalico == MonoPodalicoEnum.Entrambi || MonoPodalico == MonoPodalicoEnum.Sinistra)
                             GDI.DrawImage(m_tex_bar_bn, BS_old);
                         if (MonoPodalico == MonoPodalicoEnum.Entrambi || MonoPodalico == MonoPodalicoEnum.Destra)
@@ -581,13 +579,14 @@ namespace ValbeFen.Display
                     }
 
                     // Zone indexes 1..3 are the left foot and 4..6 the right foot. In one-foot
-                    // mode only that foot's range is drawn, so count1/count2 become 1..3 or 4..6.
-                    int count1 = 1, count2 = 6;
+                    // mode only that foot's range is drawn, so primaZona/ultimaZona become 1..3
+                    // or 4..6.
+                    int primaZona = 1, ultimaZona = 6;
                     if (MonoPodalico == MonoPodalicoEnum.Sinistra)
-                        count2 = 3;
+                        ultimaZona = 3;
                     if (MonoPodalico == MonoPodalicoEnum.Destra)
-                        count1 = 4;
-                    for (int j = count1; j <= count2; j++)
+                        primaZona = 4;
+                    for (int j = primaZona; j <= ultimaZona; j++)
                     {
                         Image img; PointF PF;
                         if (j == 1)

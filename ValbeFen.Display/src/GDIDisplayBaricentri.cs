@@ -113,7 +113,7 @@ namespace ValbeFen.Display
 		/// </summary>
 		public override void StampaPesata(IPesata pesata)
 		{
-			Pesata pesata2 = (Pesata)pesata;
+			Pesata pesataCorrente = (Pesata)pesata;
 			Esame esame = (Esame)IstanzaEsame;
 			if (!Initialized && !Inizializza())
 			{
@@ -131,7 +131,7 @@ namespace ValbeFen.Display
 				{
 					monoPodalicoEnum = esame.MonoPodalico;
 				}
-				Graphics gDI_Device = GDI_Device;
+				Graphics g = GDI_Device;
 				if (!PrimaPesataStampata)
 				{
 					if (!SfondoStampato)
@@ -142,7 +142,7 @@ namespace ValbeFen.Display
 						{
 							try
 							{
-								gDI_Device.Clear(BackColorLight);
+								g.Clear(BackColorLight);
 								break;
 							}
 							catch
@@ -151,52 +151,52 @@ namespace ValbeFen.Display
 						}
 						try
 						{
-							gDI_Device.Clear(BackColorLight);
-							// The vertical axis at x = 243 is the combined plane's centre.
-							gDI_Device.DrawLine(Black, new Point(5, 133), new Point(481, 133));
-							gDI_Device.DrawLine(Black, new Point(243, 10), new Point(243, 256));
-							gDI_Device.DrawString("+X", m_font_small, Brushes.Black, new RectangleF(470f, 135f, 50f, 10f));
-							gDI_Device.DrawString("-", m_font_small, Brushes.Black, new RectangleF(5f, 135f, 50f, 10f));
-							gDI_Device.DrawString("+Y", m_font_small, Brushes.Black, new RectangleF(246f, 8, 50f, 10f));
-							gDI_Device.DrawString("-", m_font_small, Brushes.Black, new RectangleF(246f, 243, 50f, 10f));
+							g.Clear(BackColorLight);
+							// The vertical axis at xassexG (x = 243) is the combined plane's centre.
+							g.DrawLine(Black, new Point(5, 133), new Point(481, 133));
+							g.DrawLine(Black, new Point(xassexG, 10), new Point(xassexG, 256));
+							g.DrawString("+X", m_font_small, Brushes.Black, new RectangleF(470f, 135f, 50f, 10f));
+							g.DrawString("-", m_font_small, Brushes.Black, new RectangleF(5f, 135f, 50f, 10f));
+							g.DrawString("+Y", m_font_small, Brushes.Black, new RectangleF(246f, 8, 50f, 10f));
+							g.DrawString("-", m_font_small, Brushes.Black, new RectangleF(246f, 243, 50f, 10f));
 							// All three data sets must be present before any average line or
 							// figures are drawn.
 							if (esame != null && esame.DatiEsame != null && esame.DatiEsameSx != null && esame.DatiEsameDx != null)
 							{
 								if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi || monoPodalicoEnum == MonoPodalicoEnum.Sinistra)
 								{
-									gDI_Device.DrawLine(LightBlue, new Point(Convert.ToInt32((float)xassexS + (float)esame.DatiEsameSx.Bx * XBarShift), 10), new Point(Convert.ToInt32((float)xassexS + (float)esame.DatiEsameSx.Bx * XBarShift), 256));
+									g.DrawLine(LightBlue, new Point(Convert.ToInt32((float)xassexS + (float)esame.DatiEsameSx.Bx * XBarShift), 10), new Point(Convert.ToInt32((float)xassexS + (float)esame.DatiEsameSx.Bx * XBarShift), 256));
 								}
 								if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi || monoPodalicoEnum == MonoPodalicoEnum.Destra)
 								{
-									gDI_Device.DrawLine(LightBlue, new Point(Convert.ToInt32((float)xassexD + (float)esame.DatiEsameDx.Bx * XBarShift), 10), new Point(Convert.ToInt32((float)xassexD + (float)esame.DatiEsameDx.Bx * XBarShift), 256));
+									g.DrawLine(LightBlue, new Point(Convert.ToInt32((float)xassexD + (float)esame.DatiEsameDx.Bx * XBarShift), 10), new Point(Convert.ToInt32((float)xassexD + (float)esame.DatiEsameDx.Bx * XBarShift), 256));
 								}
 								if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi || monoPodalicoEnum == MonoPodalicoEnum.Sinistra)
 								{
 									// The Y average is scaled with YBarShift, as the trace Y
 									// is.
-									gDI_Device.DrawLine(LightBlue, new Point(xassexS - xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameSx.By * YBarShift)), new Point(xassexS + xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameSx.By * YBarShift)));
+									g.DrawLine(LightBlue, new Point(xassexS - xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameSx.By * YBarShift)), new Point(xassexS + xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameSx.By * YBarShift)));
 								}
 								if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi || monoPodalicoEnum == MonoPodalicoEnum.Destra)
 								{
-									gDI_Device.DrawLine(LightBlue, new Point(xassexD - xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameDx.By * YBarShift)), new Point(xassexD + xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameDx.By * YBarShift)));
+									g.DrawLine(LightBlue, new Point(xassexD - xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameDx.By * YBarShift)), new Point(xassexD + xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameDx.By * YBarShift)));
 								}
 								if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi)
 								{
-									gDI_Device.DrawLine(LightPink, new Point(Convert.ToInt32((float)xassexG + (float)esame.DatiEsame.Bx * XBarShift), 10), new Point(Convert.ToInt32((float)xassexG + (float)esame.DatiEsame.Bx * XBarShift), 256));
-									gDI_Device.DrawLine(LightPink, new Point(xassexG - xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsame.By * YBarShift)), new Point(xassexG + xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsame.By * YBarShift)));
+									g.DrawLine(LightPink, new Point(Convert.ToInt32((float)xassexG + (float)esame.DatiEsame.Bx * XBarShift), 10), new Point(Convert.ToInt32((float)xassexG + (float)esame.DatiEsame.Bx * XBarShift), 256));
+									g.DrawLine(LightPink, new Point(xassexG - xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsame.By * YBarShift)), new Point(xassexG + xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsame.By * YBarShift)));
 								}
 								if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi || monoPodalicoEnum == MonoPodalicoEnum.Sinistra)
 								{
-									gDI_Device.DrawString(string.Format("A: {0:0.00}   VV: {1:0.00}   RF: {2:0.00}", esame.DatiEsameSx.Area, esame.DatiEsameSx.VarianzaVelocita, esame.DatiEsameSx.RapportodiForma), m_font_small, Brushes.Black, new Rectangle(xassexS - xpiano_width / 2 + 5, 253, xpiano_width, 10));
+									g.DrawString(string.Format("A: {0:0.00}   VV: {1:0.00}   RF: {2:0.00}", esame.DatiEsameSx.Area, esame.DatiEsameSx.VarianzaVelocita, esame.DatiEsameSx.RapportodiForma), m_font_small, Brushes.Black, new Rectangle(xassexS - xpiano_width / 2 + 5, 253, xpiano_width, 10));
 								}
 								if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi)
 								{
-									gDI_Device.DrawString(string.Format("A: {0:0.00}   VV: {1:0.00}   RF: {2:0.00}", esame.DatiEsame.Area, esame.DatiEsame.VarianzaVelocita, esame.DatiEsame.RapportodiForma), m_font_small, Brushes.Black, new Rectangle(xassexG - xpiano_width / 2 + 5, 253, xpiano_width, 10));
+									g.DrawString(string.Format("A: {0:0.00}   VV: {1:0.00}   RF: {2:0.00}", esame.DatiEsame.Area, esame.DatiEsame.VarianzaVelocita, esame.DatiEsame.RapportodiForma), m_font_small, Brushes.Black, new Rectangle(xassexG - xpiano_width / 2 + 5, 253, xpiano_width, 10));
 								}
 								if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi || monoPodalicoEnum == MonoPodalicoEnum.Destra)
 								{
-									gDI_Device.DrawString(string.Format("A: {0:0.00}   VV: {1:0.00}   RF: {2:0.00}", esame.DatiEsameDx.Area, esame.DatiEsameDx.VarianzaVelocita, esame.DatiEsameDx.RapportodiForma), m_font_small, Brushes.Black, new Rectangle(xassexD - xpiano_width / 2 + 5, 253, xpiano_width, 10));
+									g.DrawString(string.Format("A: {0:0.00}   VV: {1:0.00}   RF: {2:0.00}", esame.DatiEsameDx.Area, esame.DatiEsameDx.VarianzaVelocita, esame.DatiEsameDx.RapportodiForma), m_font_small, Brushes.Black, new Rectangle(xassexD - xpiano_width / 2 + 5, 253, xpiano_width, 10));
 								}
 							}
 						}
@@ -207,21 +207,21 @@ namespace ValbeFen.Display
 					// Set even if the background drawing threw, so it is not attempted again.
 					SfondoStampato = true;
 				}
-				if (pesata2 != null)
+				if (pesataCorrente != null)
 				{
-					double num = Pesata.BSX(pesata2.BaricentroSinistro.X);
+					double bxSinistro = Pesata.BSX(pesataCorrente.BaricentroSinistro.X);
 					// Foot X values are mapped by BSX and BDX before scaling; the combined X is
 					// not.
-					double num2 = Pesata.BDX(pesata2.BaricentroDestro.X);
+					double bxDestro = Pesata.BDX(pesataCorrente.BaricentroDestro.X);
 					// Y is subtracted from 133 because screen Y grows downward.
-					Point point = new Point(Convert.ToInt32((float)xassexG + pesata2.BaricentroGenerale.X * XBarShift), Convert.ToInt32(133f - pesata2.BaricentroGenerale.Y * YBarShift));
-					Point point2 = new Point(Convert.ToInt32((float)xassexS + (float)num * XBarShift), Convert.ToInt32(133f - pesata2.BaricentroSinistro.Y * YBarShift));
-					Point point3 = new Point(Convert.ToInt32((float)xassexD + (float)num2 * XBarShift), Convert.ToInt32(133f - pesata2.BaricentroDestro.Y * YBarShift));
+					Point puntoG = new Point(Convert.ToInt32((float)xassexG + pesataCorrente.BaricentroGenerale.X * XBarShift), Convert.ToInt32(133f - pesataCorrente.BaricentroGenerale.Y * YBarShift));
+					Point puntoS = new Point(Convert.ToInt32((float)xassexS + (float)bxSinistro * XBarShift), Convert.ToInt32(133f - pesataCorrente.BaricentroSinistro.Y * YBarShift));
+					Point puntoD = new Point(Convert.ToInt32((float)xassexD + (float)bxDestro * XBarShift), Convert.ToInt32(133f - pesataCorrente.BaricentroDestro.Y * YBarShift));
 					// Both foot reference lines are drawn on every sample whatever the mode.
 					if (DisplayPesate.StampaBaricentriIdeali)
 					{
-						gDI_Device.DrawLine(BariPenLight, new Point(Convert.ToInt32(xassexS), 10), new Point(Convert.ToInt32(xassexS), 256));
-						gDI_Device.DrawLine(BariPenLight, new Point(Convert.ToInt32(xassexD), 10), new Point(Convert.ToInt32(xassexD), 256));
+						g.DrawLine(BariPenLight, new Point(xassexS, 10), new Point(xassexS, 256));
+						g.DrawLine(BariPenLight, new Point(xassexD, 10), new Point(xassexD, 256));
 					}
 					// The first sample only records its points, so no segment starts from the
 					// default (0,0).
@@ -229,21 +229,21 @@ namespace ValbeFen.Display
 					{
 						if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi || monoPodalicoEnum == MonoPodalicoEnum.Sinistra)
 						{
-							gDI_Device.DrawLine(BariPenLight, point2, BS_old);
+							g.DrawLine(BariPenLight, puntoS, BS_old);
 						}
 						if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi || monoPodalicoEnum == MonoPodalicoEnum.Destra)
 						{
-							gDI_Device.DrawLine(BariPenLight, point3, BD_old);
+							g.DrawLine(BariPenLight, puntoD, BD_old);
 						}
 						if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi)
 						{
-							gDI_Device.DrawLine(BariLinePenLight, point, BG_old);
+							g.DrawLine(BariLinePenLight, puntoG, BG_old);
 						}
 					}
 					PrimaPesataStampata = true;
-					BG_old = point;
-					BS_old = point2;
-					BD_old = point3;
+					BG_old = puntoG;
+					BS_old = puntoS;
+					BD_old = puntoD;
 				}
 				// Invoke runs Refresh on the thread that owns the control.
 				RenderWindow.Invoke(new RenderDelegate(RenderRefresh), RenderWindow, new EventArgs());

@@ -118,7 +118,7 @@ namespace ValbeFen.Display
 		/// </summary>
 		public override void StampaPesata(IPesata pesata)
 		{
-			Pesata pesata2 = (Pesata)pesata;
+			Pesata pesataCorrente = (Pesata)pesata;
 			Esame esame = (Esame)IstanzaEsame;
 			// Initialises lazily on the first sample; if that fails the sample is dropped
 			// silently.
@@ -139,7 +139,7 @@ namespace ValbeFen.Display
 				{
 					monoPodalicoEnum = esame.MonoPodalico;
 				}
-				Graphics gDI_Device = GDI_Device;
+				Graphics g = GDI_Device;
 				if (!PrimaPesataStampata)
 				{
 					if (!SfondoStampato)
@@ -150,7 +150,7 @@ namespace ValbeFen.Display
 						{
 							try
 							{
-								gDI_Device.Clear(BackColorLight);
+								g.Clear(BackColorLight);
 								break;
 							}
 							catch
@@ -159,16 +159,16 @@ namespace ValbeFen.Display
 						}
 						try
 						{
-							gDI_Device.Clear(BackColorLight);
-							gDI_Device.DrawLine(Black, new Point(5, 133), new Point(256, 133));
+							g.Clear(BackColorLight);
+							g.DrawLine(Black, new Point(5, 133), new Point(256, 133));
 							if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi)
 							{
-								gDI_Device.DrawLine(Black, new Point(130, 10), new Point(130, 256));
+								g.DrawLine(Black, new Point(xassexG, 10), new Point(xassexG, 256));
 							}
-							gDI_Device.DrawString("+X", m_font_small, Brushes.Black, new RectangleF(246f, 135f, 50f, 10f));
-							gDI_Device.DrawString("-", m_font_small, Brushes.Black, new RectangleF(5f, 135f, 50f, 10f));
-							gDI_Device.DrawString("+Y", m_font_small, Brushes.Black, new RectangleF(133f, 8f, 50f, 10f));
-							gDI_Device.DrawString("-", m_font_small, Brushes.Black, new RectangleF(133f, 243f, 50f, 10f));
+							g.DrawString("+X", m_font_small, Brushes.Black, new RectangleF(246f, 135f, 50f, 10f));
+							g.DrawString("-", m_font_small, Brushes.Black, new RectangleF(5f, 135f, 50f, 10f));
+							g.DrawString("+Y", m_font_small, Brushes.Black, new RectangleF(133f, 8f, 50f, 10f));
+							g.DrawString("-", m_font_small, Brushes.Black, new RectangleF(133f, 243f, 50f, 10f));
 							// Average lines and summary figures appear only when all three data
 							// sets exist, even though each mode uses only one of them.
 							if (esame != null && esame.DatiEsame != null && esame.DatiEsameSx != null && esame.DatiEsameDx != null)
@@ -178,38 +178,38 @@ namespace ValbeFen.Display
 									// The average X line uses the same XBarShift scale as the
 									// trace, e.g. Bx = 2 with XBarShift = 10 puts it at 130 + 20 =
 									// 150.
-									gDI_Device.DrawLine(LightBlue, new Point(Convert.ToInt32((float)xassexS + (float)esame.DatiEsameSx.Bx * XBarShift), 10), new Point(Convert.ToInt32((float)xassexS + (float)esame.DatiEsameSx.Bx * XBarShift), 256));
+									g.DrawLine(LightBlue, new Point(Convert.ToInt32((float)xassexS + (float)esame.DatiEsameSx.Bx * XBarShift), 10), new Point(Convert.ToInt32((float)xassexS + (float)esame.DatiEsameSx.Bx * XBarShift), 256));
 								}
 								if (monoPodalicoEnum == MonoPodalicoEnum.Destra)
 								{
-									gDI_Device.DrawLine(LightBlue, new Point(Convert.ToInt32((float)xassexD + (float)esame.DatiEsameDx.Bx * XBarShift), 10), new Point(Convert.ToInt32((float)xassexD + (float)esame.DatiEsameDx.Bx * XBarShift), 256));
+									g.DrawLine(LightBlue, new Point(Convert.ToInt32((float)xassexD + (float)esame.DatiEsameDx.Bx * XBarShift), 10), new Point(Convert.ToInt32((float)xassexD + (float)esame.DatiEsameDx.Bx * XBarShift), 256));
 								}
 								if (monoPodalicoEnum == MonoPodalicoEnum.Sinistra)
 								{
 									// The average Y line is scaled by YBarShift, as the trace Y
 									// below is.
-									gDI_Device.DrawLine(LightBlue, new Point(xassexS - xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameSx.By * YBarShift)), new Point(xassexS + xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameSx.By * YBarShift)));
+									g.DrawLine(LightBlue, new Point(xassexS - xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameSx.By * YBarShift)), new Point(xassexS + xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameSx.By * YBarShift)));
 								}
 								if (monoPodalicoEnum == MonoPodalicoEnum.Destra)
 								{
-									gDI_Device.DrawLine(LightBlue, new Point(xassexD - xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameDx.By * YBarShift)), new Point(xassexD + xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameDx.By * YBarShift)));
+									g.DrawLine(LightBlue, new Point(xassexD - xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameDx.By * YBarShift)), new Point(xassexD + xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsameDx.By * YBarShift)));
 								}
 								if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi)
 								{
-									gDI_Device.DrawLine(LightPink, new Point(Convert.ToInt32((float)xassexG + (float)esame.DatiEsame.Bx * XBarShift), 10), new Point(Convert.ToInt32((float)xassexG + (float)esame.DatiEsame.Bx * XBarShift), 256));
-									gDI_Device.DrawLine(LightPink, new Point(xassexG - xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsame.By * YBarShift)), new Point(xassexG + xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsame.By * YBarShift)));
+									g.DrawLine(LightPink, new Point(Convert.ToInt32((float)xassexG + (float)esame.DatiEsame.Bx * XBarShift), 10), new Point(Convert.ToInt32((float)xassexG + (float)esame.DatiEsame.Bx * XBarShift), 256));
+									g.DrawLine(LightPink, new Point(xassexG - xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsame.By * YBarShift)), new Point(xassexG + xpiano_width / 2, Convert.ToInt32(133f - (float)esame.DatiEsame.By * YBarShift)));
 								}
 								if (monoPodalicoEnum == MonoPodalicoEnum.Sinistra)
 								{
-									gDI_Device.DrawString(string.Format("A: {0:0.00}   VV: {1:0.00}   RF: {2:0.00}", esame.DatiEsameSx.Area, esame.DatiEsameSx.VarianzaVelocita, esame.DatiEsameSx.RapportodiForma), m_font_small, Brushes.Black, new Rectangle(xassexS - xpiano_width / 2 + 5, 253, xpiano_width, 10));
+									g.DrawString(string.Format("A: {0:0.00}   VV: {1:0.00}   RF: {2:0.00}", esame.DatiEsameSx.Area, esame.DatiEsameSx.VarianzaVelocita, esame.DatiEsameSx.RapportodiForma), m_font_small, Brushes.Black, new Rectangle(xassexS - xpiano_width / 2 + 5, 253, xpiano_width, 10));
 								}
 								if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi)
 								{
-									gDI_Device.DrawString(string.Format("A: {0:0.00}   VV: {1:0.00}   RF: {2:0.00}", esame.DatiEsame.Area, esame.DatiEsame.VarianzaVelocita, esame.DatiEsame.RapportodiForma), m_font_small, Brushes.Black, new Rectangle(xassexG - xpiano_width / 2 + 5, 253, xpiano_width, 10));
+									g.DrawString(string.Format("A: {0:0.00}   VV: {1:0.00}   RF: {2:0.00}", esame.DatiEsame.Area, esame.DatiEsame.VarianzaVelocita, esame.DatiEsame.RapportodiForma), m_font_small, Brushes.Black, new Rectangle(xassexG - xpiano_width / 2 + 5, 253, xpiano_width, 10));
 								}
 								if (monoPodalicoEnum == MonoPodalicoEnum.Destra)
 								{
-									gDI_Device.DrawString(string.Format("A: {0:0.00}   VV: {1:0.00}   RF: {2:0.00}", esame.DatiEsameDx.Area, esame.DatiEsameDx.VarianzaVelocita, esame.DatiEsameDx.RapportodiForma), m_font_small, Brushes.Black, new Rectangle(xassexD - xpiano_width / 2 + 5, 253, xpiano_width, 10));
+									g.DrawString(string.Format("A: {0:0.00}   VV: {1:0.00}   RF: {2:0.00}", esame.DatiEsameDx.Area, esame.DatiEsameDx.VarianzaVelocita, esame.DatiEsameDx.RapportodiForma), m_font_small, Brushes.Black, new Rectangle(xassexD - xpiano_width / 2 + 5, 253, xpiano_width, 10));
 								}
 							}
 						}
@@ -221,26 +221,26 @@ namespace ValbeFen.Display
 					// is not retried.
 					SfondoStampato = true;
 				}
-				if (pesata2 != null)
+				if (pesataCorrente != null)
 				{
 					// Foot X values go through BSX and BDX before scaling; the combined centre X
 					// is used as it comes.
-					double num = Pesata.BSX(pesata2.BaricentroSinistro.X);
-					double num2 = Pesata.BDX(pesata2.BaricentroDestro.X);
+					double bxSinistro = Pesata.BSX(pesataCorrente.BaricentroSinistro.X);
+					double bxDestro = Pesata.BDX(pesataCorrente.BaricentroDestro.X);
 					// Screen Y grows downward, so Y is subtracted from 133 to make positive values
 					// point up.
-					Point point = new Point(Convert.ToInt32((float)xassexG + pesata2.BaricentroGenerale.X * XBarShift), Convert.ToInt32(133f - pesata2.BaricentroGenerale.Y * YBarShift));
-					Point point2 = new Point(Convert.ToInt32((float)xassexS + (float)num * XBarShift), Convert.ToInt32(133f - pesata2.BaricentroSinistro.Y * YBarShift));
-					Point point3 = new Point(Convert.ToInt32((float)xassexD + (float)num2 * XBarShift), Convert.ToInt32(133f - pesata2.BaricentroDestro.Y * YBarShift));
+					Point puntoG = new Point(Convert.ToInt32((float)xassexG + pesataCorrente.BaricentroGenerale.X * XBarShift), Convert.ToInt32(133f - pesataCorrente.BaricentroGenerale.Y * YBarShift));
+					Point puntoS = new Point(Convert.ToInt32((float)xassexS + (float)bxSinistro * XBarShift), Convert.ToInt32(133f - pesataCorrente.BaricentroSinistro.Y * YBarShift));
+					Point puntoD = new Point(Convert.ToInt32((float)xassexD + (float)bxDestro * XBarShift), Convert.ToInt32(133f - pesataCorrente.BaricentroDestro.Y * YBarShift));
 					if (DisplayPesate.StampaBaricentriIdeali)
 					{
 						if (monoPodalicoEnum == MonoPodalicoEnum.Sinistra)
 						{
-							gDI_Device.DrawLine(BariPenLight, new Point(Convert.ToInt32(xassexS), 10), new Point(Convert.ToInt32(xassexS), 256));
+							g.DrawLine(BariPenLight, new Point(xassexS, 10), new Point(xassexS, 256));
 						}
 						if (monoPodalicoEnum == MonoPodalicoEnum.Destra)
 						{
-							gDI_Device.DrawLine(BariPenLight, new Point(Convert.ToInt32(xassexD), 10), new Point(Convert.ToInt32(xassexD), 256));
+							g.DrawLine(BariPenLight, new Point(xassexD, 10), new Point(xassexD, 256));
 						}
 					}
 					// The very first sample only stores its points; a segment needs a previous
@@ -249,21 +249,21 @@ namespace ValbeFen.Display
 					{
 						if (monoPodalicoEnum == MonoPodalicoEnum.Sinistra)
 						{
-							gDI_Device.DrawLine(BariPenLight, point2, BS_old);
+							g.DrawLine(BariPenLight, puntoS, BS_old);
 						}
 						if (monoPodalicoEnum == MonoPodalicoEnum.Destra)
 						{
-							gDI_Device.DrawLine(BariPenLight, point3, BD_old);
+							g.DrawLine(BariPenLight, puntoD, BD_old);
 						}
 						if (monoPodalicoEnum == MonoPodalicoEnum.Entrambi)
 						{
-							gDI_Device.DrawLine(BariLinePenLight, point, BG_old);
+							g.DrawLine(BariLinePenLight, puntoG, BG_old);
 						}
 					}
 					PrimaPesataStampata = true;
-					BG_old = point;
-					BS_old = point2;
-					BD_old = point3;
+					BG_old = puntoG;
+					BS_old = puntoS;
+					BD_old = puntoD;
 				}
 				// Refresh is marshalled onto the control's UI thread, since samples may arrive on
 				// another thread.
