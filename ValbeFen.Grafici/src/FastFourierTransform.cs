@@ -49,9 +49,9 @@ namespace ValbeFen.Grafici {
                         // The twiddle exponent is the bit-reversed top bits of k, because the data
                         // stays in scrambled order during the stages.
                         p = bitrev(k >> nu1);
-                        arg = 2 * (double)System.Math.PI * p / (double)n;
-                        c = (double)System.Math.Cos(arg);
-                        s = (double)System.Math.Sin(arg);
+                        arg = 2 * System.Math.PI * p / (double)n;
+                        c = System.Math.Cos(arg);
+                        s = System.Math.Sin(arg);
                         tr = fr[k+n2]*c+fi[k+n2]*s;
                         ti = fi[k + n2] * c - fr[k + n2] * s;
                         fr[k + n2] = fr[k] - tr;
@@ -84,9 +84,9 @@ namespace ValbeFen.Grafici {
 
             // DC is scaled by 1/n and the other bins by 2/n to give amplitudes. A constant signal
             // of 1 with n = 8 gives mod[0] = 8/8 = 1.
-            mod[0] = (double)System.Math.Sqrt(fr[0]*fr[0]+ fi[0] * fi[0])/n;
+            mod[0] = System.Math.Sqrt(fr[0]*fr[0]+ fi[0] * fi[0])/n;
             for (int j = 1; j < n / 2; j++) {
-                mod[j] = 2.0 * (double)System.Math.Sqrt(fr[j] * fr[j] + fi[j] * fi[j]) / n;
+                mod[j] = 2.0 * System.Math.Sqrt(fr[j] * fr[j] + fi[j] * fi[j]) / n;
             }
             return mod;
         }
@@ -101,8 +101,8 @@ namespace ValbeFen.Grafici {
 
             for (int k = 0; k < N; k++) {
                 for (int n = 0; n < N; n++) {
-                    y[0, k] += input[n] * (double)System.Math.Cos(-2 * System.Math.PI * k * n / N);
-                    y[1, k] += input[n] * (double)System.Math.Sin(-2 * System.Math.PI * k * n / N);
+                    y[0, k] += input[n] * System.Math.Cos(-2 * System.Math.PI * k * n / N);
+                    y[1, k] += input[n] * System.Math.Sin(-2 * System.Math.PI * k * n / N);
                 } 
             }
             return y;
@@ -116,7 +116,7 @@ namespace ValbeFen.Grafici {
             double[] y = new double[N];
             for (int k = 0; k < N; k++) {
                 for (int n = 0; n < N; n++) {
-                    y[k] += input[n] * (double)System.Math.Cos(-2 * System.Math.PI * k * n / N);
+                    y[k] += input[n] * System.Math.Cos(-2 * System.Math.PI * k * n / N);
                 }
             }
             return y;
@@ -130,7 +130,7 @@ namespace ValbeFen.Grafici {
             double[] y = new double[N];
             for (int k = 0; k < N; k++) {
                 for (int n = 0; n < N; n++) {
-                    y[k] += input[n] * (double)System.Math.Sin(-2 *System.Math. PI * k * n / N);
+                    y[k] += input[n] * System.Math.Sin(-2 *System.Math. PI * k * n / N);
                 }
             }
             return y;
@@ -151,8 +151,8 @@ namespace ValbeFen.Grafici {
                 real[k] = 0.0;
                 immmaginary[k] = 0.0;
                 for (int n = 0; n < N; n++) {
-                    real[k] += input[n] * (double)System.Math.Cos(-2 * System.Math.PI * k * n / N);
-                    immmaginary[k] += input[n] * (double)System.Math.Sin(-2 * System.Math.PI * k * n / N);
+                    real[k] += input[n] * System.Math.Cos(-2 * System.Math.PI * k * n / N);
+                    immmaginary[k] += input[n] * System.Math.Sin(-2 * System.Math.PI * k * n / N);
                 } 
             } 
 
@@ -178,8 +178,8 @@ namespace ValbeFen.Grafici {
                 real[k] = 0.0;
                 immmaginary[k] = 0.0;
                 for (int n = 0; n < N; n++) {
-                    real[k] += input[n] * (double)System.Math.Cos(-2 * System.Math.PI * k * n / N);
-                    immmaginary[k] += input[n] * (double)System.Math.Sin(-2 * System.Math.PI * k * n / N);
+                    real[k] += input[n] * System.Math.Cos(-2 * System.Math.PI * k * n / N);
+                    immmaginary[k] += input[n] * System.Math.Sin(-2 * System.Math.PI * k * n / N);
                 } 
             } 
 

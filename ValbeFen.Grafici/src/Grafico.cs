@@ -409,19 +409,19 @@ namespace ValbeFen.Grafici
             if (ratio_wh_new > ratio_wh)
             {
                 //--Problema verticale--
-                zf = ((float)oldw) / w;
+                zf = oldw / w;
                 if (zf > MAXZOOM) zf = MAXZOOM;
                 if (zf < MINZOOM) zf = MINZOOM;
-                w = Convert.ToInt32(((float)oldw) * zf);
+                w = Convert.ToInt32(oldw * zf);
                 h = Convert.ToInt32(w / ratio_wh);
             }
             else
             {
                 //--Problema orizzontale--
-                zf = (((float)oldh) / h);
+                zf = oldh / h;
                 if (zf > MAXZOOM) zf = MAXZOOM;
                 if (zf < MINZOOM) zf = MINZOOM;
-                h = Convert.ToInt32(((float)oldh) * zf);
+                h = Convert.ToInt32(oldh * zf);
                 w = Convert.ToInt32((float)h * ratio_wh);
             }
 
@@ -570,8 +570,8 @@ namespace ValbeFen.Grafici
         // Ritorna che Pesata corripsonde alla coord. x
         protected int GetIndexPesata(int x_graph)
         {
-            int x = x_graph - this.x(GraficoStartX);                
-            return (((MaxPesata+1) * x) / this.x(GraficoEndX)) + 1;
+            int offsetX = x_graph - this.x(GraficoStartX);                
+            return (((MaxPesata+1) * offsetX) / this.x(GraficoEndX)) + 1;
         }
         #endregion
 
@@ -722,7 +722,7 @@ namespace ValbeFen.Grafici
         #endregion
 
         #region LOGO LIZARD
-        protected void StampaLogoLizard(float ___x, float ___y, bool CoordBottomDx)
+        protected void StampaLogoLizard(float posX, float posY, bool CoordBottomDx)
         {
             if (LogoLizard != null)
             {
@@ -730,10 +730,10 @@ namespace ValbeFen.Grafici
                 float h = y(LogoLizard.Height);
                 if (CoordBottomDx)
                 {
-                    g.DrawImage(LogoLizard, ___x - w - 1, ___y - h - 1, w, h);
+                    g.DrawImage(LogoLizard, posX - w - 1, posY - h - 1, w, h);
                 }
                 else
-                    g.DrawImage(LogoLizard, ___x, ___y, w, h);
+                    g.DrawImage(LogoLizard, posX, posY, w, h);
             }
         }
         #endregion

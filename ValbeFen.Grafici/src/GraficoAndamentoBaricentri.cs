@@ -116,7 +116,7 @@ namespace ValbeFen.Grafici
 
             // The three baselines are 195 units apart: whole-body at 97, left at 292, right at
             // 487. Every offset drawn below is relative to one of them.
-            int x_temp = x(71);
+            int x_temp = x(GraficoStartX);
             int y_temp_1 = y(97);
             int y_temp_2 = y(292);
             int y_temp_3 = y(487);
@@ -134,17 +134,18 @@ namespace ValbeFen.Grafici
             foreach (ValbeFen.Entita.Pesata p in this._IstanzaEsame.ListaPesate)
             {
                 // Multiplying before dividing keeps the integer result from truncating to zero.
-                // For example, with nump 1500 and i 750, the point lands halfway along x(700).
-                int tempofine = x(700) * i / nump;
+                // For example, with nump 1500 and i 750, the point lands halfway along
+                // x(GraficoEndX).
+                int offsetX = x(GraficoEndX) * i / nump;
                 // Screen Y grows downward, so a positive value is subtracted from the baseline to
                 // draw it upward.
-                p1[i] = new Point(x_temp + tempofine, y_temp_1 - y(di(p.BaricentroGenerale.X * YScala)));
-                p2[i] = new Point(x_temp + tempofine, y_temp_2 - y(di(ValbeFen.Entita.Pesata.BSX(p.BaricentroSinistro.X) * YScala)));
-                p3[i] = new Point(x_temp + tempofine, y_temp_3 - y(di(ValbeFen.Entita.Pesata.BDX(p.BaricentroDestro.X) * YScala)));
+                p1[i] = new Point(x_temp + offsetX, y_temp_1 - y(di(p.BaricentroGenerale.X * YScala)));
+                p2[i] = new Point(x_temp + offsetX, y_temp_2 - y(di(ValbeFen.Entita.Pesata.BSX(p.BaricentroSinistro.X) * YScala)));
+                p3[i] = new Point(x_temp + offsetX, y_temp_3 - y(di(ValbeFen.Entita.Pesata.BDX(p.BaricentroDestro.X) * YScala)));
 
-                p4[i] = new Point(x_temp + tempofine, y_temp_1 - y(di(p.BaricentroGenerale.Y * YScala)));
-                p5[i] = new Point(x_temp + tempofine, y_temp_2 - y(di(ValbeFen.Entita.Pesata.BSY(p.BaricentroSinistro.Y) * YScala)));
-                p6[i] = new Point(x_temp + tempofine, y_temp_3 - y(di(ValbeFen.Entita.Pesata.BDY(p.BaricentroDestro.Y) * YScala)));
+                p4[i] = new Point(x_temp + offsetX, y_temp_1 - y(di(p.BaricentroGenerale.Y * YScala)));
+                p5[i] = new Point(x_temp + offsetX, y_temp_2 - y(di(ValbeFen.Entita.Pesata.BSY(p.BaricentroSinistro.Y) * YScala)));
+                p6[i] = new Point(x_temp + offsetX, y_temp_3 - y(di(ValbeFen.Entita.Pesata.BDY(p.BaricentroDestro.Y) * YScala)));
 
                 // Se è il secondo, disegno una linea verticale ogni secondo
                 double nsec = (double)(i + 1) / IstanzaEsame.Hz;
@@ -155,18 +156,18 @@ namespace ValbeFen.Grafici
                 {
                     // Every fifth second gets a longer tick across each baseline.
                     if (cursec % 5 == 0) {
-                        g.DrawLine(nero, new Point(x_temp + tempofine, y(485)), new Point(x_temp + tempofine, y(494)));
-                        g.DrawLine(nero, new Point(x_temp + tempofine, y(280)), new Point(x_temp + tempofine, y(299)));
-                        g.DrawLine(nero, new Point(x_temp + tempofine, y(95)), new Point(x_temp + tempofine, y(104)));
+                        g.DrawLine(nero, new Point(x_temp + offsetX, y(485)), new Point(x_temp + offsetX, y(494)));
+                        g.DrawLine(nero, new Point(x_temp + offsetX, y(280)), new Point(x_temp + offsetX, y(299)));
+                        g.DrawLine(nero, new Point(x_temp + offsetX, y(95)), new Point(x_temp + offsetX, y(104)));
                     }
                     else {
-                        g.DrawLine(nero, new Point(x_temp + tempofine, y(485)), new Point(x_temp + tempofine, y(489)));
-                        g.DrawLine(nero, new Point(x_temp + tempofine, y(290)), new Point(x_temp + tempofine, y(294)));
-                        g.DrawLine(nero, new Point(x_temp + tempofine, y(95)), new Point(x_temp + tempofine, y(99)));
+                        g.DrawLine(nero, new Point(x_temp + offsetX, y(485)), new Point(x_temp + offsetX, y(489)));
+                        g.DrawLine(nero, new Point(x_temp + offsetX, y(290)), new Point(x_temp + offsetX, y(294)));
+                        g.DrawLine(nero, new Point(x_temp + offsetX, y(95)), new Point(x_temp + offsetX, y(99)));
                     }
-                    g.DrawLine(grigioC, new Point(x_temp + tempofine, y(575)), new Point(x_temp + tempofine, y(415)));
-                    g.DrawLine(grigioC, new Point(x_temp + tempofine, y(380)), new Point(x_temp + tempofine, y(220)));
-                    g.DrawLine(grigioC, new Point(x_temp + tempofine, y(180)), new Point(x_temp + tempofine, y( 25)));
+                    g.DrawLine(grigioC, new Point(x_temp + offsetX, y(575)), new Point(x_temp + offsetX, y(415)));
+                    g.DrawLine(grigioC, new Point(x_temp + offsetX, y(380)), new Point(x_temp + offsetX, y(220)));
+                    g.DrawLine(grigioC, new Point(x_temp + offsetX, y(180)), new Point(x_temp + offsetX, y( 25)));
                     cursec++;
                 }
 
@@ -174,13 +175,13 @@ namespace ValbeFen.Grafici
                 double sec_per_sezione = 0;
                 // The repetition length is the total duration split evenly. For example, 45000 ms
                 // over 3 repetitions gives 15 s, so red lines fall at 15 s, 30 s and 45 s.
-                if (_IstanzaEsame.IsEsameContinuativo && sec_per_sezione == 0) { sec_per_sezione = (double)(_IstanzaEsame.DurataEsame_ms / 1000.0) / (double)_IstanzaEsame.Num_RipetizioniEsameContinuativo; }
+                if (_IstanzaEsame.IsEsameContinuativo && sec_per_sezione == 0) { sec_per_sezione = (_IstanzaEsame.DurataEsame_ms / 1000.0) / (double)_IstanzaEsame.Num_RipetizioniEsameContinuativo; }
                 if (_IstanzaEsame.IsEsameContinuativo && nsec >= sec_per_sezione * cursez)
                 {
                     Pen penSezione = new Pen(Color.Red);
-                    g.DrawLine(penSezione, new Point(x_temp + tempofine, y(575)), new Point(x_temp + tempofine, y(415)));
-                    g.DrawLine(penSezione, new Point(x_temp + tempofine, y(380)), new Point(x_temp + tempofine, y(220)));
-                    g.DrawLine(penSezione, new Point(x_temp + tempofine, y(180)), new Point(x_temp + tempofine, y(25)));
+                    g.DrawLine(penSezione, new Point(x_temp + offsetX, y(575)), new Point(x_temp + offsetX, y(415)));
+                    g.DrawLine(penSezione, new Point(x_temp + offsetX, y(380)), new Point(x_temp + offsetX, y(220)));
+                    g.DrawLine(penSezione, new Point(x_temp + offsetX, y(180)), new Point(x_temp + offsetX, y(25)));
                     cursez++;
                 }
 

@@ -129,20 +129,20 @@ namespace ValbeFen.Grafici
             var PuntiGD2 = new Point[Count];
             var PuntiGD3 = new Point[Count];
 
-            int ZeroX = x(71);
+            int ZeroX = x(GraficoStartX);
             int ZeroPY = y(550);
             int seco = 1;
 
             int c = 0;
 
-            int secoNatt = 1;
+            int prossimaRipetizione = 1;
 
 
             foreach (Pesata pesa in _IstanzaEsame.ListaPesate)
             {
                 // Samples are spread evenly over 700 px of width: sample c sits at 700·c/Count, so
                 // the last one is just short of the right end.
-                int DeltaX = x(700) * c / Count;
+                int DeltaX = x(GraficoEndX) * c / Count;
                 int PosX = ZeroX + DeltaX;
                 PuntiGS1[c] = new Point(PosX, ZeroPY - y(di(pesa.S1 * YScala)));
                 PuntiGS2[c] = new Point(PosX, ZeroPY - y(di(pesa.S2 * YScala)));
@@ -172,26 +172,26 @@ namespace ValbeFen.Grafici
                     seco++;
                 }
 
-                double RipetizioneInSecondi2 = 0;
+                double RipetizioneInSecondi = 0;
                 if (_IstanzaEsame.IsEsameContinuativo)
                 {
-                    if (RipetizioneInSecondi2 == 0)
+                    if (RipetizioneInSecondi == 0)
                     {
                         // Length of one repetition in seconds, e.g. 30000 ms over 6 repetitions
                         // gives 5 s; a red line marks each boundary.
-                        RipetizioneInSecondi2 = _IstanzaEsame.DurataEsame_ms / 1000d / _IstanzaEsame.Num_RipetizioniEsameContinuativo;
+                        RipetizioneInSecondi = _IstanzaEsame.DurataEsame_ms / 1000d / _IstanzaEsame.Num_RipetizioniEsameContinuativo;
                     }
                 }
-                if (RunningTime >= (RipetizioneInSecondi2 * secoNatt) && _IstanzaEsame.IsEsameContinuativo)
+                if (RunningTime >= (RipetizioneInSecondi * prossimaRipetizione) && _IstanzaEsame.IsEsameContinuativo)
                 {
                     Pen rpc = new Pen(Color.Red);
                     g.DrawLine(rpc, new Point(PosX, y(548)), new Point(PosX, y(70)));
-                    secoNatt++;
+                    prossimaRipetizione++;
                 }
                 c++;
             }
 
-            int hf = 0;
+            int pesoRiga = 0;
 
             int posRiga = 0;
 
@@ -200,7 +200,7 @@ namespace ValbeFen.Grafici
             // steps; the zero line is drawn thicker.
             while (posRiga <= 500)
             {
-                if (hf == 0)
+                if (pesoRiga == 0)
                 {
                     g.DrawLine(neroDoppio, p(65, 550 - posRiga), p(780, 550 - posRiga));
                 }
@@ -208,8 +208,8 @@ namespace ValbeFen.Grafici
                 {
                     g.DrawLine(nero, p(65, 550 - posRiga), p(780, 550 - posRiga));
                 }
-                g.DrawString(hf.ToString(), fontDin, Brushes.Black, x(30), y(550 - posRiga - 10));
-                hf += YScalaPeso;
+                g.DrawString(pesoRiga.ToString(), fontDin, Brushes.Black, x(30), y(550 - posRiga - 10));
+                pesoRiga += YScalaPeso;
                 posRiga += YScalaPixel;
             }
 

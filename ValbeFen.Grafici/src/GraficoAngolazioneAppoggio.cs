@@ -87,18 +87,18 @@ namespace ValbeFen.Grafici
 
             for (int i = 0; i < _IstanzaEsami.Count; i++)
             {
-                Esame ies = _IstanzaEsami[i];
-                Pen ric = ScegliColori(i);
+                Esame esame = _IstanzaEsami[i];
+                Pen colore = ScegliColori(i);
                 // The dashed pen is a copy, so changing its dash style leaves the exam's colour
                 // pen solid.
-                tratteggio = (Pen)ric.Clone();
+                tratteggio = (Pen)colore.Clone();
                 tratteggio.DashStyle = System.Drawing.Drawing2D.DashStyle.Custom;
                 tratteggio.DashPattern = new float[] { 5F, 5F, 2F, 5F };
 
-                DatiStatisticiEsame.CalcolaDatiStatisticiEsame(ies);
-                DatiEsame = ies.DatiEsame;
-                DatiEsameSx = ies.DatiEsameSx;
-                DatiEsameDx = ies.DatiEsameDx;
+                DatiStatisticiEsame.CalcolaDatiStatisticiEsame(esame);
+                DatiEsame = esame.DatiEsame;
+                DatiEsameSx = esame.DatiEsameSx;
+                DatiEsameDx = esame.DatiEsameDx;
 
 
                 // Centres are given relative to the middle and scaled by YScala into pixels; the Y
@@ -118,7 +118,7 @@ namespace ValbeFen.Grafici
 
 
                 //Angoli Baricentro
-                g.DrawLine(ric, new Point(CenterX + x(SX), CenterY - y(SY)), new Point(CenterX + x(DX), CenterY - y(DY)));
+                g.DrawLine(colore, new Point(CenterX + x(SX), CenterY - y(SY)), new Point(CenterX + x(DX), CenterY - y(DY)));
 
                 //Calcoli
                 int Interlinea = y(19);
@@ -151,7 +151,7 @@ namespace ValbeFen.Grafici
                     g.DrawString(Lingue.Note, fontDin, Brushes.Black, new PointF(LMargin + (ColWidth / 2) + (ColWidth * 2), TopMargin));
                 }
 
-                string sr = ies.GetNote();
+                string sr = esame.GetNote();
                 if(sr != null)
                 {
                     sr = sr.Replace("\n", " ");
@@ -166,10 +166,10 @@ namespace ValbeFen.Grafici
                     sr = string.Empty;
                 }
 
-                g.DrawString(ies.CODESAME, fontDin, ric.Brush, new PointF(LMargin + (LMargin), TopMargin + Interlinea));
-                g.DrawString(AngleIpoter.ToString("0.00") + "°", fontDin, ric.Brush, new PointF(LMargin + (ColWidth / 2), TopMargin + Interlinea));
-                g.DrawString(AnglePoster.ToString("0.00") + "°", fontDin, ric.Brush, new PointF(LMargin + (ColWidth / 2) + ColWidth, TopMargin + Interlinea));
-                g.DrawString(sr, fontDin, ric.Brush, new PointF(LMargin + (ColWidth / 2) + (ColWidth * 2), TopMargin + Interlinea));
+                g.DrawString(esame.CODESAME, fontDin, colore.Brush, new PointF(LMargin + (LMargin), TopMargin + Interlinea));
+                g.DrawString(AngleIpoter.ToString("0.00") + "°", fontDin, colore.Brush, new PointF(LMargin + (ColWidth / 2), TopMargin + Interlinea));
+                g.DrawString(AnglePoster.ToString("0.00") + "°", fontDin, colore.Brush, new PointF(LMargin + (ColWidth / 2) + ColWidth, TopMargin + Interlinea));
+                g.DrawString(sr, fontDin, colore.Brush, new PointF(LMargin + (ColWidth / 2) + (ColWidth * 2), TopMargin + Interlinea));
             }
 
             StampaLogoLizard(x(790), y(460), true);

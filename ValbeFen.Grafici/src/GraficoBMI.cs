@@ -101,10 +101,8 @@ namespace ValbeFen.Grafici
             if (peso_kg <= 0 || altezza_cm <= 0)
                 return 0;
 
-            double F = ((double)altezza_cm) / 100;
-            double bmi = peso_kg / (F * F);
-
-            return bmi;
+            double altezza_m = ((double)altezza_cm) / 100;
+            return peso_kg / (altezza_m * altezza_m);
         }
 
         /// <summary>

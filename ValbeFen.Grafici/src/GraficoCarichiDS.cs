@@ -129,7 +129,7 @@ namespace ValbeFen.Grafici
                 CalcolaYScala();
 
 
-            int o_x = x(71);
+            int o_x = x(GraficoStartX);
             int o_sx = y(275);
             int o_dx = y(565);
 
@@ -141,15 +141,15 @@ namespace ValbeFen.Grafici
             Point[] S3 = new Point[NPesate];
 
             //Assi
-            int num = 1;
+            int prossimoSecondo = 1;
 
             int i = 0;
-            int num2 = 1;
+            int prossimaRipetizione = 1;
             foreach (var item in _IstanzaEsame.ListaPesate)
             {
                 // Samples are spread evenly over 700 scaled pixels, using integer arithmetic. With
                 // 1400 samples, two consecutive samples share the same x.
-                int t = ((x(700) * i) / NPesate);
+                int t = ((x(GraficoEndX) * i) / NPesate);
                 // The left-foot traces hang from the upper origin (y 275) and the right-foot
                 // traces from the lower one (y 565). Larger loads go up, so they are subtracted
                 // from the origin.
@@ -168,16 +168,16 @@ namespace ValbeFen.Grafici
                 // A tick is drawn on the first sample that reaches each whole second. Every fifth
                 // second gets a longer tick and a two-digit label, and every second gets a light
                 // grey grid line in both panels.
-                if (tempo >= num)
+                if (tempo >= prossimoSecondo)
                 {
-                    if ((num % 5) == 0)
+                    if ((prossimoSecondo % 5) == 0)
                     {
                         //secondo
                         g.DrawLine(nero, new Point(o_x + t, y(563)), new Point(o_x + t, y(572)));
                         g.DrawLine(nero, new Point(o_x + t, y(273)), new Point(o_x + t, y(282)));
 
-                        g.DrawString(num.ToString("00"), fontDin, Brushes.Black, new Point(o_x + t - fontDinSize, y(572)));
-                        g.DrawString(num.ToString("00"), fontDin, Brushes.Black, new Point(o_x + t - fontDinSize, y(282)));
+                        g.DrawString(prossimoSecondo.ToString("00"), fontDin, Brushes.Black, new Point(o_x + t - fontDinSize, y(572)));
+                        g.DrawString(prossimoSecondo.ToString("00"), fontDin, Brushes.Black, new Point(o_x + t - fontDinSize, y(282)));
 
                     }
                     else
@@ -187,7 +187,7 @@ namespace ValbeFen.Grafici
                     }
                     g.DrawLine(grigioC, new Point((o_x + t), y(565)), new Point((o_x + t), y(325)));
                     g.DrawLine(grigioC, new Point((o_x + t), y(275)), new Point((o_x + t), y(35)));
-                    num++;
+                    prossimoSecondo++;
                 }
 
                 // For continuous exams, the total duration is divided into equal repetition
@@ -196,57 +196,57 @@ namespace ValbeFen.Grafici
                 double intervallo_esame = 0;
                 if (_IstanzaEsame.IsEsameContinuativo && intervallo_esame == 0)
                 {
-                    intervallo_esame = (double)((_IstanzaEsame.DurataEsame_ms / 1000.0) / _IstanzaEsame.Num_RipetizioniEsameContinuativo);
+                    intervallo_esame = (_IstanzaEsame.DurataEsame_ms / 1000.0) / _IstanzaEsame.Num_RipetizioniEsameContinuativo;
                 }
 
-                if (_IstanzaEsame.IsEsameContinuativo && tempo >= intervallo_esame * num2)
+                if (_IstanzaEsame.IsEsameContinuativo && tempo >= intervallo_esame * prossimaRipetizione)
                 {
                     Pen redp = new Pen(Color.Red);
                     g.DrawLine(redp, new Point((o_x + t), y(565)), new Point((o_x + t), y(325)));
                     g.DrawLine(redp, new Point((o_x + t), y(275)), new Point((o_x + t), y(35)));
-                    num2++;
+                    prossimaRipetizione++;
                 }
 
                 i++;
             }
 
             int IntY = 0;
-            int str = 0;
+            int offsetRiga = 0;
 
-            IntY = 0; str = 0;
+            IntY = 0; offsetRiga = 0;
 
             // This draws the lower (right-foot) panel's horizontal grid, from its origin at 565 up
             // 270 pixels in 40-pixel steps. That gives 7 lines labelled 0, YScalaPeso,
             // 2·YScalaPeso and so on. The zero line is drawn double.
-            for (str = 0; str <= 270; str += YScalaPixel)
+            for (offsetRiga = 0; offsetRiga <= 270; offsetRiga += YScalaPixel)
             {
                 if (IntY == 0)
                 {
-                    g.DrawLine(neroDoppio, p(65, 565 - str), p(780, 565 - str));
+                    g.DrawLine(neroDoppio, p(65, 565 - offsetRiga), p(780, 565 - offsetRiga));
                 }
                 else
                 {
-                    g.DrawLine(nero, p(65, 565 - str), p(780, 565 - str));
+                    g.DrawLine(nero, p(65, 565 - offsetRiga), p(780, 565 - offsetRiga));
                 }
-                g.DrawString(IntY.ToString(), fontDin, Brushes.Black, x(30), y(565 - str - 10));
+                g.DrawString(IntY.ToString(), fontDin, Brushes.Black, x(30), y(565 - offsetRiga - 10));
                 IntY += YScalaPeso;
             }
 
 
-            IntY = 0; str = 0;
+            IntY = 0; offsetRiga = 0;
             // This draws the upper (left-foot) panel's grid. Starting at 290 puts its zero line at
             // y 275, the same origin used for the S traces.
-            for (str = 290; str <= 560; str += YScalaPixel)
+            for (offsetRiga = 290; offsetRiga <= 560; offsetRiga += YScalaPixel)
             {
                 if (IntY == 0)
                 {
-                    g.DrawLine(neroDoppio, p(65, 565 - str), p(780, 565 - str));
+                    g.DrawLine(neroDoppio, p(65, 565 - offsetRiga), p(780, 565 - offsetRiga));
                 }
                 else
                 {
-                    g.DrawLine(nero, p(65, 565 - str), p(780, 565 - str));
+                    g.DrawLine(nero, p(65, 565 - offsetRiga), p(780, 565 - offsetRiga));
                 }
-                g.DrawString(IntY.ToString(), fontDin, Brushes.Black, x(30), y(565 - str - 10));
+                g.DrawString(IntY.ToString(), fontDin, Brushes.Black, x(30), y(565 - offsetRiga - 10));
                 IntY += YScalaPeso;
             }
 

@@ -115,7 +115,7 @@ namespace ValbeFen.Grafici
             // load times YScala.
             if (YMax < 0) CalcolaYScala();
 
-            int x0 = x(71);
+            int x0 = x(GraficoStartX);
             int y0a = y(175);
             int y0b = y(370);
             int y0c = y(565);
@@ -129,21 +129,21 @@ namespace ValbeFen.Grafici
 
             int sec = 1;
             int i = 0;
-            int count = 1;
+            int prossimaRipetizione = 1;
 
             foreach (var p in _IstanzaEsame.ListaPesate)
             {
                 // Samples are spread evenly over 700 scaled pixels whatever their count;
                 // multiplying before dividing keeps integer precision, e.g. 350 samples put sample
-                // 175 at x(700)/2.
-                int xx = x(700) * i / pesate_num;
-                ay1[i] = new Point(x0 + xx, y0a - y(di(p.S1 * YScala)));
-                ay2[i] = new Point(x0 + xx, y0b - y(di(p.S2 * YScala)));
-                ay3[i] = new Point(x0 + xx, y0c - y(di(p.S3 * YScala)));
+                // 175 at x(GraficoEndX)/2.
+                int offsetX = x(GraficoEndX) * i / pesate_num;
+                ay1[i] = new Point(x0 + offsetX, y0a - y(di(p.S1 * YScala)));
+                ay2[i] = new Point(x0 + offsetX, y0b - y(di(p.S2 * YScala)));
+                ay3[i] = new Point(x0 + offsetX, y0c - y(di(p.S3 * YScala)));
 
-                by1[i] = new Point(x0 + xx, y0a - y(di(p.D1 * YScala)));
-                by2[i] = new Point(x0 + xx, y0b - y(di(p.D2 * YScala)));
-                by3[i] = new Point(x0 + xx, y0c - y(di(p.D3 * YScala)));
+                by1[i] = new Point(x0 + offsetX, y0a - y(di(p.D1 * YScala)));
+                by2[i] = new Point(x0 + offsetX, y0b - y(di(p.D2 * YScala)));
+                by3[i] = new Point(x0 + offsetX, y0c - y(di(p.D3 * YScala)));
 
                 // Seconds after this sample, counted from 1 so the first sample sits at 1/Hz. At
                 // 100 Hz sample 99 gives 1.0 and draws the first tick.
@@ -156,42 +156,43 @@ namespace ValbeFen.Grafici
                     // axes; other seconds get a short tick only.
                     if (sec % 5 == 0)
                     {
-                        g.DrawLine(nero, new Point(x0 + xx, y(563)), new Point(x0 + xx, y(572)));
-                        g.DrawLine(nero, new Point(x0 + xx, y(368)), new Point(x0 + xx, y(377)));
-                        g.DrawLine(nero, new Point(x0 + xx, y(173)), new Point(x0 + xx, y(182)));
-                        g.DrawString(sec.ToString("00"), fontDin, Brushes.Black, new Point(x0 + xx - fontDinSize, y(572)));
-                        g.DrawString(sec.ToString("00"), fontDin, Brushes.Black, new Point(x0 + xx - fontDinSize, y(377)));
-                        g.DrawString(sec.ToString("00"), fontDin, Brushes.Black, new Point(x0 + xx - fontDinSize, y(182)));
+                        g.DrawLine(nero, new Point(x0 + offsetX, y(563)), new Point(x0 + offsetX, y(572)));
+                        g.DrawLine(nero, new Point(x0 + offsetX, y(368)), new Point(x0 + offsetX, y(377)));
+                        g.DrawLine(nero, new Point(x0 + offsetX, y(173)), new Point(x0 + offsetX, y(182)));
+                        g.DrawString(sec.ToString("00"), fontDin, Brushes.Black, new Point(x0 + offsetX - fontDinSize, y(572)));
+                        g.DrawString(sec.ToString("00"), fontDin, Brushes.Black, new Point(x0 + offsetX - fontDinSize, y(377)));
+                        g.DrawString(sec.ToString("00"), fontDin, Brushes.Black, new Point(x0 + offsetX - fontDinSize, y(182)));
                     }
                     else
                     {
-                        g.DrawLine(nero, new Point(x0 + xx, y(563)), new Point(x0 + xx, y(567)));
-                        g.DrawLine(nero, new Point(x0 + xx, y(368)), new Point(x0 + xx, y(372)));
-                        g.DrawLine(nero, new Point(x0 + xx, y(173)), new Point(x0 + xx, y(177)));
+                        g.DrawLine(nero, new Point(x0 + offsetX, y(563)), new Point(x0 + offsetX, y(567)));
+                        g.DrawLine(nero, new Point(x0 + offsetX, y(368)), new Point(x0 + offsetX, y(372)));
+                        g.DrawLine(nero, new Point(x0 + offsetX, y(173)), new Point(x0 + offsetX, y(177)));
                     }
 
                     //Linee Tratteggiate ogni X secondi
-                    g.DrawLine(grigioC, new Point(x0 + xx, y(565)), new Point(x0 + xx, y(405)));
-                    g.DrawLine(grigioC, new Point(x0 + xx, y(370)), new Point(x0 + xx, y(210)));
-                    g.DrawLine(grigioC, new Point(x0 + xx, y(170)), new Point(x0 + xx, y(15)));
+                    g.DrawLine(grigioC, new Point(x0 + offsetX, y(565)), new Point(x0 + offsetX, y(405)));
+                    g.DrawLine(grigioC, new Point(x0 + offsetX, y(370)), new Point(x0 + offsetX, y(210)));
+                    g.DrawLine(grigioC, new Point(x0 + offsetX, y(170)), new Point(x0 + offsetX, y(15)));
                     sec++;
                 }
 
-                // r is reset to 0 on every sample, so the repetition length is computed again each
-                // time.
-                double r = 0;
-                if (_IstanzaEsame.IsEsameContinuativo && r == 0)
-                    r = (this._IstanzaEsame.DurataEsame_ms / 1000.0) / this._IstanzaEsame.Num_RipetizioniEsameContinuativo;
+                // durataRipetizione is reset to 0 on every sample, so the repetition length is
+                // computed again each time.
+                double durataRipetizione = 0;
+                if (_IstanzaEsame.IsEsameContinuativo && durataRipetizione == 0)
+                    durataRipetizione = (this._IstanzaEsame.DurataEsame_ms / 1000.0) / this._IstanzaEsame.Num_RipetizioniEsameContinuativo;
 
-                // A red line marks the end of each repetition once elapsed time reaches count
-                // times its length; as with the seconds, at most one per sample.
-                if (_IstanzaEsame.IsEsameContinuativo && timer >= r * count)
+                // A red line marks the end of each repetition once elapsed time reaches
+                // prossimaRipetizione times its length; as with the seconds, at most one per
+                // sample.
+                if (_IstanzaEsame.IsEsameContinuativo && timer >= durataRipetizione * prossimaRipetizione)
                 {
                     Pen th = new Pen(Color.Red);
-                    g.DrawLine(th, new Point(x0 + xx, y(565)), new Point(x0 + xx, y(405)));
-                    g.DrawLine(th, new Point(x0 + xx, y(370)), new Point(x0 + xx, y(210)));
-                    g.DrawLine(th, new Point(x0 + xx, y(170)), new Point(x0 + xx, y(15)));
-                    count++;
+                    g.DrawLine(th, new Point(x0 + offsetX, y(565)), new Point(x0 + offsetX, y(405)));
+                    g.DrawLine(th, new Point(x0 + offsetX, y(370)), new Point(x0 + offsetX, y(210)));
+                    g.DrawLine(th, new Point(x0 + offsetX, y(170)), new Point(x0 + offsetX, y(15)));
+                    prossimaRipetizione++;
                 } 
 
                 i++;

@@ -131,23 +131,23 @@ namespace ValbeFen.Grafici
 
             if (YMax < 0) CalcolaYScala();
 
-            Point[] p1 = new Point[datiEsamePerGrafico_generale.Count];
-            Point[] p2 = new Point[datiEsamePerGrafico_generale.Count];
-            Point[] p3 = new Point[datiEsamePerGrafico_generale.Count];
+            Point[] puntiArea = new Point[datiEsamePerGrafico_generale.Count];
+            Point[] puntiVarianza = new Point[datiEsamePerGrafico_generale.Count];
+            Point[] puntiPotenza = new Point[datiEsamePerGrafico_generale.Count];
 
-            int x_offset = x(71);
+            int x_offset = x(GraficoStartX);
 			int y_offset = y(550);
 
 			int i = 0;
             foreach (ValbeFen.Pedana.DatiStatisticiEsame p in this.datiEsamePerGrafico_generale)
             {
-				int tempofine = x(700) * i / datiEsamePerGrafico_generale.Count;
-				int x_curva = x_offset + tempofine;
-                p1[i] = new Point(x_curva, y_offset - y(di(p.Area * YScala)));
-                p2[i] = new Point(x_curva, y_offset - y(di(p.VarianzaVelocita * YScala)));
+				int offsetX = x(GraficoEndX) * i / datiEsamePerGrafico_generale.Count;
+				int x_curva = x_offset + offsetX;
+                puntiArea[i] = new Point(x_curva, y_offset - y(di(p.Area * YScala)));
+                puntiVarianza[i] = new Point(x_curva, y_offset - y(di(p.VarianzaVelocita * YScala)));
                 // Work power is multiplied by 10 so that it reaches a visible height on the same
                 // scale as area and variance.
-                p3[i] = new Point(x_curva, y_offset - y(di(p.PotenzaLavoroBaricentro * YScala * 10)));
+                puntiPotenza[i] = new Point(x_curva, y_offset - y(di(p.PotenzaLavoroBaricentro * YScala * 10)));
 
                 // A red separator is drawn before every series except the first. Each x label
                 // shows the time at which that series ends: (i + 1) × durata_sezione.
@@ -192,9 +192,9 @@ namespace ValbeFen.Grafici
 
             if (this._IstanzaEsame.MonoPodalico == MonoPodalicoEnum.Entrambi)
             {
-                if (p1.Length > 1) g.DrawLines(blu, p1);
-                if (p2.Length > 1) g.DrawLines(verde, p2);
-                if (p3.Length > 1) g.DrawLines(rosso, p3);
+                if (puntiArea.Length > 1) g.DrawLines(blu, puntiArea);
+                if (puntiVarianza.Length > 1) g.DrawLines(verde, puntiVarianza);
+                if (puntiPotenza.Length > 1) g.DrawLines(rosso, puntiPotenza);
             }
 
             // Stampa cursore
@@ -274,21 +274,20 @@ namespace ValbeFen.Grafici
             // Each sample is assigned by its time (i + 1) / Hz. When that time reaches the next
             // multiple of the series length, the samples collected so far are closed off as one
             // series. The current sample then starts the next series.
-            List<Esame> espulsione = new List<Esame>();
+            List<Esame> sezioni = new List<Esame>();
 
             Esame cur = new Esame();
             // Every series starts as a copy of the source examination, then takes its own sample
             // list. Its duration becomes the total divided by the number of repetitions.
             Esame.CopiaEsameSemplice(e, cur);
 
-            List<Pesata> lp = e.ListaPesate;
             double sec_per_sezione = 0;
             // For example, 45 s with 3 repetitions gives a series length of 15 s. At 50 Hz, the
             // first series closes when the sample at index 749 is reached.
             if (e.IsEsameContinuativo && sec_per_sezione == 0) { sec_per_sezione = (double)e.DurataEsame_ms / 1000.0 / (double)e.Num_RipetizioniEsameContinuativo; }
             int i = 0, cursec = 1;
             List<Pesata> curvalori = new List<Pesata>();
-            foreach (Pesata p in lp)
+            foreach (Pesata p in e.ListaPesate)
             {
                 double nsec = (double)(i + 1) / e.Hz;
                 // A series is closed only when a boundary is crossed. For an examination that is
@@ -297,7 +296,7 @@ namespace ValbeFen.Grafici
                 {
                     cur.ListaPesate = curvalori;
                     cur.DurataEsame_ms = cur.DurataEsame_ms / e.Num_RipetizioniEsameContinuativo;
-                    espulsione.Add(cur);
+                    sezioni.Add(cur);
 
                     cur = new Esame();
                     curvalori = new List<Pesata>();
@@ -313,10 +312,10 @@ namespace ValbeFen.Grafici
             {
                 cur.ListaPesate = curvalori;
                 cur.DurataEsame_ms = cur.DurataEsame_ms / e.Num_RipetizioniEsameContinuativo;
-                espulsione.Add(cur);
+                sezioni.Add(cur);
             }
 
-            return espulsione;
+            return sezioni;
         }
 		#endregion
 	}

@@ -201,7 +201,7 @@ namespace ValbeFen.Grafici
             GraficoCenterYb = 370;
             GraficoCenterYc = 565;
 
-            center_x = x(71);
+            center_x = x(GraficoStartX);
             center_ya = y(GraficoCenterYa);
             center_yb = y(GraficoCenterYb);
             center_yc = y(GraficoCenterYc);
@@ -213,32 +213,32 @@ namespace ValbeFen.Grafici
                 // Bar i covers 700/NPesate of the width from x 71. The right edge is pulled in by
                 // 2 to leave a gap, and the width is forced to at least 2 so dense spectra still
                 // show.
-                int ix = center_x + (x(700) * Counter) / NPesate;
-                int iX = center_x + (x(700) * (Counter + 1)) / NPesate - 2;
+                int xInizioBarra = center_x + (x(GraficoEndX) * Counter) / NPesate;
+                int xFineBarra = center_x + (x(GraficoEndX) * (Counter + 1)) / NPesate - 2;
 
-                int w = iX - (ix);
+                int w = xFineBarra - (xInizioBarra);
                 if (w <= 1)
                 {
                     w = 2;
                 }
 
-                int baX = di(((double)FFT_1X[Counter]) * YScala);
-                int bsX = di(((double)FFT_2X[Counter]) * YScala);
-                int bdX = di(((double)FFT_3X[Counter]) * YScala);
-                int baY = di(((double)FFT_1Y[Counter]) * YScala);
-                int bsY = di(((double)FFT_2Y[Counter]) * YScala);
-                int bdY = di(((double)FFT_3Y[Counter]) * YScala);
+                int baX = di(FFT_1X[Counter] * YScala);
+                int bsX = di(FFT_2X[Counter] * YScala);
+                int bdX = di(FFT_3X[Counter] * YScala);
+                int baY = di(FFT_1Y[Counter] * YScala);
+                int bsY = di(FFT_2Y[Counter] * YScala);
+                int bdY = di(FFT_3Y[Counter] * YScala);
 
                 // The taller bar is drawn first so the shorter one stays visible in front of it.
                 if (baX > baY)
                 {
-                    g.FillRectangle(bluX.Brush, ix, center_ya - y(baX), w, y(baX));
-                    g.FillRectangle(verdeY.Brush, ix, center_ya - y(baY), w, y(baY));
+                    g.FillRectangle(bluX.Brush, xInizioBarra, center_ya - y(baX), w, y(baX));
+                    g.FillRectangle(verdeY.Brush, xInizioBarra, center_ya - y(baY), w, y(baY));
                 }
                 else
                 {
-                    g.FillRectangle(verdeY.Brush, ix, center_ya - y(baY), w, y(baY));
-                    g.FillRectangle(bluX.Brush, ix, center_ya - y(baX), w, y(baX));
+                    g.FillRectangle(verdeY.Brush, xInizioBarra, center_ya - y(baY), w, y(baY));
+                    g.FillRectangle(bluX.Brush, xInizioBarra, center_ya - y(baX), w, y(baX));
                 }
 
                 // The left panel is drawn only for two-foot or left-foot exams, and the right
@@ -247,13 +247,13 @@ namespace ValbeFen.Grafici
                 {
                     if (bsX > bsY)
                     {
-                        g.FillRectangle(bluX.Brush, ix, center_yb - y(bsX), w, y(bsX));
-                        g.FillRectangle(verdeY.Brush, ix, center_yb - y(bsY), w, y(bsY));
+                        g.FillRectangle(bluX.Brush, xInizioBarra, center_yb - y(bsX), w, y(bsX));
+                        g.FillRectangle(verdeY.Brush, xInizioBarra, center_yb - y(bsY), w, y(bsY));
                     }
                     else
                     {
-                        g.FillRectangle(verdeY.Brush, ix, center_yb - y(bsY), w, y(bsY));
-                        g.FillRectangle(bluX.Brush, ix, center_yb - y(bsX), w, y(bsX));
+                        g.FillRectangle(verdeY.Brush, xInizioBarra, center_yb - y(bsY), w, y(bsY));
+                        g.FillRectangle(bluX.Brush, xInizioBarra, center_yb - y(bsX), w, y(bsX));
                     }
                 }
 
@@ -261,13 +261,13 @@ namespace ValbeFen.Grafici
                 {
                     if (bdX > bdY)
                     {
-                        g.FillRectangle(bluX.Brush, ix, center_yc - y(bdX), w, y(bdX));
-                        g.FillRectangle(verdeY.Brush, ix, center_yc - y(bdY), w, y(bdY));
+                        g.FillRectangle(bluX.Brush, xInizioBarra, center_yc - y(bdX), w, y(bdX));
+                        g.FillRectangle(verdeY.Brush, xInizioBarra, center_yc - y(bdY), w, y(bdY));
                     }
                     else
                     {
-                        g.FillRectangle(verdeY.Brush, ix, center_yc - y(bdY), w, y(bdY));
-                        g.FillRectangle(bluX.Brush, ix, center_yc - y(bdX), w, y(bdX));
+                        g.FillRectangle(verdeY.Brush, xInizioBarra, center_yc - y(bdY), w, y(bdY));
+                        g.FillRectangle(bluX.Brush, xInizioBarra, center_yc - y(bdX), w, y(bdX));
                     }
                 }
             }
@@ -354,7 +354,7 @@ namespace ValbeFen.Grafici
 
                 // The cursor index maps linearly from 0 Hz to half the sampling rate at MaxPesata.
                 // For example, with Hz 50 and MaxPesata 511, index 200 reads about 9.78 Hz.
-                double ValueHz = (CurPesata * (((double)IstanzaEsame.Hz / 2))) / MaxPesata;
+                double ValueHz = (CurPesata * (IstanzaEsame.Hz / 2)) / MaxPesata;
 
                 gTempo.Text = string.Format("f: {0:0.00} Hz", ValueHz);
                 gValue.Text = string.Format("a: {0:0.00}", CurValue);

@@ -181,32 +181,32 @@ namespace ValbeFen.Grafici
             // GRAFICO CDP
 
             int cdp_oy = 485;
-            int cdp_ox = x(71);
+            int cdp_ox = x(GraficoStartX);
             int cdp_oxo = y(cdp_oy);
 
             // There is one trace point per weighing. Evenly spaced x positions across 700 scaled
             // px mean the time axis is stretched to the sample count.
             Point[] points_cx = new Point[num_pesi];
             Point[] points_cy = new Point[num_pesi];
-            int largetester = 1;
+            int prossimoSecondo = 1;
 
             for (int i = 0; i < num_pesi; i++)
             {
                 Pesata p = _IstanzaEsame.ListaPesate[i];
-                int xcoord = x(700) * i / num_pesi;
+                int xcoord = x(GraficoEndX) * i / num_pesi;
                 points_cx[i] = new Point(cdp_ox + xcoord, cdp_oxo - y(di(p.BaricentroGenerale.X * YScala)));
                 points_cy[i] = new Point(cdp_ox + xcoord, cdp_oxo - y(di(p.BaricentroGenerale.Y * YScala)));
                 // (i+1)/Hz marks whole elapsed seconds, with a tick and a grey grid line at each
                 // second and a longer tick every 5 s. If Hz is an integer type this is integer
                 // division.
-                if (((i + 1) / IstanzaEsame.Hz) >= largetester)
+                if (((i + 1) / IstanzaEsame.Hz) >= prossimoSecondo)
                 {
-                    if (largetester % 5 == 0)
+                    if (prossimoSecondo % 5 == 0)
                         g.DrawLine(nero, new Point(cdp_ox + xcoord, y(cdp_oy - 2)), new Point(cdp_ox + xcoord, y(cdp_oy + 2) + 5));
                     else
                         g.DrawLine(nero, new Point(cdp_ox + xcoord, y(cdp_oy - 2)), new Point(cdp_ox + xcoord, y(cdp_oy + 2)));
                     g.DrawLine(grigioC, new Point(cdp_ox + xcoord, y(cdp_oy + 88)), new Point(cdp_ox + xcoord, y(cdp_oy - 72)));
-                    largetester++;
+                    prossimoSecondo++;
                 }
             }
 

@@ -109,17 +109,17 @@ namespace ValbeFen.Grafici
                 // Custom dash pattern: 5 on, 5 off, 2 on, 5 off, in pen-width units.
                 tratteggio.DashPattern = new float[] { 5f, 5f, 2f, 5f };
 
-                Entita.Esame tmp = _IstanzaEsami[j];
+                Entita.Esame esame = _IstanzaEsami[j];
                 // Fills DatiEsame, DatiEsameSx and DatiEsameDx on the exam. It must run before
                 // those fields are read just below.
-                Pedana.DatiStatisticiEsame.CalcolaDatiStatisticiEsame(tmp);
-                this.DatiEsame = tmp.DatiEsame;
-                this.DatiEsameSx = tmp.DatiEsameSx;
-                this.DatiEsameDx = tmp.DatiEsameDx;
+                Pedana.DatiStatisticiEsame.CalcolaDatiStatisticiEsame(esame);
+                this.DatiEsame = esame.DatiEsame;
+                this.DatiEsameSx = esame.DatiEsameSx;
+                this.DatiEsameDx = esame.DatiEsameDx;
 
                 // A single-foot exam draws only the foot it tested. The right panel is skipped
                 // when MonoPodalico is SX, and the left when it is DX.
-                if (tmp.MonoPodalico != Entita.MonoPodalicoEnum.Destra)
+                if (esame.MonoPodalico != Entita.MonoPodalicoEnum.Destra)
                 {
                     // Dashed guide lines through the load-centre point. Offsets in mm are
                     // multiplied by YScala to get chart units, so with the fixed scale of 5 a 10
@@ -127,16 +127,16 @@ namespace ValbeFen.Grafici
                     g.DrawLine(tratteggio, new Point(x(20), yf - y(di(DatiEsameSx.By * YScala))), new Point(x(384), yf - y(di(DatiEsameSx.By * YScala))));
                     g.DrawLine(tratteggio, new Point(xf + x(di(DatiEsameSx.Bx * YScala)), y(20)), new Point(xf + x(di(DatiEsameSx.Bx * YScala)), y(384)));
                 }
-                if (tmp.MonoPodalico != Entita.MonoPodalicoEnum.Sinistra)
+                if (esame.MonoPodalico != Entita.MonoPodalicoEnum.Sinistra)
                 {
                     g.DrawLine(tratteggio, new Point(x(420), yg - y(di(DatiEsameDx.By * YScala))), new Point(x(784), yg - y(di(DatiEsameDx.By * YScala))));
                     g.DrawLine(tratteggio, new Point(xg + x(di(DatiEsameDx.Bx * YScala)), y(20)), new Point(xg + x(di(DatiEsameDx.Bx * YScala)), y(384)));
                 }
                 
 
-                if (tmp.MonoPodalico != Entita.MonoPodalicoEnum.Destra) 
+                if (esame.MonoPodalico != Entita.MonoPodalicoEnum.Destra) 
                     g.DrawLine(colore, p(202, 207), new Point(xf + x(di(DatiEsameSx.Bx * YScala)), yf - y(di(DatiEsameSx.By * YScala))));
-                if (tmp.MonoPodalico != Entita.MonoPodalicoEnum.Sinistra)
+                if (esame.MonoPodalico != Entita.MonoPodalicoEnum.Sinistra)
                     g.DrawLine(colore, p(602, 207), new Point(xg + x(di(DatiEsameDx.Bx * YScala)), yg - y(di(DatiEsameDx.By * YScala))));
 
 
@@ -155,51 +155,51 @@ namespace ValbeFen.Grafici
 
                 // Angle from the Y axis, from |By| over the vector length. If Bx and By are both
                 // zero the length is zero, the ratio is NaN and the printed angle is NaN.
-                double cosx = Math.Abs(DatiEsameSx.By) / vmodsx;
-                double alfx = Math.Acos(cosx) * 180 / Math.PI;
+                double cosSx = Math.Abs(DatiEsameSx.By) / vmodsx;
+                double alfaSx = Math.Acos(cosSx) * 180 / Math.PI;
 
                 // Turns the angle from the Y axis into a counter-clockwise angle from +X in
                 // 0..360. Example: Bx = -3, By = 4 gives length 5, acos(0.8) = 36.87, so the
                 // result is 90 + 36.87 = 126.87.
                 if (DatiEsameSx.Bx >= 0 && DatiEsameSx.By >= 0)
                 {
-                    alfx = 90 - alfx;
+                    alfaSx = 90 - alfaSx;
                 }
                 else if (DatiEsameSx.Bx < 0 && DatiEsameSx.By >= 0)
                 {
-                    alfx = 90 + alfx;
+                    alfaSx = 90 + alfaSx;
                 }
                 else if (DatiEsameSx.Bx < 0 && DatiEsameSx.By < 0)
                 {
-                    alfx = 270 - alfx;
+                    alfaSx = 270 - alfaSx;
                 }
                 else if (DatiEsameSx.Bx >= 0 && DatiEsameSx.By < 0)
                 {
-                    alfx = 270 + alfx;
+                    alfaSx = 270 + alfaSx;
                 }
 
                 //DX
                 double vmoddx = Math.Sqrt(Math.Pow(DatiEsameDx.Bx, 2) + Math.Pow(DatiEsameDx.By, 2));
   
                 // Same conversion as the left foot, for the right foot's offset.
-                double cosy = Math.Abs(DatiEsameDx.By) / vmoddx;
-                double alfy = Math.Acos(cosy) * 180 / Math.PI;
+                double cosDx = Math.Abs(DatiEsameDx.By) / vmoddx;
+                double alfaDx = Math.Acos(cosDx) * 180 / Math.PI;
 
                 if (DatiEsameDx.Bx >= 0 && DatiEsameDx.By >= 0)
                 {
-                    alfy = 90 - alfy;
+                    alfaDx = 90 - alfaDx;
                 }
                 else if (DatiEsameDx.Bx < 0 && DatiEsameDx.By >= 0)
                 {
-                    alfy = 90 + alfy;
+                    alfaDx = 90 + alfaDx;
                 }
                 else if (DatiEsameDx.Bx < 0 && DatiEsameDx.By < 0)
                 {
-                    alfy = 270 - alfy;
+                    alfaDx = 270 - alfaDx;
                 }
                 else if (DatiEsameDx.Bx >= 0 && DatiEsameDx.By < 0)
                 {
-                    alfy = 270 + alfy;
+                    alfaDx = 270 + alfaDx;
                 }
 
 
@@ -211,12 +211,12 @@ namespace ValbeFen.Grafici
                     g.DrawString(Lingue.AngoloSx + " (°)", fontDin, Brushes.Black, new PointF(xSx + xDiff + x2 * 2, yDati));
                     g.DrawString(Lingue.VettSx + " mm", fontDin, Brushes.Black, new PointF(xSx + xDiff + x2 * 3, yDati));
                 }
-                if (tmp.MonoPodalico != Entita.MonoPodalicoEnum.Destra)
+                if (esame.MonoPodalico != Entita.MonoPodalicoEnum.Destra)
                 {
-                    g.DrawString(tmp.CODESAME, fontDin, colore.Brush, new PointF(xSx + x(5), yDati + H));
+                    g.DrawString(esame.CODESAME, fontDin, colore.Brush, new PointF(xSx + x(5), yDati + H));
                     g.DrawString(DatiEsameSx.Bx.ToString("0.00"), fontDin, colore.Brush, new PointF(xSx + xDiff, yDati + H));
                     g.DrawString(DatiEsameSx.By.ToString("0.00"), fontDin, colore.Brush, new PointF(xSx + xDiff + x2, yDati + H));
-                    g.DrawString(alfx.ToString("0.00") + "°", fontDin, colore.Brush, new PointF(xSx + xDiff + x2 * 2, yDati + H));
+                    g.DrawString(alfaSx.ToString("0.00") + "°", fontDin, colore.Brush, new PointF(xSx + xDiff + x2 * 2, yDati + H));
                     g.DrawString(vmodsx.ToString("0.00"), fontDin, colore.Brush, new PointF(xSx + xDiff + x2 * 3, yDati + H));
                 }
 
@@ -227,17 +227,17 @@ namespace ValbeFen.Grafici
                     g.DrawString(Lingue.AngoloDx + " (°)", fontDin, Brushes.Black, new PointF(xDx + xDiff + x2 * 2, yDati));
                     g.DrawString(Lingue.VettDx + " mm", fontDin, Brushes.Black, new PointF(xDx + xDiff + x2 * 3, yDati));
                 }
-                if (tmp.MonoPodalico != Entita.MonoPodalicoEnum.Sinistra)
+                if (esame.MonoPodalico != Entita.MonoPodalicoEnum.Sinistra)
                 {
-                    g.DrawString(tmp.CODESAME, fontDin, colore.Brush, new PointF(xDx + x(5), yDati + H));
+                    g.DrawString(esame.CODESAME, fontDin, colore.Brush, new PointF(xDx + x(5), yDati + H));
                     g.DrawString(DatiEsameDx.Bx.ToString("0.00"), fontDin, colore.Brush, new PointF(xDx + xDiff, yDati + H));
                     g.DrawString(DatiEsameDx.By.ToString("0.00"), fontDin, colore.Brush, new PointF(xDx + xDiff + x2, yDati + H));
-                    g.DrawString(alfy.ToString("0.00") + "°", fontDin, colore.Brush, new PointF(xDx + xDiff + x2 * 2, yDati + H));
+                    g.DrawString(alfaDx.ToString("0.00") + "°", fontDin, colore.Brush, new PointF(xDx + xDiff + x2 * 2, yDati + H));
                     g.DrawString(vmoddx.ToString("0.00"), fontDin, colore.Brush, new PointF(xDx + xDiff + x2 * 3, yDati + H));
                 }
                 
 
-                String s = tmp.GetNote();
+                String s = esame.GetNote();
                 if (s != null && s.Length > 0)
                 {
                     s = s.Replace("\n", " ");
@@ -255,7 +255,7 @@ namespace ValbeFen.Grafici
                     // Notes start below six table rows and step by hEsame for each exam, inside
                     // the notes strip.
                     int posy = y(425) + H * 6 + hEsame * j;
-                    g.DrawString(tmp.CODESAME + ": " + s, fontDinSmall, colore.Brush, posx, posy);
+                    g.DrawString(esame.CODESAME + ": " + s, fontDinSmall, colore.Brush, posx, posy);
                 }
             }
 
