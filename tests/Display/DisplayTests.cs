@@ -21,15 +21,14 @@ namespace ValbeFen.Tests.Display
     public class DisplayTests
     {
         /// <summary>Temp data folder with the DB, the displays' art and one selected patient.</summary>
-        static string NuovoPaziente()
+        static void NuovoPaziente()
         {
-            string dati = TestDb.Nuovo();
+            TestDb.Nuovo();
             Directory.CreateDirectory("Img");
             foreach (string f in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Img")))
                 File.Copy(f, Path.Combine("Img", Path.GetFileName(f)));
             Istanze._DMPaziente.Insert(new Paziente { IDUTENTE = 1, Nome = "Anna", Cognome = "Rossi", Sesso = 'F', DataNascita = new DateTime(1980, 1, 1) });
             Istanze.SelezionaPaziente(Istanze._DMPaziente.LeggiUltimoPaziente());
-            return dati;
         }
 
 

@@ -51,7 +51,7 @@ namespace ValbeFen
                     return;
             new Thread(() => new Servizio2026Manager().AggiornaTuttiIDati()) { IsBackground = true }.Start();
             Application.Run(new FormLizard());
-            ((GestionePedana)FormLizard.GP).ApplicationIsClosing();
+            FormLizard.GP.ApplicationIsClosing();
             FormLizard.GP.Dispose();
             Istanze.StopDB(true, true);
         }

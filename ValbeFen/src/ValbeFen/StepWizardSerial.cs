@@ -60,7 +60,7 @@ namespace ValbeFen
                         PortaCOM.PortaCom = porte[0];
                         this.FGS.SetTitolo(Lingue.WSerial_1);
                         this.FGS.SetSottoTitolo(Lingue.WSerial_4);
-                        this.FGS.SetDescrizione(string.Format(Lingue.WSerial_5, ((string)porte[0])));
+                        this.FGS.SetDescrizione(string.Format(Lingue.WSerial_5, porte[0]));
                         this.FGS.SetButtonDestro(Lingue.Prosegui + " ->", true);
                         this.FGS.SetRB1(Lingue.WBT_6, true);
                         this.FGS.SetRB2(Lingue.WBT_14, false);

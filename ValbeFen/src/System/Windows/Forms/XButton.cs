@@ -29,7 +29,7 @@ namespace System.Windows.Forms
                 // matches.
                 if ((keyData == ListaKeys[i]) && (i < ListaKeyEventHandler.Count))
                 {
-                    ListaKeyEventHandler[i]((object)this, new KeyEventArgs(keyData));
+                    ListaKeyEventHandler[i](this, new KeyEventArgs(keyData));
                     // True consumes the key, skipping standard button handling.
                     return true;
                 }
