@@ -308,6 +308,8 @@ namespace ValbeFen.Grafici
                 i++;
             }
 
+            // The last series may end short of its boundary: it still counts, but samples past
+            // the last boundary do not start another.
             if (e.IsEsameContinuativo && curvalori.Count > 0 && cursec <= e.Num_RipetizioniEsameContinuativo)
             {
                 cur.ListaPesate = curvalori;
