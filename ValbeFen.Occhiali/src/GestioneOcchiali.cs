@@ -162,9 +162,10 @@ namespace ValbeFen.Occhiali
             lock (oListaLock)
             {
                 // Replaces the lists instead of clearing them, so copies already handed out stay
-                // intact. The live cursor is not reset here.
+                // intact. The live cursor starts again from the new list's first reading.
                 ListaPesateAcquisizione = new List<PesataOcchiale>();
                 ListaPesateAcquisizioneEsameRec = new List<PesataOcchiale>();
+                CursoreAcquisizioneLetturaIndex = 0;
             }
         }
         public List<PesataOcchiale> GetListaPesateAcquisite()
