@@ -169,6 +169,11 @@ namespace ValbeFen.Tests
             Assert.Equal(lista.Select(p => p.Yaw), r.ListaPesate.Select(p => p.Yaw));
             Assert.Equal(Enumerable.Range(1, 10), r.ListaPesate.Select(p => p.NPesata));
             Assert.Equal("nota", r.GetNote());
+
+            EsameOcchiale copia = new EsameOcchiale();
+            copia.SetNote("vecchia");
+            EsameOcchiale.CopiaEsameSemplice(r, copia);
+            Assert.Equal("nota", copia.GetNote());
         }
 
         string CreaDBEsterno(int externDB)

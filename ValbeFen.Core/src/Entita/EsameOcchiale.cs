@@ -71,8 +71,8 @@ namespace ValbeFen.Entita
 		}
 
 		/// <summary>
-		/// Writes the three parts back into Note. A later setter then works on NoteArray, not on a
-		/// fresh split of Note.
+		/// Writes the three parts back into Note, which drops NoteArray: the next getter or setter
+		/// splits Note afresh.
 		/// </summary>
 		private void BuildNote()
 		{
@@ -296,7 +296,7 @@ namespace ValbeFen.Entita
 		public string Note
 		{
 			get { return _Note; }
-			set { _Note = value; }
+			set { _Note = value; NoteArray = null; }
 		}
 		[DataMember]
 		public string Descrizione
