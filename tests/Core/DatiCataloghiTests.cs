@@ -151,6 +151,19 @@ namespace ValbeFen.Tests
         }
 
         [Fact]
+        public void Versione_PassoFallito_AnnullatoENonSegnato()
+        {
+            DMA.Close();
+            // The step-2 columns, table and type are already there: its first statement fails.
+            Sql(dbInterno, "UPDATE Versione SET DBVER=1;");
+            Istanze.StartDB();
+            Assert.False(DBUpdate.UpdateDB(false));
+            Assert.Equal(1, Istanze._DMVersione.Leggi1(1).DBVER);
+            DMA.Close();
+            Assert.Equal(1, Conta(dbInterno, "SELECT COUNT(*) FROM TipoEsami WHERE CODESAME='OCC'"));
+        }
+
+        [Fact]
         public void EsameOcchiale_PesateRiletteUguali()
         {
             int id = NuovoPaziente("Neri");

@@ -1,5 +1,6 @@
 using ValbeFen.Entita;
 using ValbeFen.Properties;
+using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 
@@ -276,6 +277,11 @@ namespace ValbeFen.Data
                     if (!UpdateExternDB)
                     {
                         V_up.ExternDB = 0;
+                        // The step runs in one transaction: a statement that fails rolls back the
+                        // whole step and leaves the version row as it was, so the next start runs
+                        // the step again from the start.
+                        Exception ultimoErroreDB = Istanze.LastDBException;
+                        DMTipoEsameLocal.DM.ExecuteUpdate("BEGIN TRANSACTION;");
                         // SQLite rejects ADD COLUMN for a column that already exists, so these
                         // statements must not run again once they have succeeded. Existing rows
                         // receive TipoHardware 0.
@@ -317,12 +323,16 @@ CREATE TABLE EsamiOcchiale (
                         DMTipoEsameLocal.DM.ExecuteUpdate(@"CREATE INDEX paz_o ON EsamiOcchiale (IDPAZIENTE,IDESAME);");
                         DMTipoEsameLocal.DM.ExecuteUpdate(@"CREATE INDEX studio_esami_o ON EsamiOcchiale (IDSTUDIO,IDPAZIENTE,IDESAME);");
                         // Registers the OCC exam type as hardware type 1, while the types already
-                        // present keep the default of 0. A second run would try to insert this row
-                        // again.
+                        // present keep the default of 0.
                         DMTipoEsameLocal.DM.ExecuteUpdate(@"INSERT INTO TipoEsami (CODESAME, CodTitolo, RichiestaDescrizione, TitoloDescrizione, DurataPredefinita_ms, EntitaUtente, Hz, BitArray, Ordine, Visibile, TipoHardware) VALUES ('OCC', 'TipoEsame_OCC', 0, 'TipoEsame_OCC_DESC', 51200, 0, 100.0, 0, 1, 1, 1);");
-                        // The local version row is written only after every schema statement has
-                        // been issued, so it moves to 2 last.
+                        // The local version row moves to 2 last, in the same transaction.
                         Istanze._DMVersione.Update(V_up);
+                        if (Istanze.LastDBException != ultimoErroreDB)
+                        {
+                            DMTipoEsameLocal.DM.ExecuteUpdate("ROLLBACK;");
+                            return false;
+                        }
+                        DMTipoEsameLocal.DM.ExecuteUpdate("COMMIT;");
                     }
 
                     return true;
