@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using ValbeFen.Data;
 using ValbeFen.Entita;
 using Xunit;
@@ -122,6 +123,14 @@ namespace ValbeFen.Tests
             Assert.Equal(1, es.NumeroBersagliCentrati);
             Assert.Equal(2, es.NumeroBersagliTotali);
             Assert.True(t.IsEsploso);
+
+            var serializzatore = new DataContractSerializer(typeof(EsameBioBersaglio));
+            using (var ms = new MemoryStream())
+            {
+                serializzatore.WriteObject(ms, t);
+                ms.Position = 0;
+                Assert.Equal(t.TipoBersaglio, ((EsameBioBersaglio)serializzatore.ReadObject(ms)).TipoBersaglio);
+            }
         }
     }
 }
