@@ -92,6 +92,9 @@ namespace ValbeFen.Tests
             Assert.Equal(pesate.Count, letto.ListaPesate.Count);
             Assert.Equal(pesate[123].S2, letto.ListaPesate[123].S2);
             Assert.Equal(1, new DMEsame().LeggiTuttoCount(p.IDPAZIENTE));
+            Assert.Single(new DMEsame().LeggiTuttoPerCanale(es.Canale, 0, 10));
+            Assert.Empty(new DMEsame().LeggiTuttoPerCanale(es.Canale + 1, 0, 10));
+            Assert.Empty(new DMEsame().LeggiTuttoPerCanale(es.Canale, es.Data.Ticks, 10));
 
             // A bio exam saved as the exam window does, listed back with its game's type (exam window list).
             EsameBio bio = Istanze._DMEsameBio.CreaNuovoEsameIstanza(Istanze.IDSTUDIO, p.IDPAZIENTE, 30000, "BIOPOS");

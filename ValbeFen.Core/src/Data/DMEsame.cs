@@ -2,6 +2,7 @@ using ValbeFen.Entita;
 using ValbeFen.WebServiceEsame;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ServiceModel;
 
 namespace ValbeFen.Data
@@ -169,14 +170,15 @@ namespace ValbeFen.Data
             }
         }
         /// <summary>
-        /// In workgroup mode this calls the service's LeggiTutto with no arguments, so Canale,
-        /// DataTicks and max_num reach only the local layer.
+        /// In workgroup mode the service has only LeggiTutto with no arguments: Canale, DataTicks
+        /// and max_num are applied here to its list, as the local layer applies them.
         /// </summary>
         public List<ValbeFen.Entita.Esame> LeggiTuttoPerCanale(Int32 Canale, Int64 DataTicks, Int32 max_num)
         {
             if (Istanze.isLizardWorkgroup && !Istanze.IsExternDB)
             {
-                return ConvertiDaWebService(WebService.LeggiTutto());
+                return ConvertiDaWebService(WebService.LeggiTutto()).Where(e => e.Canale == Canale && e.Data.Ticks > DataTicks)
+                    .OrderBy(e => e.Data).Take(max_num).ToList();
             }
             else
             {
