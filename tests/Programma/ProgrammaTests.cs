@@ -33,7 +33,7 @@ namespace ValbeFen.Tests
         /// Runs a wizard (its ctor blocks in ShowDialog) while a timer plays one action per page;
         /// the first-run and self-check windows are closed as they open.
         /// </summary>
-        static void Guida(Action avvia, params Action<FormGenericStep>[] passi)
+        internal static void Guida(Action avvia, params Action<FormGenericStep>[] passi)
         {
             int i = 0, attesa = 0;
             using (var t = new System.Windows.Forms.Timer { Interval = 40 })
@@ -54,7 +54,7 @@ namespace ValbeFen.Tests
             Assert.Equal(passi.Length, i);
         }
 
-        static Action<FormGenericStep> Destro(int rb = 0, params string[] tb)
+        internal static Action<FormGenericStep> Destro(int rb = 0, params string[] tb)
         {
             return f =>
             {
@@ -64,7 +64,7 @@ namespace ValbeFen.Tests
             };
         }
 
-        static readonly Action<FormGenericStep> Sinistro = f => f.bSinistro.PerformClick();
+        internal static readonly Action<FormGenericStep> Sinistro = f => f.bSinistro.PerformClick();
 
         [Fact]
         public void AvvioSuCartellaNuovaCreaIniDatabaseECataloghi()

@@ -2,10 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
+using System.Threading;
 using ValbeFen.Data;
 using ValbeFen.Entita;
 using Xunit;
@@ -105,6 +107,24 @@ namespace ValbeFen.Tests
             // The records live in the server's file, not in this machine's.
             Istanze.isLizardWorkgroup = false;
             Assert.Empty(new DMPaziente().LeggiCercaCognome(1, "verdi"));
+        }
+
+        [Fact]
+        public void Benvenuto_PrimoUtenteSulServer_SenzaPasswordNellIni()
+        {
+            try
+            {
+                ProgrammaTests.Guida(() => new StepWizardBenvenuto(null),
+                    ProgrammaTests.Destro(1), ProgrammaTests.Destro(1), ProgrammaTests.Destro(0, "anna", "uno", "uno"),
+                    ProgrammaTests.Sinistro, ProgrammaTests.Destro());
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+                Lingue.Culture = null;
+            }
+            Assert.Equal("uno", new DMUtente().LeggiCercaUsername("anna").Password);
+            Assert.DoesNotContain("uno", File.ReadAllText(Path.Combine(Istanze.PathDati, "ValbeFen.ini")));
         }
 
         [Fact]

@@ -7,7 +7,6 @@ namespace ValbeFen
     using System.Threading;
     using System.Windows.Forms;
     using ValbeFen.Data;
-    using ValbeFen.Entita;
     using ValbeFen.Pedana;
 
     /// <summary>
@@ -34,10 +33,6 @@ namespace ValbeFen
             FormLizard.GP = new GestionePedana();
             if (Istanze._DMUtente.LeggiTuttoCount() == 0)
                 new StepWizardBenvenuto(null);
-            // In workgroup mode the welcome wizard keeps the first user in the ini: it goes to the workstation here.
-            string[] utente = Log.LeggiValoresuIni("USRTMP").Split(new[] { "@@@@@" }, StringSplitOptions.None);
-            if (Istanze.isLizardWorkgroup && utente.Length == 2 && Istanze._DMUtente.LeggiCercaUsername(utente[0]) == null)
-                Istanze._DMUtente.Insert(new Utente { Username = utente[0], Password = utente[1] });
             ApplicaPortaCOM();
             if (Istanze.isCopiaPirata != 0 || Istanze.IsLicenzaPirata())
             {

@@ -145,11 +145,8 @@ namespace ValbeFen
                     var u = new Utente();
                     u.Username = NomeUtente;
                     u.Password = Password;
-                    if (!Istanze.isLizardWorkgroup) {
-                        Istanze._DMUtente.Insert(u);
-                    } else {
-                    Log.RiscriviValoresuIni("USRTMP", u.Username + "@@@@@" + u.Password);
-                    }
+                    // In workgroup mode the data manager adds the user on the workstation.
+                    Istanze._DMUtente.Insert(u);
                     this.GestisciPasso(5);
                 }
                 if (this.Passo == 5)
