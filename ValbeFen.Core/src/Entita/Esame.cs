@@ -23,8 +23,7 @@ namespace ValbeFen.Entita
     
         /// <summary>
         /// Cache of the three note parts (notes, referral, conclusions), built on first access from
-        /// _Note. Assigning Note directly does not clear it, so later getters keep returning the
-        /// old parts.
+        /// _Note. Assigning Note clears it, so the next access splits the new Note.
         /// </summary>
         private string[] NoteArray;
         protected int _IDSTUDIO;
@@ -103,7 +102,8 @@ namespace ValbeFen.Entita
 
         /// <summary>
         /// Writes the three parts back through the Note property, e.g. "a", "", "c" gives
-        /// "a§~§§~§c". A null part concatenates as empty.
+        /// "a§~§§~§c". A null part concatenates as empty. The property drops the cache, and the next
+        /// access splits the written Note again.
         /// </summary>
         private void BuildNote()
         {
@@ -393,7 +393,7 @@ namespace ValbeFen.Entita
         public string Note
         {
             get { return _Note; }
-            set { _Note = value; }
+            set { _Note = value; NoteArray = null; }
         }
         [DataMember]
         public string Descrizione
@@ -787,7 +787,6 @@ namespace ValbeFen.Entita
             destinazione.ListaPesate = origine.ListaPesate;
             destinazione.MonoPodalico = origine.MonoPodalico;
             destinazione.Note = origine.Note;
-            destinazione.NoteArray = null;
             destinazione.Stato = origine.Stato;
             destinazione.VersioneSoftware = origine.VersioneSoftware;
         }
